@@ -1,0 +1,3 @@
+public partial class Library_deletebook : System.Web.UI.Page
+{
+}

@@ -1,0 +1,13 @@
+namespace ASP {
+    
+    
+    /// <summary>
+    /// library_rptmissingjournals_aspx class.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated class.
+    /// </remarks>
+    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public partial class library_rptmissingjournals_aspx {
+    }
+}
