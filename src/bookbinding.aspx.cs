@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Net.Mail;
 using System.Web.Configuration;
-using NsCAP;
 using NsCAPDAL;
 using System.Text;
 using AmountInWords;

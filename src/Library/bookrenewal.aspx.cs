@@ -11,7 +11,7 @@ using NsCAPDAL;
 using Ajax;
 using System.Text;
 
-public class Library_bookrenewal : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
+public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
 {
     CAPEmpDAL objEmp;
     #region Events

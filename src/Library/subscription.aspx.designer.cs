@@ -1,14 +1,10 @@
-namespace ASP {
-    
-    
     /// <summary>
-    /// library_subscription_aspx class.
+    /// Library_subscription class.
     /// </summary>
     /// <remarks>
     /// Auto-generated class.
     /// </remarks>
-    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-    public partial class library_subscription_aspx {
+    public partial class Library_subscription {
         /// <summary>
         /// ddlDept control.
         /// </summary>
@@ -54,4 +50,3 @@ namespace ASP {
         /// </remarks>
         protected global::System.Web.UI.WebControls.ListBox lstPublisher;
     }
-}

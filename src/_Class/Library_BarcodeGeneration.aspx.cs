@@ -9,19 +9,15 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 using System.IO;
-using BlackBoardModule;
 using System.Drawing;
-using IllegalVariableRead;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
 
 
-using Microsoft.Reporting.WebForms;
 using System.Drawing.Printing;
 
 public class Library_BarcodeGeneration : System.Web.UI.Page

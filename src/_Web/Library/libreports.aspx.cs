@@ -7,36 +7,17 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-using Excel = Microsoft.Office.Interop.Excel;
 
 
 using System.IO;
-using BlackBoardModule;
-using IllegalVariableRead;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
 
-using Microsoft.Reporting.WebForms;
 using System.Drawing.Printing;
 
 public partial class Library_libreports : System.Web.UI.Page
 {
-    protected void Page_Load(object sender, EventArgs e)
-    {
-        string sql1;
-        if (!IsPostBack)
-        {
-
-            General.BindDepartmentToDropDown(ddlDept);
-            sql1 = ReportQuery.selCourse;
-            General.BindDataToDrop(ddlCourse, sql1, "acronym", "course_id");
-
-        }
-
-    }
-
-
     public void downloadFile(string fileName)
     {
         string filePath = Server.MapPath("../Downloads/" + fileName);

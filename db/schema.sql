@@ -1,0 +1,302 @@
+-- CAP library module: database schema for PostgreSQL 15 (loaded into a fresh, empty database).
+-- Core tables shared by most pages; each area adds its own tables further down, under its own heading.
+
+-- ============================================================
+-- Institution: departments, courses, branches, semesters, sections
+-- ============================================================
+
+create table departments (
+    department_id   serial primary key,
+    department_name text not null,
+    department_code text not null default ''          -- short name shown in staff lists (DepartmentCode)
+);
+
+create table courses (
+    course_id        serial primary key,
+    course_name      text not null,                   -- "B.Tech"
+    acronym          text not null default '',
+    no_of_semesters  smallint not null default 8
+);
+
+-- A course may have no branches (MBA): its students have branch_id null.
+create table branches (
+    branch_id     serial primary key,
+    course_id     integer not null references courses,
+    branch_name   text not null,                       -- "Computer Science and Engineering"
+    branch_code   text not null default '',            -- "CSE"
+    department_id integer references departments        -- department that teaches the branch
+);
+
+-- Semesters belong to a course (SemesterId is unique over all courses).
+create table semesters (
+    semester_id   serial primary key,
+    course_id     integer not null references courses,
+    semester_no   smallint not null,
+    semester_name text not null                        -- "I Semester"
+);
+
+create table sections (
+    section_id   serial primary key,
+    section_name text not null                         -- "A"
+);
+
+-- ============================================================
+-- People: students, designations, employees (staff), users
+-- ============================================================
+
+create table students (
+    student_id             serial primary key,
+    roll_no                text not null unique,
+    student_name           text not null,
+    course_id              integer not null references courses,
+    branch_id              integer references branches,
+    semester_id            integer references semesters,
+    section_id             integer references sections,
+    batch                  smallint,                   -- year of admission
+    mobile_number          text not null default '',
+    landline_number        text not null default '',
+    father_mobile_number   text not null default '',
+    mother_mobile_number   text not null default '',
+    email_id               text not null default '',
+    local_address          text not null default '',
+    correspondence_address text not null default '',
+    permanent_address      text not null default '',
+    book_bank              boolean not null default false,  -- Book Bank member (library category "BK")
+    welfare                boolean not null default false   -- SC/ST social welfare scheme (library category "SW")
+);
+
+-- staff_type: 'T' teaching, 'N' non-teaching.
+create table designations (
+    designation_id serial primary key,
+    designation    text not null,
+    staff_type     char(1) not null default 'T'
+);
+
+-- emp_status: 'P' present, 'R' relieved / retired.
+create table employees (
+    employee_id            serial primary key,
+    employee_code          text not null unique,
+    employee_name          text not null,
+    department_id          integer references departments,
+    designation_id         integer references designations,
+    cell_phone             text not null default '',
+    email_id               text not null default '',
+    correspondence_address text not null default '',
+    account_no             text not null default '',
+    pan                    text not null default '',
+    pf_no                  text not null default '',
+    device_id              text not null default '',
+    emp_status             char(1) not null default 'P'
+);
+
+-- Sign-in stand-in. The scripts insert the users (with their user_id); sample.sql adds none.
+create table users (
+    user_id       smallint primary key,
+    user_name     text not null unique,
+    password      text not null,                       -- plain text: stand-in only
+    level_id      smallint not null default 1,
+    department_id integer references departments,
+    employee_id   integer references employees          -- optional: the staff member behind the user
+);
+
+-- ============================================================
+-- Catalogue: subjects, authors, publishers, entry types, titles
+-- ============================================================
+
+create table subjects (
+    subject_id   serial primary key,
+    subject_name text not null,
+    call_no      text not null default ''              -- class number of the subject
+);
+
+create table authors (
+    author_id   serial primary key,
+    author_name text not null
+);
+
+create table publishers (
+    publisher_id   serial primary key,
+    publisher_name text not null
+);
+
+-- Kinds of library items (EntryCode / EntryDescription). entry_for: 'B' books, 'J' journals and magazines.
+create table entry_types (
+    entry_code        varchar(4) primary key,
+    entry_description text not null,
+    entry_for         char(1) not null default 'B'
+);
+
+create table titles (
+    title_id   serial primary key,
+    title      text not null,
+    call_no    text not null default '',
+    subject_id integer references subjects,
+    entry_code varchar(4) not null default 'BK' references entry_types
+);
+
+create table title_authors (
+    title_id     integer not null references titles on delete cascade,
+    author_id    integer not null references authors,
+    author_order smallint not null default 1,
+    primary key (title_id, author_id)
+);
+
+-- Departments a title is meant for (booktitles' department check boxes).
+create table title_departments (
+    title_id      integer not null references titles on delete cascade,
+    department_id integer not null references departments,
+    primary key (title_id, department_id)
+);
+
+-- ============================================================
+-- Holdings: book categories, editions, books (one row per accession no)
+-- ============================================================
+
+-- Book categories (getBookTypes' PrefixType is category_name); acc_prefix is the usual prefix of their acc. nos.
+create table book_categories (
+    category      char(1) primary key,                 -- 'G' general, 'B' book bank, 'S' SC/ST book bank
+    category_name text not null,
+    acc_prefix    text not null default ''
+);
+
+-- One edition/volume of a title as entered from one bill: the OPAC's "SlNo". Its copies are rows of books.
+create table book_editions (
+    edition_id    serial primary key,
+    title_id      integer not null references titles,
+    edition       text not null default '',
+    volume        text not null default '',
+    pub_year      smallint not null default 0,
+    no_of_pages   integer not null default 0,
+    isbn          text not null default '',
+    publisher_id  integer references publishers,
+    supplier_id   integer,                             -- suppliers table: acquisition area
+    bill_no       text not null default '',
+    bill_date     date,
+    cost          numeric(10,2),                       -- price of one copy
+    currency      text not null default 'INR',
+    enclose_item  text not null default '',           -- accompanying material, e.g. 'CD'
+    no_of_items   smallint not null default 0,
+    entry_date    date not null default current_date
+);
+
+-- acc_no is text: acc_prefix || acc_serial ('1001', 'BB101'); numeric acc. nos have no leading zeros.
+-- status: A available, I issued, D issued to a department, R reference, S shelf, B binding, M damaged,
+--         L lost, P replaced, W withdrawn, X xerox copy.
+create table books (
+    book_id        serial primary key,
+    acc_no         text not null unique,
+    acc_prefix     text not null default '',
+    acc_serial     integer not null,
+    edition_id     integer not null references book_editions,
+    status         char(1) not null default 'A',
+    category       char(1) not null default 'G' references book_categories,
+    department_id  integer references departments,     -- department the copy belongs to
+    course_id      integer references courses,
+    rack_no        text not null default '',
+    sub_rack_no    text not null default '',
+    accession_date date not null default current_date,
+    remarks        text not null default '',
+    unique (acc_prefix, acc_serial)
+);
+
+-- ============================================================
+-- Circulation: one row per issue of one copy
+-- ============================================================
+
+-- The borrower is exactly one of student_id, employee_id, department_id (departmental library).
+-- category: the book's category at issue time (G/B/S). Fines are whole rupees. issue_id is also the
+-- "returnid" of the fines pages. Outstanding fine = fine_amount - fine_paid.
+create table circulation (
+    issue_id      serial primary key,
+    book_id       integer not null references books,
+    student_id    integer references students,
+    employee_id   integer references employees,
+    department_id integer references departments,
+    category      char(1) not null default 'G',
+    issue_date    date not null default current_date,
+    due_date      date not null,
+    return_date   date,                                -- null while the book is out
+    renewals      smallint not null default 0,
+    renewed_on    date,                                -- date of the last renewal
+    fine_amount   integer not null default 0,
+    fine_paid     integer not null default 0,
+    issued_by     smallint references users,
+    returned_to   smallint references users,
+    remarks       text not null default ''
+);
+
+-- ============================================================
+-- Library rules and fine settings
+-- ============================================================
+
+-- Book tickets of a course (students) or of a designation (staff): one of course_id / designation_id is set.
+create table library_rules (
+    serial_no        serial primary key,
+    course_id        integer references courses,
+    designation_id   integer references designations,
+    issue_tickets    smallint not null default 0,      -- general books
+    ref_tickets      smallint not null default 0,      -- reference books
+    bookbank_tickets smallint not null default 0,
+    sw_issue_tickets smallint not null default 0       -- SC/ST social welfare books
+);
+
+-- Books a student may take over the course limit.
+create table student_extra_books (
+    student_id integer primary key references students,
+    no_of_books smallint not null default 0
+);
+
+-- One row. Periods in days, fines in rupees per day; fine_period1/2 are day limits of the first two
+-- slabs, fine_period3 the start of the last. ts/nts: lending days of teaching / non-teaching staff.
+create table fine_settings (
+    setting_id              smallint primary key default 1,
+    no_of_renewals          smallint not null default 0,
+    lending_period          smallint not null default 14,
+    fine_period1            smallint not null default 0,
+    period1_fine            integer not null default 0,
+    fine_period2            smallint not null default 0,
+    period2_fine            integer not null default 0,
+    fine_period3            smallint not null default 0,
+    period3_fine            integer not null default 0,
+    bookbank_lending_period smallint not null default 0,
+    bookbank_fine           integer not null default 0,
+    welfare_lending_period  smallint not null default 0,
+    welfare_fine            integer not null default 0,
+    replacement_charges     integer not null default 0,
+    ts_lending_period       smallint not null default 0,
+    nts_lending_period      smallint not null default 0,
+    exclude_sundays         boolean not null default false
+);
+
+-- ============================================================
+-- Area tables (journals, acquisition, equipment, budget, book bank, projects, back volumes,
+-- fine receipts) follow below, each under its own heading.
+-- ============================================================
+
+-- ---- Circulation area ----
+
+
+
+-- ---- Fines area ----
+
+
+
+-- ---- Catalogue area ----
+
+
+
+-- ---- Journals area ----
+
+
+
+-- ---- Acquisition area ----
+
+
+
+-- ---- Reports area ----
+
+
+
+-- ---- Stock area ----
+
+

@@ -1,0 +1,11 @@
+public partial class Library_bookbank {
+    
+    /// <summary>
+    /// CourseBranchSemester1 control.
+    /// </summary>
+    /// <remarks>
+    /// Auto-generated field.
+    /// To modify move field declaration from designer file to code-behind file.
+    /// </remarks>
+    protected global::CourseBranchSemester CourseBranchSemester1;
+}

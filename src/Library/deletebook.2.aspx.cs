@@ -1,3 +1,0 @@
-public partial class Library_deletebook : System.Web.UI.Page
-{
-}

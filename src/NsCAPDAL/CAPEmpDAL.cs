@@ -1,0 +1,76 @@
+using System;
+using System.Data;
+
+namespace NsCAPDAL
+{
+    // Data layer: core members and those called from pages of more than one area.
+    public partial class CAPEmpDAL
+    {
+        public CAPEmpDAL()
+        {
+        }
+
+        // deletebook: Title, CallNo, Publisher, Author of one copy; null on a database error, no rows if unknown.
+        public DataTable GetBookDetails(string AccNo)
+        {
+            try
+            {
+                return Db.Table(
+                    "select t.title as Title, t.call_no as CallNo, coalesce(p.publisher_name, '') as Publisher, " +
+                    "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
+                    "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '') as Author " +
+                    "from books b join book_editions e on e.edition_id = b.edition_id join titles t on t.title_id = e.title_id " +
+                    "left join publishers p on p.publisher_id = e.publisher_id where b.acc_no = @p0",
+                    (AccNo ?? "").Trim());
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        // deletebook: "" when deleted; a book on issue is kept. Its past issues go with it.
+        public string DeleteBookByAccNo(string AccNo)
+        {
+            try
+            {
+                DataTable dt = Db.Table(
+                    "select b.book_id, b.status in ('I', 'D') or exists (select 1 from circulation c " +
+                    "where c.book_id = b.book_id and c.return_date is null) as issued from books b where b.acc_no = @p0",
+                    (AccNo ?? "").Trim());
+                if (dt.Rows.Count == 0)
+                {
+                    return "Invalid Acc.No";
+                }
+                if ((bool)dt.Rows[0]["issued"])
+                {
+                    return "The book is issued; return it before deleting it.";
+                }
+                Db.Execute("delete from circulation where book_id = @p0; delete from books where book_id = @p0", dt.Rows[0]["book_id"]);
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return "Database error: " + ex.Message;
+            }
+        }
+
+        // BooksSuppliers, librarysubjects ('J')
+        public DataTable GetBooksSuppliersList(char supplierFor)
+        {
+            throw new NotImplementedException();
+        }
+
+        // LibrarySubjects, BookSearchUC, booktitles, backvolumes
+        public DataTable GetLibrarySubjects()
+        {
+            throw new NotImplementedException();
+        }
+
+        // BookSearchUC, librarysubjects
+        public DataTable SearchBookPublisher()
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
