@@ -20,7 +20,7 @@ install_missing() {
 }
 
 start_postgres() {
-    pg_ctlcluster 15 main start 2>/dev/null || true
+    pg_ctlcluster 15 main start >/dev/null 2>&1 || true
     for i in $(seq 1 30); do pg_isready -q -h 127.0.0.1 && break; sleep 1; done
     su postgres -c "psql -qtAc \"select 1 from pg_roles where rolname='cap'\"" | grep -q 1 \
         || su postgres -c "psql -qc \"create role cap login password 'cap'\""
@@ -96,7 +96,7 @@ test)
         "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'tester', 'tester', 2, 1)"
     start_site
     set +e
-    CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo
+    CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo "${@:2}"
     rc=$?
     stop_site
     exit $rc
