@@ -96,8 +96,9 @@ test)
         "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'tester', 'tester', 2, 1)"
     start_site
     set +e
-    CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo "${@:2}"
-    rc=$?
+    CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo "${@:2}" \
+        | tee /dev/stderr | sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\).*/\2 passed, \1 failed/p'
+    rc=${PIPESTATUS[0]}
     stop_site
     exit $rc
     ;;
