@@ -83,7 +83,7 @@ CONF
     echo $! > "$run/mono.pid"
     nginx -c "$run/nginx.conf" -p "$run"
     for i in $(seq 1 120); do
-        curl -s -o /dev/null "http://127.0.0.1:$PORT/Login.aspx" && break
+        [ "$(curl -s -o /dev/null -w "%{http_code}" "http://127.0.0.1:$PORT/Login.aspx")" = 200 ] && break
         sleep 1
     done
 }
