@@ -189,6 +189,20 @@ end $$;
 
 -- ---- Circulation area ----
 
+-- Two copies on issue to departments (departmental library), for the department returns page.
+insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, status, category, department_id, course_id,
+                   rack_no, sub_rack_no, accession_date) values
+    (8101, 'D101', 'D', 101, 9, 'D', 'G', 1, 1, 'R1', 'S4', '2024-02-16'),
+    (8102, 'D102', 'D', 102, 5, 'D', 'G', 2, 1, 'R2', 'S1', '2023-08-05');
+insert into circulation (issue_id, book_id, department_id, category, issue_date, due_date) values
+    (8101, 8101, 1, 'G', current_date - 30, current_date + 150),
+    (8102, 8102, 2, 'G', current_date - 30, current_date + 150);
+do $$
+begin
+    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
+end $$;
+
 
 
 -- ---- Fines area ----

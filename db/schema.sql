@@ -275,6 +275,22 @@ create table fine_settings (
 
 -- ---- Circulation area ----
 
+-- Fine in whole rupees for a copy due on p_due and returned on p_on, from fine_settings: category 'B'/'S' copies
+-- pay bookbank_fine/welfare_fine a day; others period1_fine a day up to fine_period1 days late, period2_fine up to
+-- fine_period2, period3_fine from day fine_period3 on. Sundays do not count when exclude_sundays is set.
+create function library_fine(p_due date, p_on date, p_category char) returns integer language sql stable as $$
+    select coalesce((
+        select case when p_category = 'B' then x.d * f.bookbank_fine
+                    when p_category = 'S' then x.d * f.welfare_fine
+                    else least(x.d, f.fine_period1) * f.period1_fine
+                         + greatest(least(x.d, f.fine_period2) - f.fine_period1, 0) * f.period2_fine
+                         + greatest(x.d - f.fine_period3 + 1, 0) * f.period3_fine end
+        from fine_settings f,
+             lateral (select count(*)::int as d from generate_series(p_due + 1, p_on, interval '1 day') g
+                      where not (f.exclude_sundays and extract(dow from g) = 0)) x
+        order by f.setting_id limit 1), 0)
+$$;
+
 
 
 -- ---- Fines area ----

@@ -38,11 +38,11 @@ public partial class studentreturns : System.Web.UI.Page
         {
             if (arr[1].Length == 3)
             {
-                RollNo = arr[0] + "521A0" + arr[1];
+                RollNo = arr[0] + General.CollegeCode + "0" + arr[1];
             }
             else if (arr[1].Length == 4)
             {
-                RollNo = arr[0] + "521A" + arr[1];
+                RollNo = arr[0] + General.CollegeCode + arr[1];
             }
 
         }
@@ -127,7 +127,7 @@ public partial class studentreturns : System.Web.UI.Page
         if (int.Parse(row["FineAmount"].ToString()) > 0)
         {
             strBuilder.Append("<tr><td><b>Fine</b><td style='width:2%'><b>:</b></td><td>" + string.Format("{0:d}", row["FineAmount"].ToString()) + "</td></tr>");
-            strBuilder.Append("<tr><td><b>Being Paid</b><td style='width:2%'><b>:</b></td><td><input it='txtFine' style='text-align:right' value='" + string.Format("{0:d}", row["FineAmount"].ToString()) + "'/></td></tr>");
+            strBuilder.Append("<tr><td><b>Being Paid</b><td style='width:2%'><b>:</b></td><td><input id='txtFine' style='text-align:right' value='" + string.Format("{0:d}", row["FineAmount"].ToString()) + "'/></td></tr>");
         }
         strBuilder.Append("<tr align='left'><td><b>Return Date</b></td><td><b>:</b></td><td>" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "</td></tr>");
         strBuilder.Append("<tr><td colspan='3'><input type='button' class='buttonStyle' value='Return' onclick='OnReturnClick()' />&nbsp;<input type='button' class='buttonStyle' value='Cancel' onclick='OnCancel2Click()'/></td></tr>");

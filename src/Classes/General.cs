@@ -5,10 +5,10 @@ using System.Globalization;
 // Helpers shared by the pages: dates, numbers and the common report HTML.
 public class General
 {
-    // issuetostudent
+    // issuetostudent, studentreturns: the college part of a roll no, from appSettings "CollegeCode".
     public static string CollegeCode
     {
-        get { throw new NotImplementedException(); }
+        get { return System.Configuration.ConfigurationManager.AppSettings["CollegeCode"] ?? ""; }
     }
 
     // Library_BarcodeGeneration

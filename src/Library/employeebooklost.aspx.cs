@@ -46,7 +46,7 @@ public partial class EmployeeBookLost : System.Web.UI.Page
                     for (int i = 0; i < books; i++)
                     {
                         dr = dset.Tables[1].Rows[i];
-                        string[] tit = dr["Title"].ToString().Split('-');
+                        string[] tit = dr["Title"].ToString().Split('~');
                         stb.Append("<tr align='left'><td style='display:none'>"+dr["IssueId"].ToString()+"</td><td><a href='#' class='spanLink' onclick='GetBookDetails(" + dr["IssueId"].ToString() + ",this)'>" + dr["AccNo"].ToString() + "</a></td>");
                         stb.Append("<td>"+(tit.Length>1 ? tit[1] : "")+"</td><td>"+tit[0]+"</td></tr>");
                     }

@@ -36,7 +36,7 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
         {
             string strColCode = General.CollegeCode;
             if (arrRollNo[1].Length == 3)
-                RollNo = arrRollNo[0] + strColCode + arrRollNo[1];
+                RollNo = arrRollNo[0] + strColCode + "0" + arrRollNo[1];
             else if (arrRollNo[1].Length == 4)
                 RollNo = arrRollNo[0] + strColCode + arrRollNo[1];
         }
@@ -243,7 +243,7 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                     strBuilder.Append("<div style='float:left'><input type='button' class='buttonStyle' value='Go...' onclick='LoadBookDetails()'/></div>");
                     strBuilder.Append("<div style='float:left'><span id='spnLimit' style='display:none'>"+intBooksLimit+"</span></div></td></tr>");
                 }
-                else if (intBooksLimit >= intStudent)
+                else
                 {
                     strBuilder.Append("<tr><td colspan='4' class='style24'>No issue tokens !</td></tr>");
                 }
@@ -272,7 +272,7 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                     for (int i = 0; i < intStudent; i++)
                     {
                         dr = dsStudent.Tables[1].Rows[i];
-                        strBuilder.Append("<tr align='left'><td>" + dr["AccNo"].ToString() + "</td><td>" + dr["Title"].ToString() + "</td>");
+                        strBuilder.Append("<tr align='left'><td>" + dr["AccNo"].ToString() + "</td><td>" + dr["Title"].ToString().Replace('~', '-') + "</td>");
                         strBuilder.Append("<td>" + dr["IssueDate"].ToString() + "</td><td>" + dr["DueDate"].ToString() + "</td></tr>");
                     }
                     strBuilder.Append("</table>");
