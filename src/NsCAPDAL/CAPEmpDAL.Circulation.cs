@@ -170,7 +170,7 @@ namespace NsCAPDAL
                 "where upper(b.acc_no) = @p0 and c.return_date is null and c.department_id is null", Acc(accNo));
             if (issue.Rows.Count == 0)
             {
-                mess = Db.Scalar("select 1 from books where upper(acc_no) = @p0", Acc(accNo)) == null ? "Invalid acc no" : "This book is not issued to a student or staff member";
+                mess = Db.Scalar("select 1 from books where upper(acc_no) = @p0", Acc(accNo)) == null ? "Invalid acc no" : "This book is not on issue to a student or staff member";
                 return ds;
             }
             DataRow dr = issue.Rows[0];
@@ -245,7 +245,7 @@ namespace NsCAPDAL
                 "with r as (update circulation c set return_date = current_date from books b where b.book_id = c.book_id " +
                 "and upper(b.acc_no) = any(@p0) and c.return_date is null and c.department_id is not null returning c.book_id), " +
                 "u as (update books set status = 'A' where book_id in (select book_id from r) returning upper(acc_no) as acc) select acc from u",
-                accs.ToArray());
+                (object)accs.ToArray());
             foreach (DataRow dr in dt.Rows)
             {
                 accs.Remove(dr["acc"].ToString());
