@@ -279,6 +279,22 @@ create table fine_settings (
 
 -- ---- Fines area ----
 
+-- A fine receipt (receipt_id is its S.No) and the issues it settled, with the fine each was settled at.
+create table fine_receipts (
+    receipt_id  serial primary key,
+    student_id  integer not null references students,
+    paid_date   date not null,
+    paid_amount numeric(10,2) not null,
+    remarks     text not null default '',
+    received_by smallint references users
+);
+
+create table fine_receipt_items (
+    receipt_id integer not null references fine_receipts,
+    issue_id   integer not null references circulation,
+    amount     integer not null,
+    primary key (receipt_id, issue_id)
+);
 
 
 -- ---- Catalogue area ----

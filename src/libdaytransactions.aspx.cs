@@ -183,7 +183,7 @@ public class Library_libdaytransactions : System.Web.UI.Page
             {
                 sb.Append("<tr><td><table width='100%' cellspacing='0' cellpadding='2' border='1'>");
                 sb.Append("<tr align='left' class='reportHeading2'><td>Sl.No</td><td>Acc.No</td><td>Title</td><td>Author(s)</td>");
-                sb.Append("<td>Emp.Code</td><td>Emp.Name</td><td>Department</td>");
+                sb.Append("<td>Issue.Date</td><td>Emp.Code</td><td>Emp.Name</td><td>Department</td>");
                 int i = 1;
                 foreach (DataRow dr in dtStaffRenewals.Rows)
                 {

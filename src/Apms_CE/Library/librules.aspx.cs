@@ -204,7 +204,7 @@ public partial class Library_librules : System.Web.UI.Page
                     "<td>" + dr["TSLendingPeriod"].ToString() + "</td></tr>" +
                     "<tr align='left'><td align='right'>Non-Teaching staff lending period</td><td>:</td>" +
                     "<td>" + dr["NTSLendingPeriod"].ToString() + "</td></tr>" +
-                    "<tr align='left'><td align='right'>Include sundays when due date calculate</td><td>:</td>" +
+                    "<tr align='left'><td align='right'>Exclude sundays when due date calculate</td><td>:</td>" +
                     "<td><input type='checkbox' id='chksundays' " + (Convert.ToBoolean(dr["excludesundays"])?"checked='checked'":string.Empty)+ "/></td></tr>" +
                     "<tr><td colspan='2' align='right'><input type='button' class='buttonStyle' value='Edit' onclick='OnFinesEditClick(this)' style='display:" + (AllowEdit ? "block" : "none") + "'/></td>" +
                     "<td align='left'><input type='button' class='buttonStyle' value='Cancel' id='fineCanc' onclick='OnFinesCancelClick()' style='display:none'/></td></tr></table>");

@@ -159,7 +159,7 @@ public class Library_accessionhistory : System.Web.UI.Page
             string studentName = section + ", " + branch + " " + studentname;
             builder.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
             builder.Append("<tr>");
-            builder.Append("<td>" + General.ReportHead(string.Concat("STUDENT ACCESSION HISTORY <br/>", studentName, "</td></tr>")));
+            builder.Append("<td>" + General.ReportHead(string.Concat("STUDENT ACCESSION HISTORY <br/>", studentName)) + "</td>");
             builder.Append("</tr>");
             builder.Append("<tr><td valign='top'>");
             builder.Append("<table width='100%' cellpadding='2' cellspacing='0'>");

@@ -83,7 +83,8 @@ public partial class LibraryRules : System.Web.UI.Page
         int[] nVals = Array.ConvertAll<string, int>(Vals.Split(','), Convert.ToInt32);
 
         objEmp = new CAPEmpDAL();
-        string result = objEmp.UpdateLibraryFines(nVals[0],nVals[1],nVals[2],nVals[3],nVals[4],nVals[5],nVals[6], nVals[9], nVals[7], nVals[8], nVals[9], nVals[10], 0,0,false);
+        DataRow kept = objEmp.GetLibraryRules().Tables[1].Rows[0];
+        string result = objEmp.UpdateLibraryFines(nVals[0],nVals[1],nVals[2],nVals[3],nVals[4],nVals[5],nVals[6], nVals[9], nVals[7], nVals[8], Convert.ToInt32(kept["WelfareLendingPeriod"]), Convert.ToInt32(kept["WelfareFine"]), Convert.ToInt32(kept["TSLendingPeriod"]), Convert.ToInt32(kept["NTSLendingPeriod"]), Convert.ToBoolean(kept["excludesundays"]));
         return result;
     }
 }
