@@ -193,6 +193,10 @@ end $$;
 
 -- ---- Fines area ----
 
+-- A retired teacher with a past issue (the staff picker's former staff).
+insert into employees (employee_id, employee_code, employee_name, department_id, designation_id, emp_status) values
+    (4001, 'E0901', 'Prof. K. Lakshmaiah', 1, 1, 'R');
+
 -- Late returns: two unpaid fines of 21ME001, one paid by receipt 1; a staff return and a renewed
 -- student book returned today; eleven past issues of acc. no 1001 (for paging its history).
 insert into circulation (issue_id, book_id, student_id, employee_id, category, issue_date, due_date, return_date,
@@ -201,7 +205,8 @@ insert into circulation (issue_id, book_id, student_id, employee_id, category, i
     (4002, 13, 4, null, 'G', current_date - 35, current_date - 21, current_date - 11, 0, null, 13, 0, 'Returned 10 days late'),
     (4003, 18, 1, null, 'G', current_date - 50, current_date - 36, current_date - 34, 0, null, 2, 2, 'Returned 2 days late'),
     (4004, 9,  null, 1, 'G', current_date - 20, current_date + 10, current_date, 0, null, 0, 0, ''),
-    (4005, 11, 5, null, 'G', current_date - 17, current_date + 11, current_date, 1, current_date - 3, 0, 0, '');
+    (4005, 11, 5, null, 'G', current_date - 17, current_date + 11, current_date, 1, current_date - 3, 0, 0, ''),
+    (4006, 14, null, 4001, 'G', current_date - 800, current_date - 770, current_date - 775, 0, null, 0, 0, '');
 insert into circulation (issue_id, book_id, student_id, employee_id, category, issue_date, due_date, return_date)
     select 4010 + g, 1, case when g % 3 = 0 then null else 1 + g % 6 end, case when g % 3 = 0 then 1 + g % 4 end, 'G',
            current_date - 400 + 30 * g, current_date - 386 + 30 * g, current_date - 390 + 30 * g
@@ -215,6 +220,7 @@ do $$
 begin
     perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
     perform setval(pg_get_serial_sequence('fine_receipts', 'receipt_id'), (select max(receipt_id) from fine_receipts));
+    perform setval(pg_get_serial_sequence('employees', 'employee_id'), (select max(employee_id) from employees));
 end $$;
 
 
