@@ -127,6 +127,7 @@ namespace CAP.Tests
                     "select concat_ws(',', no_of_renewals, lending_period, fine_period1, period1_fine, fine_period2, period2_fine, fine_period3, " +
                     "period3_fine, bookbank_lending_period, bookbank_fine, welfare_lending_period, welfare_fine, replacement_charges, " +
                     "ts_lending_period, nts_lending_period, case when exclude_sundays then 'True' else 'False' end) from fine_settings"));
+                Assert.Equal(7, Site.Scalar("select library_fine('2023-12-31', '2024-01-06', 'G')"));
             }
             finally
             {
