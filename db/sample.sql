@@ -197,7 +197,35 @@ end $$;
 
 -- ---- Catalogue area ----
 
-
+-- Journals, suppliers and projects the OPAC searches (the Journals / Acquisition areas own these tables;
+-- on conflict: the same rows may come from their blocks).
+insert into entry_types (entry_code, entry_description, entry_for) values
+    ('JL', 'Journals', 'J'), ('MG', 'Magazines', 'J') on conflict do nothing;
+insert into suppliers (supplier_id, supplier_name, address, phone, supplier_for) values
+    (1, 'Sri Sai Book Distributors', 'Abids, Hyderabad', '040-24751234', 'T'),
+    (2, 'Universal Book House', 'Koti, Hyderabad', '040-24655678', 'B') on conflict do nothing;
+insert into periodicities (serial_no, periodicity) values
+    (1, 'Weekly'), (2, 'Monthly'), (3, 'Quarterly') on conflict do nothing;
+insert into journals (journal_id, journal_name) values
+    (1, 'IEEE Transactions on Computers'), (2, 'Communications of the ACM'), (3, 'Business Today') on conflict do nothing;
+insert into subscriptions (serial_no, journal_id, department_id, periodicity, supplier_id, publisher_id, entry_type,
+                           subscription_no, ind_or_foreign, from_period, to_period, amount, currency, cheque_no) values
+    (1, 1, 1, 2, 1, null, 'JL', 'IEEE-2024-17', 'F', '2024-01-01', '2024-12-31', 1450.00, '$', '204511'),
+    (2, 2, 1, 2, 1, null, 'JL', 'ACM-88120', 'F', '2024-01-01', '2024-12-31', 199.00, '$', null),
+    (3, 3, null, 1, 1, null, 'MG', 'BT-5521', 'I', '2024-04-01', '2025-03-31', 2400.00, 'Rs', '204530') on conflict do nothing;
+insert into projects (project_id, title, course_id, branch_id, year, team_size, project_guide, student_names, place,
+                      abs_file, report_file) values
+    (1, 'Library Management Using RFID', 1, 1, 2021, 2, 'E1001-Dr. Venkat Rao', 'Aarav Sharma, Priya Reddy', 'College', '.pdf', ''),
+    (2, 'Solar Powered Water Pump', 1, 3, 2021, 1, 'E1003-Dr. Suresh Babu', 'Sneha Patel', 'College', '', '') on conflict do nothing;
+insert into project_students (project_id, student_id) values (1, 1), (1, 2), (2, 4) on conflict do nothing;
+do $$
+begin
+    perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), (select max(supplier_id) from suppliers));
+    perform setval(pg_get_serial_sequence('periodicities', 'serial_no'), (select max(serial_no) from periodicities));
+    perform setval(pg_get_serial_sequence('journals', 'journal_id'), (select max(journal_id) from journals));
+    perform setval(pg_get_serial_sequence('subscriptions', 'serial_no'), (select max(serial_no) from subscriptions));
+    perform setval(pg_get_serial_sequence('projects', 'project_id'), (select max(project_id) from projects));
+end $$;
 
 -- ---- Journals area ----
 

@@ -283,7 +283,79 @@ create table fine_settings (
 
 -- ---- Catalogue area ----
 
+-- OPAC journal search reads journals and their subscriptions; Coverage is ind_or_foreign ('I'/'F').
+-- also created by the Journals area (lead dedupes at merge)
+create table periodicities (
+    serial_no   serial primary key,
+    periodicity text not null                          -- "Monthly"
+);
 
+-- also created by the Journals area (lead dedupes at merge)
+create table journals (
+    journal_id   serial primary key,
+    journal_name text not null
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table suppliers (
+    supplier_id    serial primary key,
+    supplier_name  text not null,
+    address        text not null default '',
+    phone          text not null default '',
+    email_id       text not null default '',
+    contact_person text not null default '',
+    supplier_for   char(1) not null default 'B',       -- B book, J journal, M magazine, T both
+    magazine_type  char(1) not null default 'N'
+);
+
+-- entry_type: entry_types.entry_code ('JL' journal, 'MG' magazine).
+-- also created by the Journals area (lead dedupes at merge)
+create table subscriptions (
+    serial_no       serial primary key,
+    journal_id      integer not null references journals,
+    department_id   integer references departments,
+    periodicity     integer references periodicities,
+    supplier_id     integer references suppliers,
+    publisher_id    integer references publishers,
+    entry_type      varchar(4) not null default 'JL',
+    subscription_no text not null default '',
+    gen_or_tech     char(1) not null default 'G',
+    ind_or_foreign  char(1) not null default 'I',
+    from_period     date not null,
+    to_period       date not null,
+    amount          numeric(10,2) not null default 0,
+    currency        text not null default 'Rs',
+    cheque_no       text,
+    cheque_date     date,
+    pay_mode        char(1) not null default 'C',
+    in_favour_of    text not null default '',
+    mailing_address text not null default '',
+    dos             date not null default current_date   -- date of subscription
+);
+
+-- Student projects; guide is the employee_code of the guide. abs_file / report_file: the extension of the
+-- uploaded file (~/ProjectAbstracts/abstract_<id><ext>, ~/ProjectReports/PR<id><ext>), '' when none.
+-- also created by the Acquisition area (lead dedupes at merge)
+create table projects (
+    project_id     serial primary key,
+    title          text not null,
+    course_id      integer not null references courses,
+    branch_id      integer references branches,
+    year           smallint not null,
+    team_size      smallint not null default 1,
+    project_guide  text not null default '',
+    student_names  text not null default '',
+    place          text not null default '',
+    abs_file       text not null default '',
+    report_file    text not null default ''
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table project_students (
+    project_id integer not null references projects on delete cascade,
+    student_id integer not null references students,
+    primary key (project_id, student_id)
+);
 
 -- ---- Journals area ----
 

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.Text;
+using System.Web;
 
 // Helpers shared by the pages: dates, numbers and the common report HTML.
 public class General
@@ -66,9 +68,12 @@ public class General
         throw new NotImplementedException();
     }
 
+    // Print / Export buttons under a report in div#tblReport; a Close button when cancelScript is given.
     public static string AppendUtilityButtons(bool showExport, string cancelScript)
     {
-        throw new NotImplementedException();
+        return "<div class='utilityButtons'><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>" +
+            (showExport ? "<input type='button' value='Export to Excel' class='buttonStyle' onclick=\"ExportToExcel(this,'tblReport')\"/>" : "") +
+            (cancelScript != "" ? "<input type='button' value='Close' class='buttonStyle' onclick=\"" + cancelScript + "\"/>" : "") + "</div>";
     }
 
     // rptlibgeneral ("tblReport1")
@@ -86,13 +91,32 @@ public class General
     // BookSearch, Opac1: <select> HTML
     public string FillDropdowns(DataTable dt, string selectId, string textField, string valueField, string firstItemText, string onChange, string cssClass)
     {
-        throw new NotImplementedException();
+        StringBuilder sb = new StringBuilder("<select id='" + selectId + "' name='" + selectId + "'");
+        sb.Append((onChange != "" ? " onchange=\"" + onChange + "\"" : "") + (cssClass != "" ? " class='" + cssClass + "'" : "") + ">");
+        if (firstItemText != "")
+        {
+            sb.Append("<option value='0'>" + HttpUtility.HtmlEncode(firstItemText) + "</option>");
+        }
+        if (dt != null)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                sb.Append("<option value='" + HttpUtility.HtmlAttributeEncode(dr[valueField].ToString()) + "'>" + HttpUtility.HtmlEncode(dr[textField].ToString()) + "</option>");
+            }
+        }
+        return sb.Append("</select>").ToString();
     }
 
     // booktitles, BookSearchUC
+    // Check boxes (class chkDept, value DepartmentId) of every department.
     public string FillDepartmentsCheckBoxList()
     {
-        throw new NotImplementedException();
+        StringBuilder sb = new StringBuilder("<div id='divDepartments'>");
+        foreach (DataRow dr in new NsCAPDAL.CAPAdminDAL().GetDepartments(0).Rows)
+        {
+            sb.Append("<label><input type='checkbox' class='chkDept' value='" + dr["DepartmentId"] + "'/>" + HttpUtility.HtmlEncode(dr["DepartmentName"].ToString()) + "</label><br/>");
+        }
+        return sb.Append("</div>").ToString();
     }
 
     // libbudget

@@ -62,7 +62,7 @@ public partial class Library_opac : System.Web.UI.Page
                             DataRow dr = dt.Rows[start];
                             bool opac = Convert.ToBoolean(dr["OPACChecked"]);
                             sb.Append("<tr style='background-color:White' class='reportData1'><td>" + srl + "</td>");                            
-                            sb.Append("<td align='left'><span title='view details' class='spanLink'  onclick=\"_showDetails1(" + dr["TitleId"].ToString() + ",this,'" + (SearchBy == "N" ? SWord : "") + "')\" " + (opac ? "style='color:Purple'" : "") + " >" + dr["Title"].ToString() + "</span>");                           
+                            sb.Append("<td align='left'><span title='view details' class='spanLink'  onclick=\"_showDetails1(" + dr["TitleId"].ToString() + ",this,'" + (SearchBy == "N" ? HttpUtility.JavaScriptStringEncode(SWord) : "") + "')\" " + (opac ? "style='color:Purple'" : "") + " >" + dr["Title"].ToString() + "</span>");                           
                             sb.Append("</td><td align='left'>" + dr["CallNo"].ToString() + "</td></tr>");
                             start++;
                         }
@@ -124,7 +124,7 @@ public partial class Library_opac : System.Web.UI.Page
                 sb.Append("<td align='left'>" + dr["PublisherName"].ToString() + "</td>");
                 sb.Append("<td align='left'>" + dr["AuthorName"].ToString() + "</td>");
                 bool opac = Convert.ToBoolean(dr["OPACChecked"]);
-                sb.Append("<td><span class='spanLink' onclick=\"_showDetails2(" + dr["SlNo"].ToString() + "," + TitleId + ",this,'" + accno + "')\"" + (opac ? "style='color:Purple'" : "") + ">Details</span></td>");
+                sb.Append("<td><span class='spanLink' onclick=\"_showDetails2(" + dr["SlNo"].ToString() + "," + TitleId + ",this,'" + HttpUtility.JavaScriptStringEncode(accno) + "')\" " + (opac ? "style='color:Purple'" : "") + ">Details</span></td>");
                 sb.Append("</tr>");
                 srl = srl + 1;
             }
@@ -171,6 +171,7 @@ public partial class Library_opac : System.Web.UI.Page
                 char srcType = Convert.ToChar(dr["bookstatus"]);
                 char bookType = Convert.ToChar(dr["booktype"]);
                 sbAccNos.Append(accessionNo + ", ");
+                if (bookType == 'S') SCSTCount++;
                 if (srcType == 'I' || srcType == 'D')
                 {
                     if (dr["IssueStatus"].ToString() == "Y")
@@ -234,7 +235,7 @@ public partial class Library_opac : System.Web.UI.Page
             sb.Append("</tr>");
 
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
-            sb.Append("<td align='right'>Books Issued</td><td align='left'>" + sbAccNosInCirculation.ToString().TrimEnd(',') + "</td>");
+            sb.Append("<td align='right'>Books Issued</td><td align='left'>" + sbAccNosInCirculation.ToString().Trim().TrimEnd(',') + "</td>");
             sb.Append("<td align='right' valign='top'>Books Available</td><td align='left'>" + sbRefAccNosInCirculation.ToString().Trim().TrimEnd(',') + "</td>");
             sb.Append("</tr>");
 
@@ -253,7 +254,7 @@ public partial class Library_opac : System.Web.UI.Page
             sb.Append("<tr class='reportHeading1' style='background-color:White'><td colspan='4'>&nbsp;</td></tr>");
             sb.Append("<tr class='gvHeaderStyle'>");
             sb.Append("<td colspan='2' align='right'><input type='button' value='Back' class='buttonStyle' onclick='_onClickBack(2)'/></td>");
-            sb.Append("<td colspan='2' align='left'><input type='button' value='Search' class='buttonStyle' onclick='_showSearch()'/></td");
+            sb.Append("<td colspan='2' align='left'><input type='button' value='Search' class='buttonStyle' onclick='_showSearch()'/></td>");
             sb.Append("</tr>");
             sb.Append("</table>");
         }
@@ -293,7 +294,7 @@ public partial class Library_opac : System.Web.UI.Page
                             int srl = start + 1;
                             DataRow dr = dt.Rows[start];
                             sb.Append("<tr style='background-color:White' class='reportData1'><td>" + srl + "</td>");
-                            sb.Append("<td align='left'><a href='#' title='view details' onclick=\"_showJournalDetails(" + dr["JournalId"].ToString() + ",'" + dr["JournalName"].ToString() + "')\" style='text-decoration:none'>" + dr["JournalName"].ToString() + "</a>");
+                            sb.Append("<td align='left'><a href='#' title='view details' onclick=\"_showJournalDetails(" + dr["JournalId"].ToString() + ",'" + HttpUtility.JavaScriptStringEncode(dr["JournalName"].ToString()) + "')\" style='text-decoration:none'>" + dr["JournalName"].ToString() + "</a>");
                             sb.Append("</td></tr>");
                             start++;
                         }
@@ -356,7 +357,7 @@ public partial class Library_opac : System.Web.UI.Page
         }
         sb.Append("<tr class='gvHeaderStyle' >");
         sb.Append("<td colspan='4' align='right'><input type='button' value='Back' class='buttonStyle' onclick='_onClickBack(1)'/></td>");
-        sb.Append("<td colspan='5' align='left'><input type='button' value='Search' class='buttonStyle' onclick='_showSearch()'/></td");
+        sb.Append("<td colspan='5' align='left'><input type='button' value='Search' class='buttonStyle' onclick='_showSearch()'/></td>");
         sb.Append("</tr>");
         sb.Append("</table>");
         return sb.ToString();
@@ -389,7 +390,7 @@ public partial class Library_opac : System.Web.UI.Page
                 }
                 sb.Append("</td>");
                 sb.Append("<td>" + dr["EmployeeName"].ToString() + "</td>");
-                sb.Append("<td><span class='spanLink' onclick=\"_showProjectDetails('" + dr["AbsFile"].ToString() + "','" + dr["ReportFile"].ToString() + "',this)\" title='" + dr["ProjectId"].ToString() + "'>Details</td>");
+                sb.Append("<td><span class='spanLink' onclick=\"_showProjectDetails('" + dr["AbsFile"].ToString() + "','" + dr["ReportFile"].ToString() + "',this)\" title='" + dr["ProjectId"].ToString() + "'>Details</span></td>");
                 sb.Append("</tr>");
                 i = i + 1;
             }

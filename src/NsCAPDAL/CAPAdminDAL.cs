@@ -13,13 +13,14 @@ namespace NsCAPDAL
         // many pages, as GetCourses(false)[0]
         public DataTableCollection GetCourses(bool flag)
         {
-            throw new NotImplementedException();
+            return Db.Set("select course_id as CourseId, course_name as CourseName from courses order by course_name").Tables;
         }
 
         // many pages, as GetDepartments(0)
         public DataTable GetDepartments(int departmentId)
         {
-            throw new NotImplementedException();
+            return Db.Table("select department_id as DepartmentId, department_name as DepartmentName from departments " +
+                "where @p0 = 0 or department_id = @p0 order by department_name", departmentId);
         }
 
         // projectdetails, listreport

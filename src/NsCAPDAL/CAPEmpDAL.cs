@@ -64,13 +64,13 @@ namespace NsCAPDAL
         // LibrarySubjects, BookSearchUC, booktitles, backvolumes
         public DataTable GetLibrarySubjects()
         {
-            throw new NotImplementedException();
+            return Db.Table("select subject_id as SubjectId, subject_name as SubjectName, call_no as CallNo from subjects order by subject_name");
         }
 
         // BookSearchUC, librarysubjects
         public DataTable SearchBookPublisher()
         {
-            throw new NotImplementedException();
+            return SearchBookPublisher("");
         }
     }
 }

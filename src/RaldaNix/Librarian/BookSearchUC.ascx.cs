@@ -24,9 +24,9 @@ public partial class BookSearchUC : System.Web.UI.UserControl
     private string _subjectMethod = "";
     protected void Page_Load(object sender, EventArgs e)
     {
+        Utility.RegisterTypeForAjax(typeof(BookSearchUC));
         if (!IsPostBack)
         {
-            Utility.RegisterTypeForAjax(typeof(BookSearchUC));
             objEmp = new CAPEmpDAL();
             DataTable dtSubject = objEmp.GetLibrarySubjects();
             lstSubject.Items.Add(new ListItem("-", "0"));
