@@ -197,35 +197,56 @@ end $$;
 
 -- ---- Catalogue area ----
 
--- Journals, suppliers and projects the OPAC searches (the Journals / Acquisition areas own these tables;
--- on conflict: the same rows may come from their blocks).
+-- Rows of the Journals / Acquisition areas that the OPAC searches, copied from their worktrees.
+-- also inserted by the Acquisition area (lead dedupes at merge)
+insert into suppliers (supplier_id, supplier_name, address, phone, email_id, contact_person, supplier_for, magazine_type) values
+    (1, 'Sri Venkateswara Book House', '4-1-432 Abids, Hyderabad', '040-24750011', 'svbh@example.com', 'K. Srinivas', 'B', '-'),
+    (2, 'Universal Book Sellers', '12 Sultan Bazar, Hyderabad', '040-24651234', 'ubs@example.com', 'M. Farooq', 'T', '-'),
+    (3, 'Informatics Journals Agency', '88 Jayanagar, Bengaluru', '080-26634455', 'ija@example.com', 'R. Prasad', 'J', '-'),
+    (4, 'Deccan Magazine Agency', '5 Nampally, Hyderabad', '040-23201122', 'dma@example.com', 'S. Rao', 'M', 'W');
+-- also inserted by the Journals area (lead dedupes at merge)
 insert into entry_types (entry_code, entry_description, entry_for) values
-    ('JL', 'Journals', 'J'), ('MG', 'Magazines', 'J') on conflict do nothing;
-insert into suppliers (supplier_id, supplier_name, address, phone, supplier_for) values
-    (1, 'Sri Sai Book Distributors', 'Abids, Hyderabad', '040-24751234', 'T'),
-    (2, 'Universal Book House', 'Koti, Hyderabad', '040-24655678', 'B') on conflict do nothing;
-insert into periodicities (serial_no, periodicity) values
-    (1, 'Weekly'), (2, 'Monthly'), (3, 'Quarterly') on conflict do nothing;
+    ('JL', 'Journals', 'J'),
+    ('MG', 'Magazines', 'J');
+insert into periodicities (serial_no, periodicity, issue_interval) values
+    (1, 'Weekly', '7 days'), (2, 'Fortnightly', '14 days'), (3, 'Monthly', '1 month'), (4, 'Bi-monthly', '2 months'),
+    (5, 'Quarterly', '3 months'), (6, 'Half-yearly', '6 months'), (7, 'Yearly', '1 year');
 insert into journals (journal_id, journal_name) values
-    (1, 'IEEE Transactions on Computers'), (2, 'Communications of the ACM'), (3, 'Business Today') on conflict do nothing;
-insert into subscriptions (serial_no, journal_id, department_id, periodicity, supplier_id, publisher_id, entry_type,
-                           subscription_no, ind_or_foreign, from_period, to_period, amount, currency, cheque_no) values
-    (1, 1, 1, 2, 1, null, 'JL', 'IEEE-2024-17', 'F', '2024-01-01', '2024-12-31', 1450.00, '$', '204511'),
-    (2, 2, 1, 2, 1, null, 'JL', 'ACM-88120', 'F', '2024-01-01', '2024-12-31', 199.00, '$', null),
-    (3, 3, null, 1, 1, null, 'MG', 'BT-5521', 'I', '2024-04-01', '2025-03-31', 2400.00, 'Rs', '204530') on conflict do nothing;
-insert into projects (project_id, title, course_id, branch_id, year, team_size, project_guide, student_names, place,
-                      abs_file, report_file) values
-    (1, 'Library Management Using RFID', 1, 1, 2021, 2, 'E1001-Dr. Venkat Rao', 'Aarav Sharma, Priya Reddy', 'College', '.pdf', ''),
-    (2, 'Solar Powered Water Pump', 1, 3, 2021, 1, 'E1003-Dr. Suresh Babu', 'Sneha Patel', 'College', '', '') on conflict do nothing;
-insert into project_students (project_id, student_id) values (1, 1), (1, 2), (2, 4) on conflict do nothing;
+    (1, 'IEEE Transactions on Computers'), (2, 'Communications of the ACM'), (3, 'IEEE Spectrum'),
+    (4, 'Journal of Mechanical Design'), (5, 'Electronics For You');
+insert into subscriptions (serial_no, journal_id, entry_code, periodicity_id, department_id, supplier_id, publisher_id,
+                           from_period, to_period, amount, currency, subscription_no, gen_or_tech, ind_or_foreign,
+                           pay_mode, cheque_no, cheque_date, in_favour_of, mailing_address, subscribed_on) values
+    (1, 1, 'JL', 3, 1, 1, null, date_trunc('year', current_date), date_trunc('year', current_date) + interval '1 year - 1 day',
+     12000, 'Rs', 'TC-44113', 'T', 'F', 'D', '556677', date_trunc('year', current_date) - interval '20 days',
+     'IEEE Computer Society', 'IEEE Service Center, 445 Hoes Lane, Piscataway NJ 08854, USA', date_trunc('year', current_date) - interval '20 days'),
+    (2, 3, 'JL', 3, 2, 1, null, current_date - 345, current_date + 20, 8500, 'Rs', 'SP-2231', 'T', 'F', 'C', '104512',
+     current_date - 360, 'IEEE', 'IEEE Service Center, 445 Hoes Lane, Piscataway NJ 08854, USA', current_date - 360),
+    (3, 5, 'MG', 3, 2, 1, null, current_date - 200, current_date + 165, 1200, 'Rs', 'EFY-7781', 'G', 'I', 'C', '104588',
+     current_date - 210, 'EFY Enterprises Pvt Ltd', 'D-87/1 Okhla Industrial Area Phase 1, New Delhi 110020', current_date - 210),
+    (4, 4, 'JL', 5, 3, 1, null, date_trunc('year', current_date), date_trunc('year', current_date) + interval '1 year - 1 day',
+     15000, 'Rs', 'MD-0915', 'T', 'F', '-', null, null, '', 'ASME, Two Park Avenue, New York NY 10016, USA',
+     date_trunc('year', current_date) - interval '10 days'),
+    (5, 2, 'JL', 3, 1, 1, null, date_trunc('year', current_date) - interval '1 year', date_trunc('year', current_date) - interval '1 day',
+     9000, 'Rs', 'CACM-301', 'T', 'F', 'D', '445566', date_trunc('year', current_date) - interval '1 year 15 days',
+     'ACM', 'ACM, 1601 Broadway, New York NY 10019, USA', date_trunc('year', current_date) - interval '1 year 15 days');
+-- also inserted by the Acquisition area (lead dedupes at merge)
+insert into projects (sl_no, year, course_id, branch_id, title, project_guide, team_size, student_names, place_of_project) values
+    (1, 2024, 1, 1, 'Library Management with RFID', 'E1001-Dr. Venkat Rao', 3, 'Aarav Sharma, Priya Reddy, Sneha Patel', 'College campus'),
+    (2, 2023, 1, 2, 'Low Power FM Transmitter', 'E1002-Anitha Kumari', 2, 'Karthik Rao, Rahul Verma', 'ECIL, Hyderabad');
 do $$
 begin
     perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), (select max(supplier_id) from suppliers));
     perform setval(pg_get_serial_sequence('periodicities', 'serial_no'), (select max(serial_no) from periodicities));
     perform setval(pg_get_serial_sequence('journals', 'journal_id'), (select max(journal_id) from journals));
     perform setval(pg_get_serial_sequence('subscriptions', 'serial_no'), (select max(serial_no) from subscriptions));
-    perform setval(pg_get_serial_sequence('projects', 'project_id'), (select max(project_id) from projects));
+    perform setval(pg_get_serial_sequence('projects', 'sl_no'), (select max(sl_no) from projects));
 end $$;
+
+-- Project teams; project 1 has an abstract (src/ProjectAbstracts/abstract_1.pdf).
+update projects set abs_file = '.pdf' where sl_no = 1;
+insert into project_students (project_id, student_id) values (1, 1), (1, 2), (1, 4), (2, 3), (2, 5);
+
 
 -- ---- Journals area ----
 

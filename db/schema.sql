@@ -283,20 +283,10 @@ create table fine_settings (
 
 -- ---- Catalogue area ----
 
--- OPAC journal search reads journals and their subscriptions; Coverage is ind_or_foreign ('I'/'F').
--- also created by the Journals area (lead dedupes at merge)
-create table periodicities (
-    serial_no   serial primary key,
-    periodicity text not null                          -- "Monthly"
-);
-
--- also created by the Journals area (lead dedupes at merge)
-create table journals (
-    journal_id   serial primary key,
-    journal_name text not null
-);
-
+-- The OPAC's journal and project search reads these tables; copied from the Journals / Acquisition worktrees.
 -- also created by the Acquisition area (lead dedupes at merge)
+-- Suppliers of books, journals and magazines. supplier_for: B books, J journals, M magazines, T books and journals.
+-- magazine_type: a one-letter kind of magazine for 'M' suppliers, '-' otherwise.
 create table suppliers (
     supplier_id    serial primary key,
     supplier_name  text not null,
@@ -304,58 +294,76 @@ create table suppliers (
     phone          text not null default '',
     email_id       text not null default '',
     contact_person text not null default '',
-    supplier_for   char(1) not null default 'B',       -- B book, J journal, M magazine, T both
-    magazine_type  char(1) not null default 'N'
+    supplier_for   char(1) not null default 'B',
+    magazine_type  char(1) not null default '-'
 );
 
--- entry_type: entry_types.entry_code ('JL' journal, 'MG' magazine).
 -- also created by the Journals area (lead dedupes at merge)
+-- How often a journal comes out (Periodicity / SerialNo); issue_interval is the time from one issue to the next.
+create table periodicities (
+    serial_no      serial primary key,
+    periodicity    text not null,
+    issue_interval interval not null
+);
+
+-- also created by the Journals area (lead dedupes at merge)
+-- Journal and magazine titles (JournalId / JournalName).
+create table journals (
+    journal_id   serial primary key,
+    journal_name text not null unique
+);
+
+-- also created by the Journals area (lead dedupes at merge)
+-- One subscription of a title for a department and a period (SerialNo; the received issues' SubRefNo).
+-- entry_code: JL journal, MG magazine. gen_or_tech: G general, T technical. ind_or_foreign (coverage): I Indian,
+-- F foreign. pay_mode: '-' not paid, C cheque, D demand draft. subscribed_on: date of subscription (DOS).
 create table subscriptions (
     serial_no       serial primary key,
     journal_id      integer not null references journals,
+    entry_code      varchar(4) not null references entry_types,
+    periodicity_id  integer not null references periodicities,
     department_id   integer references departments,
-    periodicity     integer references periodicities,
-    supplier_id     integer references suppliers,
+    supplier_id     integer,                             -- suppliers
     publisher_id    integer references publishers,
-    entry_type      varchar(4) not null default 'JL',
-    subscription_no text not null default '',
-    gen_or_tech     char(1) not null default 'G',
-    ind_or_foreign  char(1) not null default 'I',
     from_period     date not null,
     to_period       date not null,
     amount          numeric(10,2) not null default 0,
     currency        text not null default 'Rs',
-    cheque_no       text,
+    subscription_no text not null default '',
+    gen_or_tech     char(1) not null default 'G',
+    ind_or_foreign  char(1) not null default 'I',
+    pay_mode        char(1) not null default '-',
+    cheque_no       text,                                -- null when not paid
     cheque_date     date,
-    pay_mode        char(1) not null default 'C',
     in_favour_of    text not null default '',
     mailing_address text not null default '',
-    dos             date not null default current_date   -- date of subscription
+    subscribed_on   date not null default current_date
 );
 
--- Student projects; guide is the employee_code of the guide. abs_file / report_file: the extension of the
--- uploaded file (~/ProjectAbstracts/abstract_<id><ext>, ~/ProjectReports/PR<id><ext>), '' when none.
 -- also created by the Acquisition area (lead dedupes at merge)
+-- Student projects (the OPAC's project search reads them). project_guide: "EmployeeCode-EmployeeName" as the page sends it.
 create table projects (
-    project_id     serial primary key,
-    title          text not null,
-    course_id      integer not null references courses,
-    branch_id      integer references branches,
-    year           smallint not null,
-    team_size      smallint not null default 1,
-    project_guide  text not null default '',
-    student_names  text not null default '',
-    place          text not null default '',
-    abs_file       text not null default '',
-    report_file    text not null default ''
+    sl_no            serial primary key,
+    year             smallint not null,
+    course_id        integer not null references courses,
+    branch_id        integer references branches,
+    title            text not null,
+    project_guide    text not null default '',
+    team_size        smallint not null default 1,
+    student_names    text not null default '',
+    place_of_project text not null default ''
 );
 
--- also created by the Acquisition area (lead dedupes at merge)
+-- OPAC project details: abs_file / report_file are the extensions of the uploaded abstract and report
+-- (~/ProjectAbstracts/abstract_<sl_no><ext>, ~/ProjectReports/PR<sl_no><ext>), '' when none; the team's students.
+alter table projects add column abs_file text not null default '', add column report_file text not null default '';
+
 create table project_students (
     project_id integer not null references projects on delete cascade,
     student_id integer not null references students,
     primary key (project_id, student_id)
 );
+
 
 -- ---- Journals area ----
 

@@ -87,7 +87,7 @@ namespace NsCAPDAL
             {
                 return Db.Table("select j.journal_id as JournalId, j.journal_name as JournalName from journals j " +
                     "where j.journal_name ilike '%' || @p0 || '%' and exists (select 1 from subscriptions s where s.journal_id = j.journal_id " +
-                    "and (s.entry_type = @p1 or @p1 not in ('JL', 'MG')) and (s.ind_or_foreign = @p2 or @p2 not in ('I', 'F'))) order by j.journal_name",
+                    "and (s.entry_code = @p1 or @p1 not in ('JL', 'MG')) and (s.ind_or_foreign = @p2 or @p2 not in ('I', 'F'))) order by j.journal_name",
                     (searchWord ?? "").Trim(), searchBy ?? "", coverage.ToString());
             }
             catch (Exception)
@@ -102,15 +102,15 @@ namespace NsCAPDAL
             return Db.Table("select coalesce(p.periodicity, '') as Periodicity, coalesce(d.department_name, '') as DepartmentName, " +
                 "to_char(s.from_period, 'DD/MM/YYYY') as SubFrom, to_char(s.to_period, 'DD/MM/YYYY') as SubTo, s.amount as Amount, " +
                 "s.currency as Currency, coalesce(s.cheque_no, '') as ChequeNo from subscriptions s " +
-                "left join periodicities p on p.serial_no = s.periodicity left join departments d on d.department_id = s.department_id " +
-                "where s.journal_id = @p0 and (s.entry_type = @p1 or @p1 not in ('JL', 'MG')) and (s.ind_or_foreign = @p2 or @p2 not in ('I', 'F')) " +
+                "left join periodicities p on p.serial_no = s.periodicity_id left join departments d on d.department_id = s.department_id " +
+                "where s.journal_id = @p0 and (s.entry_code = @p1 or @p1 not in ('JL', 'MG')) and (s.ind_or_foreign = @p2 or @p2 not in ('I', 'F')) " +
                 "order by s.from_period desc", journalId, entryType ?? "", coverage.ToString());
         }
 
         // opac: projects by title, guide, course or branch.
         public DataTable ProjectSearch(string searchString)
         {
-            return Db.Table("select p.project_id as ProjectId, p.title as ProjectName, p.year as Batch, c.course_name as CourseName, " +
+            return Db.Table("select p.sl_no as ProjectId, p.title as ProjectName, p.year as Batch, c.course_name as CourseName, " +
                 "coalesce(br.branch_name, '') as Branch, coalesce(e.employee_name, p.project_guide) as EmployeeName, " +
                 "p.abs_file as AbsFile, p.report_file as ReportFile from projects p join courses c on c.course_id = p.course_id " +
                 "left join branches br on br.branch_id = p.branch_id left join employees e on e.employee_code = split_part(p.project_guide, '-', 1) " +
