@@ -19,7 +19,6 @@ namespace CAP.Tests
         }
 
         static string Html(JToken t) { return (string)t; }
-
         [Fact]
         public void OpacOpensATitleDownToItsAccessionNos()
         {
@@ -227,14 +226,13 @@ namespace CAP.Tests
         [Fact]
         public void StatusChangeRules()
         {
-            Site.Sql("update books set status = 'A' where acc_no = '810310'");
+            Site.Sql("update books set status = 'A' where acc_no = '810310'; update books set status = 'I' where acc_no = '810311'");
             var site = new Site();
             Assert.NotEqual("", (string)site.Call("Library_bookbinding", "UpdateStatus", "810310", "B", "M"));
             Assert.NotEqual("", (string)site.Call("Library_bookbinding", "UpdateStatus", "810310", "0", "A"));
             Assert.NotEqual("", (string)site.Call("Library_bookbinding", "UpdateStatus", "810310", "I", "A"));
-            Assert.NotEqual("", (string)site.Call("Library_bookbinding", "UpdateStatus", "1003", "B", "I"));
-            Assert.Equal("A", (string)Site.Scalar("select status::text from books where acc_no = '810310'"));
-            Assert.Equal("I", (string)Site.Scalar("select status::text from books where acc_no = '1003'"));
+            Assert.NotEqual("", (string)site.Call("Library_bookbinding", "UpdateStatus", "810311", "B", "I"));
+            Assert.Equal("AI", (string)Site.Scalar("select string_agg(status, '' order by acc_no) from books where acc_no in ('810310', '810311')"));
         }
     }
 }
