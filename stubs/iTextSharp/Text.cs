@@ -20,6 +20,7 @@ namespace iTextSharp.text
     public class Rectangle : Element, IElement
     {
         public const int NO_BORDER = 0;
+        public const int BOX = 15;
 
         public Rectangle(float urx, float ury)
         {
@@ -74,35 +75,63 @@ namespace iTextSharp.text
         public Font Font { get; private set; }
     }
 
+    // A vector image: filled bars (x offset, width) over the full height.
     public class Image : Rectangle
     {
-        public Image(float width, float height) : base(width, height)
+        public Image(float width, float height, float[] bars) : base(width, height)
         {
+            Bars = bars;
         }
+
+        internal float[] Bars { get; private set; }
     }
 
     public class Document
     {
+        internal readonly float Left, Right, Top, Bottom;
+        internal pdf.PdfWriter Writer;
+
         public Document(Rectangle pageSize, float marginLeft, float marginRight, float marginTop, float marginBottom)
         {
             PageSize = pageSize;
+            Left = marginLeft;
+            Right = marginRight;
+            Top = marginTop;
+            Bottom = marginBottom;
         }
 
         public Rectangle PageSize { get; private set; }
 
         public void Open()
         {
-            throw new NotImplementedException();
         }
 
+        // Only tables are laid out: row by row down the page, a row that does not fit starts a new page.
         public bool Add(IElement element)
         {
-            throw new NotImplementedException();
+            pdf.PdfPTable table = (pdf.PdfPTable)element;
+            float avail = PageSize.Width - Left - Right;
+            float width = avail * table.WidthPercentage / 100f;
+            float x = Left + (avail - width) / 2f;
+            foreach (pdf.PdfPTable.Row row in table.Layout(width))
+            {
+                if (Writer.Y - row.Height < Bottom && Writer.Y < PageSize.Height - Top)
+                {
+                    Writer.NewPage();
+                }
+                row.Draw(Writer.Content, x, Writer.Y);
+                Writer.Y -= row.Height;
+            }
+            return true;
         }
 
         public void Close()
         {
-            throw new NotImplementedException();
+            if (Writer != null)
+            {
+                Writer.Close();
+                Writer = null;
+            }
         }
     }
 }
