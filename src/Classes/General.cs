@@ -11,10 +11,10 @@ public class General
         get { throw new NotImplementedException(); }
     }
 
-    // Library_BarcodeGeneration
+    // Library_BarcodeGeneration: label heading, from appSettings "CollegeShortName".
     public static string CollegeShortName
     {
-        get { throw new NotImplementedException(); }
+        get { return System.Configuration.ConfigurationManager.AppSettings["CollegeShortName"] ?? "CAP"; }
     }
 
     // Client date dd/MM/yyyy -> yyyy-MM-dd for SQL; "" stays "", other text is passed on as it is.
@@ -63,12 +63,15 @@ public class General
 
     public static string ReportHead(string title)
     {
-        throw new NotImplementedException();
+        return "<center><span class='reportHeading1'>" + title + "</span></center>";
     }
 
+    // Print / Export buttons under a report in div#tblReport; a Close button when cancelScript is given.
     public static string AppendUtilityButtons(bool showExport, string cancelScript)
     {
-        throw new NotImplementedException();
+        return "<div class='utilityButtons'><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>" +
+            (showExport ? "<input type='button' value='Export to Excel' class='buttonStyle' onclick=\"ExportToExcel(this,'tblReport')\"/>" : "") +
+            (cancelScript != "" ? "<input type='button' value='Close' class='buttonStyle' onclick=\"" + cancelScript + "\"/>" : "") + "</div>";
     }
 
     // rptlibgeneral ("tblReport1")

@@ -128,7 +128,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
                 if (iRowCount > 0 || dt3.Rows.Count < 5)
                 {
                     int _row = Convert.ToInt16(Math.Round(iRowCount, 0)) + 1;
-                    int _iRemainingBlanks = (_row * 5) - dt3.Rows.Count;
+                    int _iRemainingBlanks = (5 - dt3.Rows.Count % 5) % 5;
                     DataRow drNew1 = null;
                     for (int i = 0; i < _iRemainingBlanks; i++)
                     {
@@ -141,7 +141,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
 
             iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, 11.33f, 11.33f, 13f, 13f);
             string sTempPhotoPath = Server.MapPath("..\\TempPhotos");
-            string strFile = sTempPhotoPath + "\\" + iFrom +"_"+ iTo  +"_"+ntimes+ "_" +General.ConvertUTCTimeToIndianTime().ToString("ddMMyyyyhhmmss") + ".pdf";
+            string strFile = sTempPhotoPath + "/" + iFrom +"_"+ iTo  +"_"+ntimes+ "_" +General.ConvertUTCTimeToIndianTime().ToString("ddMMyyyyhhmmss") + ".pdf";
             try
             {
 
@@ -293,7 +293,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
 
     public void downloadPdf(string fileName)
     {
-        Response.ContentType = "Application/.pdf";
+        Response.ContentType = "application/pdf";
         Response.AppendHeader("Content-Disposition", "attachment; filename=" + System.IO.Path.GetFileName(fileName));
         Response.TransmitFile(fileName);
         Response.Flush();

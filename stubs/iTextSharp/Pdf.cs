@@ -215,7 +215,7 @@ namespace iTextSharp.text.pdf
             }
         }
 
-        internal float Height(float width)
+        internal float HeightAt(float width)
         {
             if (FixedHeight > 0f)
             {
@@ -319,7 +319,7 @@ namespace iTextSharp.text.pdf
                 int span = Math.Min(cell.Colspan, widths.Length - col);
                 float x = widths.Take(col).Sum() * unit, w = widths.Skip(col).Take(span).Sum() * unit;
                 rows[rows.Count - 1].Cells.Add(Tuple.Create(cell, x, w));
-                rows[rows.Count - 1].Height = Math.Max(rows[rows.Count - 1].Height, cell.Height(w));
+                rows[rows.Count - 1].Height = Math.Max(rows[rows.Count - 1].Height, cell.HeightAt(w));
                 col += span;
             }
             return rows;
