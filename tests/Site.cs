@@ -70,6 +70,27 @@ namespace CAP.Tests
             return body;
         }
 
+        // Posts a page back with a file in its upload control, as a browser sends a form with a file (multipart).
+        public string PostFile(string path, Dictionary<string, string> fields, string fileField, string fileName, byte[] content)
+        {
+            string page = Get(path);
+            var form = new MultipartFormDataContent();
+            foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>"))
+            {
+                string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
+                form.Add(new StringContent(WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value)), name);
+            }
+            foreach (var field in fields)
+            {
+                form.Add(new StringContent(field.Value), FullName(page, field.Key));
+            }
+            form.Add(new ByteArrayContent(content), FullName(page, fileField), fileName);
+            var response = http.PostAsync(path, form).GetAwaiter().GetResult();
+            string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            Assert.True(response.IsSuccessStatusCode, path + ": " + (int)response.StatusCode + "\n" + body);
+            return body;
+        }
+
         static string FullName(string page, string name)
         {
             Match m = Regex.Match(page, "name=\"([^\"]*\\$" + Regex.Escape(name) + ")\"");
