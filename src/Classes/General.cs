@@ -14,10 +14,10 @@ public class General
         get { return System.Configuration.ConfigurationManager.AppSettings["CollegeCode"] ?? ""; }
     }
 
-    // Library_BarcodeGeneration
+    // Library_BarcodeGeneration: label heading, from appSettings "CollegeShortName".
     public static string CollegeShortName
     {
-        get { throw new NotImplementedException(); }
+        get { return System.Configuration.ConfigurationManager.AppSettings["CollegeShortName"] ?? "CAP"; }
     }
 
     // Client date dd/MM/yyyy -> yyyy-MM-dd for SQL; "" stays "", other text is passed on as it is.
