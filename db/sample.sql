@@ -205,6 +205,55 @@ end $$;
 
 -- ---- Acquisition area ----
 
+insert into suppliers (supplier_id, supplier_name, address, phone, email_id, contact_person, supplier_for, magazine_type) values
+    (1, 'Sri Venkateswara Book House', '4-1-432 Abids, Hyderabad', '040-24750011', 'svbh@example.com', 'K. Srinivas', 'B', '-'),
+    (2, 'Universal Book Sellers', '12 Sultan Bazar, Hyderabad', '040-24651234', 'ubs@example.com', 'M. Farooq', 'T', '-'),
+    (3, 'Informatics Journals Agency', '88 Jayanagar, Bengaluru', '080-26634455', 'ija@example.com', 'R. Prasad', 'J', '-'),
+    (4, 'Deccan Magazine Agency', '5 Nampally, Hyderabad', '040-23201122', 'dma@example.com', 'S. Rao', 'M', 'W');
+
+insert into budget_heads (head_id, head_name) values
+    (201, 'Main Library Books'), (202, 'Journals'), (203, 'E-Resources'), (204, 'Library Equipment');
+
+insert into purchase_orders (po_id, po_number, po_date, supplier_id) values
+    (1, 'LIB/PO/2024/01', '2024-06-10', 1),
+    (2, 'LIB/PO/2024/02', '2024-07-02', 2);
+
+insert into purchase_order_items (po_id, title_id, author_id, publisher_id, volume, req_qty, unit_rate) values
+    (1, 1, 1, 1, '', 5, 795.00),
+    (1, 2, 5, 2, '', 3, 899.00),
+    (2, 8, 16, 6, '', 4, 725.00),
+    (2, 6, 13, 5, '', 2, 790.00);
+
+insert into library_receipts (receipt_id, po_id, po_date, receipt_date, bill_no, amount, mis_charges) values
+    (1, 1, '2024-06-10', '2024-06-25', 'INV/2024/311', 3180, 50);
+
+insert into library_receipt_items (receipt_id, title_id, author_id, publisher_id, volume, rec_qty) values
+    (1, 1, 1, 1, '', 4);
+
+insert into library_equipment (equipment_id, equip_description, specification, supplier, supplier_no, dept_inventory_no,
+                               install_date, in_use, remarks) values
+    (1, 'Barcode scanner', 'Honeywell 1250g USB', 'Sri Sai Systems', 'SSS/2219', 'LIB/EQ/001', '2022-08-01', true, ''),
+    (2, 'OPAC terminal', 'Core i3, 8 GB, 21" monitor', 'Sri Sai Systems', 'SSS/2231', 'LIB/EQ/002', '2022-08-01', true, 'Near the entrance');
+
+insert into library_budget (serial_no, budget_date, amount, area_id, dept_type, coverage, remarks) values
+    (1, '2024-04-05', 150000, 1, 'D', '-', 'CSE department books'),
+    (2, '2024-04-05', 80000, 202, '-', 'I', 'Indian journals'),
+    (3, '2024-05-12', 60000, 201, '-', '-', '');
+
+insert into projects (sl_no, year, course_id, branch_id, title, project_guide, team_size, student_names, place_of_project) values
+    (1, 2024, 1, 1, 'Library Management with RFID', 'E1001-Dr. Venkat Rao', 3, 'Aarav Sharma, Priya Reddy, Sneha Patel', 'College campus'),
+    (2, 2023, 1, 2, 'Low Power FM Transmitter', 'E1002-Anitha Kumari', 2, 'Karthik Rao, Rahul Verma', 'ECIL, Hyderabad');
+
+do $$
+begin
+    perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), 4);
+    perform setval(pg_get_serial_sequence('purchase_orders', 'po_id'), 2);
+    perform setval(pg_get_serial_sequence('library_receipts', 'receipt_id'), 1);
+    perform setval(pg_get_serial_sequence('library_equipment', 'equipment_id'), 2);
+    perform setval(pg_get_serial_sequence('library_budget', 'serial_no'), 3);
+    perform setval(pg_get_serial_sequence('projects', 'sl_no'), 2);
+end $$;
+
 
 
 -- ---- Reports area ----

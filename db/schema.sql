@@ -291,6 +291,102 @@ create table fine_settings (
 
 -- ---- Acquisition area ----
 
+-- Suppliers of books, journals and magazines. supplier_for: B books, J journals, M magazines, T books and journals.
+-- magazine_type: a one-letter kind of magazine for 'M' suppliers, '-' otherwise.
+create table suppliers (
+    supplier_id    serial primary key,
+    supplier_name  text not null,
+    address        text not null default '',
+    phone          text not null default '',
+    email_id       text not null default '',
+    contact_person text not null default '',
+    supplier_for   char(1) not null default 'B',
+    magazine_type  char(1) not null default '-'
+);
+
+-- Student projects (the OPAC's project search reads them). project_guide: "EmployeeCode-EmployeeName" as the page sends it.
+create table projects (
+    sl_no            serial primary key,
+    year             smallint not null,
+    course_id        integer not null references courses,
+    branch_id        integer references branches,
+    title            text not null,
+    project_guide    text not null default '',
+    team_size        smallint not null default 1,
+    student_names    text not null default '',
+    place_of_project text not null default ''
+);
+
+-- Library purchase orders and the titles ordered on each.
+create table purchase_orders (
+    po_id       serial primary key,
+    po_number   text not null,
+    po_date     date not null,
+    supplier_id integer references suppliers
+);
+
+create table purchase_order_items (
+    po_id        integer not null references purchase_orders on delete cascade,
+    title_id     integer not null references titles,
+    author_id    integer references authors,
+    publisher_id integer references publishers,
+    volume       text not null default '',
+    req_qty      integer not null,
+    unit_rate    numeric(10,2) not null default 0,
+    primary key (po_id, title_id, volume)
+);
+
+-- Receipts of books against a purchase order: the bill, then the copies received per title.
+create table library_receipts (
+    receipt_id   serial primary key,
+    po_id        integer not null references purchase_orders,
+    po_date      date,
+    receipt_date date not null default current_date,
+    bill_no      text not null default '',
+    amount       integer not null default 0,
+    mis_charges  integer not null default 0
+);
+
+create table library_receipt_items (
+    receipt_id   integer not null references library_receipts on delete cascade,
+    title_id     integer not null references titles,
+    author_id    integer,
+    publisher_id integer,
+    volume       text not null default '',
+    rec_qty      integer not null
+);
+
+-- Library equipment (computers, scanners, RFID gates ...).
+create table library_equipment (
+    equipment_id      serial primary key,
+    equip_description text not null,
+    specification     text not null default '',
+    supplier          text not null default '',
+    supplier_no       text not null default '',
+    dept_inventory_no text not null default '',
+    install_date      date,
+    in_use            boolean not null default true,
+    remarks           text not null default ''
+);
+
+-- Budget areas besides the departments (department ids stay below 200); 202 and 203 have an Indian/foreign coverage.
+create table budget_heads (
+    head_id   smallint primary key check (head_id >= 200),
+    head_name text not null
+);
+
+-- Budget entries. area_id: a department id (< 200) or a budget_heads id. dept_type: D department library,
+-- M main library (departments only); coverage: I Indian, F foreign (heads 202, 203 only); '-' when it does not apply.
+create table library_budget (
+    serial_no   serial primary key,
+    budget_date date not null,
+    amount      numeric(12,2) not null,
+    area_id     integer not null,
+    dept_type   char(1) not null default '-',
+    coverage    char(1) not null default '-',
+    remarks     text not null default ''
+);
+
 
 
 -- ---- Reports area ----
