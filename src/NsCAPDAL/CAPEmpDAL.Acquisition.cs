@@ -73,9 +73,25 @@ namespace NsCAPDAL
         }
 
         // bookbank
+        // students: comma-separated ids of the members; the other students of the branch, semester and section are not members.
         public string SaveBookbankStudents(int branchId, int semesterId, int section, string students, bool allUnCheck)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Db.Execute("update students set book_bank = not @p3 and student_id = any(@p4) " +
+                           "where semester_id = @p1 and (@p0 = 0 or branch_id = @p0) and (@p2 = 0 or section_id = @p2)",
+                           branchId, semesterId, section, allUnCheck, Ids(students));
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return "Database error: " + ex.Message.Replace("'", "");
+            }
+        }
+
+        static int[] Ids(string list)
+        {
+            return Array.ConvertAll((list ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), int.Parse);
         }
 
         // projectdetails
