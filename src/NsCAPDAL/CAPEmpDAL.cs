@@ -56,9 +56,14 @@ namespace NsCAPDAL
         }
 
         // BooksSuppliers, librarysubjects ('J')
+        // 'A' all; 'B' and 'J' include the suppliers of both ('T').
         public DataTable GetBooksSuppliersList(char supplierFor)
         {
-            throw new NotImplementedException();
+            return Db.Table(
+                "select supplier_id as SupplierId, supplier_name as SupplierName, address as Address, phone as Phone, email_id as EmailId, " +
+                "contact_person as ContactPerson, supplier_for as SupplierFor, magazine_type as MagazineType from suppliers " +
+                "where @p0 = 'A' or supplier_for = @p0 or (supplier_for = 'T' and @p0 in ('B', 'J')) order by supplier_name",
+                supplierFor.ToString());
         }
 
         // LibrarySubjects, BookSearchUC, booktitles, backvolumes
