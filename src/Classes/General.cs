@@ -98,7 +98,7 @@ public class General
     // libbudget
     public DataTable GetLibBudgetArea()
     {
-        throw new NotImplementedException();
+        return new NsCAPDAL.CAPEmpDAL().GetLibraryBudgetAreas();
     }
 
     // libfinesreceipt

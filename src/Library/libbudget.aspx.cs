@@ -47,7 +47,7 @@ public partial class Library_libbudget : System.Web.UI.Page
         divNew.Style.Add("display", "block");        
         btnNew.Enabled = false;
         _serialNo = 0;
-        btnNew.Text = "New";
+        btnSave.Text = "Save";
         ScriptManager.RegisterStartupScript(this, this.GetType(), "Resize", "ResizeIFrame();", true);
     }
 
@@ -169,7 +169,7 @@ public partial class Library_libbudget : System.Web.UI.Page
                 }
             }
 
-            this.txtRemarks.Text = Server.HtmlDecode(gvr.Cells[4].Text);
+            this.txtRemarks.Text = Server.HtmlDecode(gvr.Cells[5].Text);
             btnSave.Text = "Update";
             divNew.Style.Add("display", "block");
             ScriptManager.RegisterStartupScript(this, this.GetType(), "Resize", "ResizeIFrame();", true);

@@ -192,21 +192,76 @@ namespace NsCAPDAL
         }
 
         // libbudget
+        // serialNo 0: new entry. date yyyy-MM-dd; a blank deptType / covType is stored as '-'. "" when saved.
         public string SaveLibraryBudget(int serialNo, float amount, string date, int area, char deptType, char covType, string remarks)
         {
-            throw new NotImplementedException();
+            DateTime d;
+            if (!DateTime.TryParseExact(date ?? "", "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out d))
+            {
+                return "Enter the date as dd/mm/yyyy";
+            }
+            if (area <= 0 || amount <= 0)
+            {
+                return "Enter the amount and the area";
+            }
+            try
+            {
+                object[] args = { serialNo, d, Math.Round((decimal)amount, 2), area, deptType == ' ' ? "-" : deptType.ToString(),
+                                  covType == ' ' ? "-" : covType.ToString(), (remarks ?? "").Trim() };
+                if (serialNo == 0)
+                {
+                    Db.Execute("insert into library_budget (budget_date, amount, area_id, dept_type, coverage, remarks) values (@p1, @p2, @p3, @p4, @p5, @p6)", args);
+                }
+                else if (Db.Execute("update library_budget set budget_date = @p1, amount = @p2, area_id = @p3, dept_type = @p4, coverage = @p5, " +
+                                    "remarks = @p6 where serial_no = @p0", args) == 0)
+                {
+                    return "Budget entry not found";
+                }
+                return "";
+            }
+            catch (Exception)
+            {
+                return "Sorry, database error";
+            }
+        }
+
+        // General.GetLibBudgetArea: a "-Select-" row, the departments (ids below 200), then the budget heads.
+        public DataTable GetLibraryBudgetAreas()
+        {
+            return Db.Table("select 0 as DepartmentId, '-Select-' as DepartmentName, 0 as k union all " +
+                            "select department_id, department_name, 1 from departments union all " +
+                            "select head_id, head_name, 2 from budget_heads order by k, DepartmentName");
         }
 
         // libbudget
+        // Entries dated fromDate to toDate (yyyy-MM-dd), oldest first.
         public DataTable GetLibraryBudget(string fromDate, string toDate)
         {
-            throw new NotImplementedException();
+            DateTime from, to;
+            if (!DateTime.TryParse(fromDate, out from) || !DateTime.TryParse(toDate, out to))
+            {
+                return new DataTable();
+            }
+            return Db.Table(
+                "select b.serial_no as SerialNo, to_char(b.budget_date, 'DD/MM/YYYY') as BudgetDate, b.amount as Amount, b.area_id as AreaId, " +
+                "coalesce(d.department_name, h.head_name, '') as AreaName, b.dept_type as DeptType, b.coverage as Coverage, b.remarks as Remarks " +
+                "from library_budget b left join departments d on b.area_id < 200 and d.department_id = b.area_id " +
+                "left join budget_heads h on h.head_id = b.area_id where b.budget_date between @p0 and @p1 " +
+                "order by b.budget_date, b.serial_no", from, to);
         }
 
         // libbudget
         public string DeleteLibraryBudget(int serialNo)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Db.Execute("delete from library_budget where serial_no = @p0", serialNo);
+                return "";
+            }
+            catch (Exception)
+            {
+                return "Sorry, database error";
+            }
         }
 
         // bookbank
@@ -234,31 +289,70 @@ namespace NsCAPDAL
         // projectdetails
         public DataTable GetProjectsList()
         {
-            throw new NotImplementedException();
+            return Db.Table("select p.sl_no as SlNo, p.year as Year, coalesce(b.branch_name, '') as BranchName, p.title as Title, " +
+                            "p.place_of_project as PlaceofProject from projects p left join branches b on b.branch_id = p.branch_id " +
+                            "order by p.year desc, p.title");
         }
 
         // projectdetails
         public DataTable GetProjectsList(int slNo)
         {
-            throw new NotImplementedException();
+            return Db.Table("select p.project_guide as ProjectGuide, p.team_size as TeamSize, p.student_names as StudentNames, " +
+                            "coalesce(b.branch_name, '') as BranchName, p.year as Year, p.title as Title, p.course_id as CourseId, " +
+                            "p.place_of_project as PlaceofProject from projects p left join branches b on b.branch_id = p.branch_id " +
+                            "where p.sl_no = @p0", slNo);
         }
 
         // projectdetails
+        // slNo 0: new project; branchId 0: none. "" when saved.
         public string InsertUpdateProject(int slNo, int teamSize, int courseId, int branchId, int year, string title, string projGuide, string studentNames, string place)
         {
-            throw new NotImplementedException();
+            if (string.IsNullOrWhiteSpace(title) || (projGuide ?? "").IndexOf('-') < 0)
+            {
+                return "Enter the title and select the guide";
+            }
+            try
+            {
+                object[] args = { slNo, year, courseId, branchId == 0 ? (object)null : branchId, title.Trim(), projGuide, teamSize, studentNames ?? "", place ?? "" };
+                if (slNo == 0)
+                {
+                    Db.Execute("insert into projects (year, course_id, branch_id, title, project_guide, team_size, student_names, place_of_project) " +
+                               "values (@p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8)", args);
+                }
+                else if (Db.Execute("update projects set year = @p1, course_id = @p2, branch_id = @p3, title = @p4, project_guide = @p5, team_size = @p6, " +
+                                    "student_names = @p7, place_of_project = @p8 where sl_no = @p0", args) == 0)
+                {
+                    return "Project not found";
+                }
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return "Database error: " + ex.Message.Replace("'", "");
+            }
         }
 
         // projectdetails
         public string DeleteProject(int slNo)
         {
-            throw new NotImplementedException();
+            try
+            {
+                Db.Execute("delete from projects where sl_no = @p0", slNo);
+                return "";
+            }
+            catch (Exception ex)
+            {
+                return "Database error: " + ex.Message.Replace("'", "");
+            }
         }
 
         // projectdetails
+        // Present staff of the branch's department; branchId 0: all present staff.
         public DataTable GetEmployeesByBranch(int branchId)
         {
-            throw new NotImplementedException();
+            return Db.Table("select e.employee_code as EmployeeCode, e.employee_name as EmployeeName from employees e " +
+                            "where e.emp_status = 'P' and (@p0 = 0 or e.department_id = (select department_id from branches where branch_id = @p0)) " +
+                            "order by e.employee_name", branchId);
         }
     }
 }
