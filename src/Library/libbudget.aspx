@@ -2,20 +2,22 @@
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" />
+<%-- Hidden by the stylesheet, not inline: Mono does not replace an inline display restored from view state. --%>
+<style type="text/css">#ctl00_CapPlaceHolder_divNew, #ctl00_CapPlaceHolder_trArea, #ctl00_CapPlaceHolder_trCoverage { display: none; }</style>
 <fieldset>
 <legend class="LegendLibrary">Library Budget</legend>
 <asp:UpdatePanel ID="updNew" runat="server">
 <ContentTemplate>
     <asp:Button ID="btnNew" runat="server" CssClass="buttonStyle" Text="New" OnClick="btnNew_Click" />
-    <div id="divNew" runat="server" style="display:none">
+    <div id="divNew" runat="server">
     <table cellpadding="2" cellspacing="2">
     <tr><td class="subMainHead">Date</td><td><input type="text" id="txtDate" runat="server" class="datePicker" maxlength="10" /></td></tr>
     <tr><td class="subMainHead">Amount</td><td><asp:TextBox ID="txtAmount" runat="server" MaxLength="12" /></td></tr>
     <tr><td class="subMainHead">Area</td><td><asp:DropDownList ID="ddlArea" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlArea_SelectedIndexChanged" /></td></tr>
-    <tr id="trArea" runat="server" style="display:none"><td class="subMainHead">Department Type</td><td>
+    <tr id="trArea" runat="server"><td class="subMainHead">Department Type</td><td>
         <asp:RadioButton ID="radDept" runat="server" GroupName="DeptType" Text="Department Library" Checked="true" />
         <asp:RadioButton ID="radMain" runat="server" GroupName="DeptType" Text="Main Library" /></td></tr>
-    <tr id="trCoverage" runat="server" style="display:none"><td class="subMainHead">Coverage</td><td>
+    <tr id="trCoverage" runat="server"><td class="subMainHead">Coverage</td><td>
         <asp:RadioButton ID="radInd" runat="server" GroupName="Coverage" Text="Indian" Checked="true" />
         <asp:RadioButton ID="radFor" runat="server" GroupName="Coverage" Text="Foreign" /></td></tr>
     <tr><td class="subMainHead">Remarks</td><td><asp:TextBox ID="txtRemarks" runat="server" MaxLength="200" Columns="40" /></td></tr>
