@@ -209,6 +209,54 @@ end $$;
 
 -- ---- Reports area ----
 
+-- also inserted by the Acquisition area (lead dedupes at merge)
+insert into suppliers (supplier_id, supplier_name, address, phone, email_id, contact_person, supplier_for, magazine_type) values
+    (1, 'Sri Venkateswara Book House', '4-1-432 Abids, Hyderabad', '040-24750011', 'svbh@example.com', 'K. Srinivas', 'B', '-'),
+    (2, 'Universal Book Sellers', '12 Sultan Bazar, Hyderabad', '040-24651234', 'ubs@example.com', 'M. Farooq', 'T', '-'),
+    (3, 'Informatics Journals Agency', '88 Jayanagar, Bengaluru', '080-26634455', 'ija@example.com', 'R. Prasad', 'J', '-'),
+    (4, 'Deccan Magazine Agency', '5 Nampally, Hyderabad', '040-23201122', 'dma@example.com', 'S. Rao', 'M', 'W');
+
+insert into purchase_orders (po_id, po_number, po_date, supplier_id) values
+    (1, 'LIB/PO/2024/01', '2024-06-10', 1),
+    (2, 'LIB/PO/2024/02', '2024-07-02', 2);
+
+insert into purchase_order_items (po_id, title_id, author_id, publisher_id, volume, req_qty, unit_rate) values
+    (1, 1, 1, 1, '', 5, 795.00),
+    (1, 2, 5, 2, '', 3, 899.00),
+    (2, 8, 16, 6, '', 4, 725.00),
+    (2, 6, 13, 5, '', 2, 790.00);
+
+insert into library_receipts (receipt_id, po_id, po_date, receipt_date, bill_no, amount, mis_charges) values
+    (1, 1, '2024-06-10', '2024-06-25', 'INV/2024/311', 3180, 50);
+
+insert into library_receipt_items (receipt_id, title_id, author_id, publisher_id, volume, rec_qty) values
+    (1, 1, 1, 1, '', 4);
+
+-- A donated copy (no bill, so its circulation record may be edited), a late return whose fine was paid on a receipt.
+insert into book_editions (edition_id, title_id, edition, bill_no, bill_date, cost, entry_date) values
+    (8101, 6, '43rd', '', null, null, current_date - 60);
+
+insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, status, category, department_id, course_id, accession_date) values
+    (8101, 'GF1', 'GF', 1, 8101, 'A', 'G', 3, 1, current_date - 60);
+
+insert into circulation (issue_id, book_id, student_id, category, issue_date, due_date, return_date, fine_amount, fine_paid) values
+    (8101, 8101, 4, 'G', current_date - 30, current_date - 16, current_date - 18, 0, 0),
+    (8102, 4, 2, 'G', current_date - 50, current_date - 36, current_date - 31, 10, 10);
+
+insert into fine_receipts (receipt_id, student_id, paid_date, paid_amount, remarks) values (8101, 2, current_date - 31, 10, '');
+insert into fine_receipt_items (receipt_id, issue_id, amount) values (8101, 8102, 10);
+
+do $$
+begin
+    perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), (select max(supplier_id) from suppliers));
+    perform setval(pg_get_serial_sequence('purchase_orders', 'po_id'), (select max(po_id) from purchase_orders));
+    perform setval(pg_get_serial_sequence('library_receipts', 'receipt_id'), (select max(receipt_id) from library_receipts));
+    perform setval(pg_get_serial_sequence('book_editions', 'edition_id'), (select max(edition_id) from book_editions));
+    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
+    perform setval(pg_get_serial_sequence('fine_receipts', 'receipt_id'), (select max(receipt_id) from fine_receipts));
+end $$;
+
 
 
 -- ---- Stock area ----

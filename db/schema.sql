@@ -295,6 +295,77 @@ create table fine_settings (
 
 -- ---- Reports area ----
 
+-- also created by the Acquisition area (lead dedupes at merge)
+create table suppliers (
+    supplier_id    serial primary key,
+    supplier_name  text not null,
+    address        text not null default '',
+    phone          text not null default '',
+    email_id       text not null default '',
+    contact_person text not null default '',
+    supplier_for   char(1) not null default 'B',
+    magazine_type  char(1) not null default '-'
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table purchase_orders (
+    po_id       serial primary key,
+    po_number   text not null,
+    po_date     date not null,
+    supplier_id integer references suppliers
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table purchase_order_items (
+    po_id        integer not null references purchase_orders on delete cascade,
+    title_id     integer not null references titles,
+    author_id    integer references authors,
+    publisher_id integer references publishers,
+    volume       text not null default '',
+    req_qty      integer not null,
+    unit_rate    numeric(10,2) not null default 0,
+    primary key (po_id, title_id, volume)
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table library_receipts (
+    receipt_id   serial primary key,
+    po_id        integer not null references purchase_orders,
+    po_date      date,
+    receipt_date date not null default current_date,
+    bill_no      text not null default '',
+    amount       integer not null default 0,
+    mis_charges  integer not null default 0
+);
+
+-- also created by the Acquisition area (lead dedupes at merge)
+create table library_receipt_items (
+    receipt_id   integer not null references library_receipts on delete cascade,
+    title_id     integer not null references titles,
+    author_id    integer,
+    publisher_id integer,
+    volume       text not null default '',
+    rec_qty      integer not null
+);
+
+-- also created by the Fines area (lead dedupes at merge)
+-- A fine receipt (receipt_id is its S.No) and the issues it settled, with the fine each was settled at.
+create table fine_receipts (
+    receipt_id  serial primary key,
+    student_id  integer not null references students,
+    paid_date   date not null,
+    paid_amount numeric(10,2) not null,
+    remarks     text not null default '',
+    received_by smallint references users
+);
+
+create table fine_receipt_items (
+    receipt_id integer not null references fine_receipts,
+    issue_id   integer not null references circulation,
+    amount     integer not null,
+    primary key (receipt_id, issue_id)
+);
+
 
 
 -- ---- Stock area ----

@@ -1,6 +1,9 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
 
 // Helpers shared by the pages: dates, numbers and the common report HTML.
 public class General
@@ -58,29 +61,42 @@ public class General
     // accessionhistory
     public static void GetStartAndEndNo_Grid(int pageNo, int rowsPerPage, ref int start, ref int end)
     {
-        throw new NotImplementedException();
+        start = (Math.Max(pageNo, 1) - 1) * rowsPerPage + 1;
+        end = start + rowsPerPage - 1;
     }
 
+    // Heading of a printable report (inside a cell of the report's table).
     public static string ReportHead(string title)
     {
-        throw new NotImplementedException();
+        return "<table width='100%' cellspacing='0'><tr><td align='center' class='reportHeading1'>CAP LIBRARY</td></tr>" +
+            "<tr><td align='center' class='reportHeading2'>" + title + "</td></tr></table>";
     }
 
+    // Print / Export / Cancel buttons under a report held in div#tblReport.
     public static string AppendUtilityButtons(bool showExport, string cancelScript)
     {
-        throw new NotImplementedException();
+        return "<center><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>&nbsp;" +
+            (showExport ? "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'tblReport')\"/>&nbsp;" : "") +
+            (cancelScript != "" ? "<input type='button' value='Cancel' class='buttonStyle' onclick=\"" + cancelScript + "\"/>" : "") + "</center>";
     }
 
     // rptlibgeneral ("tblReport1")
     public static string AppendUtilityButtons(string elementId)
     {
-        throw new NotImplementedException();
+        return "<center><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>&nbsp;" +
+            "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'" + elementId + "')\"/></center>";
     }
 
     // journalnew, libreports
+    // <select id='ddlAccessories'>: material that comes with a book or journal issue.
     public static string LibraryJournalAccessories()
     {
-        throw new NotImplementedException();
+        string html = "<select id='ddlAccessories'><option value=''>-Select-</option>";
+        foreach (string item in new[] { "CD", "DVD", "Floppy", "Cassette", "Map", "Booklet" })
+        {
+            html += "<option value='" + item + "'>" + item + "</option>";
+        }
+        return html + "</select>";
     }
 
     // BookSearch, Opac1: <select> HTML
@@ -104,18 +120,44 @@ public class General
     // libfinesreceipt
     public string AppendStudentPhoto(string rollNo)
     {
-        throw new NotImplementedException();
+        return "<img src='../images/imgna.gif' alt='" + HttpUtility.HtmlAttributeEncode(rollNo) + "' height='100' width='100'/>";
     }
 
-    // libfinesreceipt
+    static readonly byte[] PhotoKey = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("CAP library hidden values"));
+
+    // libfinesreceipt: AES, then base64 (no quotes, safe in an HTML attribute).
     public string EncryptPhoto(string text)
     {
-        throw new NotImplementedException();
+        using (Aes aes = Aes.Create())
+        {
+            aes.Key = PhotoKey;
+            byte[] data = Encoding.UTF8.GetBytes(text);
+            byte[] sealedData = aes.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
+            byte[] all = new byte[aes.IV.Length + sealedData.Length];
+            aes.IV.CopyTo(all, 0);
+            sealedData.CopyTo(all, aes.IV.Length);
+            return Convert.ToBase64String(all);
+        }
     }
 
-    // libfinesreceipt: inverse of EncryptPhoto
+    // libfinesreceipt: inverse of EncryptPhoto; "" for text it did not make.
     public string DecryptPhoto(string text)
     {
-        throw new NotImplementedException();
+        try
+        {
+            byte[] all = Convert.FromBase64String(text);
+            using (Aes aes = Aes.Create())
+            {
+                aes.Key = PhotoKey;
+                byte[] iv = new byte[16];
+                Array.Copy(all, iv, 16);
+                aes.IV = iv;
+                return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(all, 16, all.Length - 16));
+            }
+        }
+        catch (Exception)
+        {
+            return "";
+        }
     }
 }

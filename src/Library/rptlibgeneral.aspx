@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="rptlibgeneral.aspx.cs" Inherits="Library_rptlibgeneral" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" Inherits="Library_rptlibgeneral" %>
 
 <%@ Register src="../UserControls/courseBranchSemester.ascx" tagname="coursebranchsemester" tagprefix="uc1" %>
 
@@ -6,12 +6,12 @@
 
      <script language="javascript" type="text/javascript">
         function _onCancelClick() {
-            Library_rptlibgeneral.FillMembersDetails(document.getElementById('<%=spnType.ClientID %>').innerText, document.getElementById('ctl00_CapPlaceHolder_ddlStudentType').value, _checkParams, _showMembersDetails);
+            Library_rptlibgeneral.FillMembersDetails(document.getElementById('<%=ddlMemType.ClientID %>').value, document.getElementById('ctl00_CapPlaceHolder_ddlStudentType').value, _showMembersDetails);
             return false;
         }
 
         function _showMembersDetails(result){
-            document.getElementById("divTransDet").innerHTML = result.value;
+            document.getElementById('<%=divTransDet.ClientID %>').innerHTML = result.error || result.value;
         }
 
         function _editClick(RowId, BookId,accNo ,status,memType,memId){
@@ -26,10 +26,12 @@
 
             document.getElementById('<%=spnBookId.ClientID %>').innerText = BookId;
             document.getElementById('<%=ddlStatus.ClientID %>').value = status;
-            document.getElementById('spnRowId').innerText = RowId;
-            document.getElementById('spnMemType').innerText = memType;
-            document.getElementById('spnMemId').innerText = memId;
+            document.getElementById('<%=spnRowId.ClientID %>').innerText = RowId;
+            document.getElementById('<%=spnMemType.ClientID %>').innerText = memType;
+            document.getElementById('<%=spnMemId.ClientID %>').innerText = memId;
             
+            document.getElementById('<%=txtBookReg.ClientID %>').value = accNo;
+            document.getElementById('<%=txtAccountNo.ClientID %>').value = BookId;
             document.getElementById('<%=btnSave.ClientID %>').value = "Update"
         }
 
@@ -71,7 +73,7 @@
                 return false;
             }
 
-            Library_rptlibgeneral.UpdateBookTransaction(_checkResult, _completed);
+            Library_rptlibgeneral.UpdateBookTransaction(parseInt(document.getElementById('<%=spnRowId.ClientID %>').innerText, 10), document.getElementById('<%=txtBookReg.ClientID %>').value, document.getElementById('<%=ddlStatus.ClientID %>').value, function (result) { _checkResult(result); _completed(result); });
 
             function _checkResult(result) {
                 if (result.value == "") {
@@ -83,11 +85,35 @@
             function _completed(result) {
                 _onCancelClick(document.getElementById('<%=spnType.ClientID %>').innerText)
             }
+            return false;
         }
+
+        function _showGeneral() {
+            Library_rptlibgeneral.GeneralLibraryReport(function (res) { $('#divGeneral').html(res.error || res.value); $('#divaccnos').html(''); });
+        }
+
+        function _showByCourse() {
+            var ids = [], names = [];
+            $('#ddlCBSCourse option').each(function () { if (this.value != '0') { ids.push(parseInt(this.value, 10)); names.push($(this).text()); } });
+            ids.push(0); names.push('No course');
+            Library_rptlibgeneral.GeneralLibraryReportByCourse(parseInt($('#ddlCBSCourse').val(), 10) || 0, ids, names, function (res) { $('#divGeneral').html(res.error || res.value); $('#divaccnos').html(''); });
+        }
+
+        function showMissingDepartmentAccnos(type, deptId) {
+            Library_rptlibgeneral.FillMissingDepartmentAccnos(type, deptId, function (res) { $('#divaccnos').html(res.error || res.value || '<span class="style24">No data found</span>'); });
+        }
+
+        $(function () { _onCancelClick(); });
     </script>
     <span id="spnBookId" runat="server" style='display:none'></span>
 
+    <fieldset style="width:800px"><legend class="LegendLibrary">Library general report</legend>
     <uc1:coursebranchsemester ID="CourseBranchSemester1" runat="server" />
+    <input type="button" class="buttonStyle" value="General report" onclick="_showGeneral()" />
+    <input type="button" class="buttonStyle" value="Department-wise by course" onclick="_showByCourse()" />
+    </fieldset>
+    <div id="divGeneral"></div>
+    <div id="divaccnos"></div>
 
     <div id="divAdd" runat="server">
         <table width="75%" cellpadding="2" cellspacing="2">
@@ -133,7 +159,7 @@
                             <td class="styleInstruction">Book reg.accno</td>
                             <td class="styleInstruction">
                                 <asp:TextBox ID="txtBookReg" runat="server" Width="100px" 
-                                    class="textbox_mandetory" MaxLength="15" />                                
+                                    class="textbox_mandetory" MaxLength="15" onchange="_isBookAvailable(this.value)" />                                
                             </td>
                             <td class="styleInstruction">Acc.No</td>
                             <td class="styleInstruction">
@@ -144,7 +170,7 @@
                         <tr align="right">
                             <td colspan="6">
                                 <asp:Button ID="btnSave" runat="server" Text="Save" 
-                                    OnClientClick="return _onUpdateClick();" Visible="False" />
+                                    OnClientClick="return _onUpdateClick();" />
                                 <input id="btnCancel" type="button" value="Clear" 
                                     onclick="return _onCancelClick();" />
                             </td>

@@ -234,4 +234,67 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
         }
         return sbData.ToString();
     }
+
+    //Methods of the circulation form: records of a member type, checks on a book, update of one record
+    [Ajax.AjaxMethod()]
+    public string FillMembersDetails(string memType, string studentType)
+    {
+        StringBuilder sbData = new StringBuilder();
+        objEmp = new CAPEmpDAL();
+        DataTable dt = objEmp.GetMembersCirculation(memType == "E" ? 'E' : 'S');
+        if (dt != null)
+        {
+            sbData.Append("<table width='95%' cellspacing='0' cellpadding='2'>");
+            sbData.Append("<tr class='reportHeading2'><td align='center' colspan='10'>BOOK TRANSACTION DETAILS</td></tr>");
+            sbData.Append("<tr class='reportHeading2WithBackground'><td>Sl.No</td><td>Admn.No</td><td>Name of the member</td><td>Member type</td>");
+            sbData.Append("<td>Reg.Accno</td><td>Acc.No</td><td>Book Title</td><td>Returned date</td><td>Status</td><td>Edit</td></tr>");
+            int s = 1;
+            foreach (DataRow dr in dt.Rows)
+            {
+                string status = dr["Status"].ToString();
+                sbData.Append("<tr>");
+                sbData.Append("<td class='cellBorder'>" + s + "</td>");
+                sbData.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["MemberId"].ToString()) + "</td>");
+                sbData.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["MemberName"].ToString()) + "</td>");
+                sbData.Append("<td class='cellBorder'>" + (memType == "E" ? "Staff" : "Student") + "</td>");
+                sbData.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["AccNo"].ToString()) + "</td>");
+                sbData.Append("<td class='cellBorder'>" + dr["BookId"].ToString() + "</td>");
+                sbData.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td>");
+                sbData.Append("<td class='cellBorder'>" + dr["ReturnDate"].ToString() + "&nbsp;</td>");
+                sbData.Append("<td class='cellBorder'>" + (status == "I" ? "Issued" : status == "T" ? "Clearance/Tc" : "Receipt") + "</td>");
+                sbData.Append("<td class='cellBorder'><span class='spanLink' onclick=\"_editClick(" + dr["RowId"].ToString() + "," + dr["BookId"].ToString() + ",'" +
+                    HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["AccNo"].ToString())) + "','" + status + "','" + (memType == "E" ? "E" : "S") + "','" +
+                    HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["MemberId"].ToString())) + "')\">Edit</span></td>");
+                sbData.Append("</tr>");
+                s++;
+            }
+            sbData.Append("</table>");
+        }
+        else
+        {
+            sbData.Append("<span class='style24'>Sorry, database error !</span>");
+        }
+        return sbData.ToString();
+    }
+
+    [Ajax.AjaxMethod()]
+    public string CheckBookId(string accNo)
+    {
+        objEmp = new CAPEmpDAL();
+        return objEmp.CheckBookPurchase(accNo);
+    }
+
+    [Ajax.AjaxMethod()]
+    public string IsBookAvailable(string accNo)
+    {
+        objEmp = new CAPEmpDAL();
+        return objEmp.IsBookIssued(accNo);
+    }
+
+    [Ajax.AjaxMethod()]
+    public string UpdateBookTransaction(int rowId, string accNo, string status)
+    {
+        objEmp = new CAPEmpDAL();
+        return objEmp.UpdateBookTransaction(rowId, accNo, Char.Parse(status));
+    }
 }

@@ -147,7 +147,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     {
                         if (studRows > 0)
                         {
-                            html.Append("<tr class='reportHeading2WithBackground' colspan='8'>STUDENTS ISSUES</td></tr>");
+                            html.Append("<tr class='reportHeading2WithBackground'><td colspan='9' align='left'>STUDENTS ISSUES</td></tr>");
                             html.Append("<tr class='reportHeading2WithBackground'><td>Sl.No</td><td align='left'>Roll.No</td>");
                             html.Append("<td align='left'>Student Name</td><td align='left'>Course/Semester/Branch</td>");
                             html.Append("<td align='left'>Acc.No</td><td align='left'>Title</td><td align='left'>Issue Date</td>");
@@ -250,6 +250,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                                 sno++;
                             }
                         }                        
+                        sno = 1;
                         if (ReportFor == 'A' || ReportFor == 'E')
                         {
                             drRes = dtEmp.Select("issuedby=" + drUser["employeeid"].ToString());
@@ -314,7 +315,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     {
                         if (studRows > 0)
                         {
-                            html.Append("<tr class='reportHeading2WithBackground' colspan='7'>STUDENTS RETURNS</td></tr>");
+                            html.Append("<tr class='reportHeading2WithBackground'><td colspan='7' align='left'>STUDENTS RETURNS</td></tr>");
                             html.Append("<tr class='reportHeading2WithBackground'><td>Sl.No</td><td align='left'>Roll.No</td>");
                             html.Append("<td align='left' >Student Name</td><td align='left'>Course/Semester/Branch</td>");
                             html.Append("<td align='left' >Acc.No</td><td  align='left'>Title</td><td align='left'>Return Date</td></tr>");
@@ -669,7 +670,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     DataRow[] drRes = dt.Select("prefix='" + dr["prefix"].ToString() + "' and intaccno=" + fromAccno);
                     if (drRes.Length == 0)
                     {
-                        sbMissing.Append(fromAccno + ", ");
+                        sbMissing.Append(dr["prefix"].ToString() + fromAccno + ", ");
                         missingAccFound = true;
                     }
                 }
