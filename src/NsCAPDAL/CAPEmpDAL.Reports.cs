@@ -438,7 +438,7 @@ namespace NsCAPDAL
                 Db.Execute(
                     "update books set status = 'A' where status = 'I' and book_id = (select book_id from circulation where issue_id = @p0); " +
                     "update circulation set book_id = b.book_id, return_date = case when @p2 = 'I' then null else coalesce(return_date, current_date) end, " +
-                    "remarks = case when @p2 = 'T' then 'Clearance/TC' when remarks = 'Clearance/TC' then '' else remarks end " +
+                    "remarks = case when @p2 = 'T' then 'Clearance/TC' when circulation.remarks = 'Clearance/TC' then '' else circulation.remarks end " +
                     "from books b where issue_id = @p0 and b.acc_no = @p1; " +
                     "update books set status = case when @p2 = 'I' then 'I' else 'A' end where acc_no = @p1 and status in ('A', 'I') " +
                     "and exists (select 1 from circulation where issue_id = @p0 and book_id = books.book_id)",
