@@ -51,15 +51,15 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
         public void BooksOutShowOverdueOnlyWhenAsked()
         {
             Site.Sql("insert into circulation (issue_id, book_id, student_id, issue_date, due_date) values " +
-                     "(81064, 81062, 81062, current_date - 30, current_date - 1) on conflict do nothing");
+                     "(81064, 81062, 81062, current_date - 30, current_date - 1), (81065, 81064, 81061, current_date, current_date) on conflict do nothing");
             var site = new Site();
             string all = Text(site.Call(L, "ShowIssuedBooks", false, "S"));
             Assert.Contains("R8106B", all);
-            Assert.Contains("21CS001", all);
+            Assert.Contains("R8106A", all);
             string overdue = Text(site.Call(L, "ShowIssuedBooks", true, "S"));
             Assert.Contains("R8106B", overdue);
-            Assert.DoesNotContain("21CS001", overdue);
-            Site.Sql("delete from circulation where issue_id = 81064");
+            Assert.DoesNotContain("R8106A", overdue);
+            Site.Sql("delete from circulation where issue_id in (81064, 81065)");
         }
 
         [Fact]
