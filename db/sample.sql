@@ -204,7 +204,6 @@ begin
 end $$;
 
 
-
 -- ---- Fines area ----
 
 -- A retired teacher with a past issue (the staff picker's former staff).
@@ -239,7 +238,6 @@ end $$;
 
 
 -- ---- Journals area ----
-
 
 
 -- ---- Acquisition area ----
@@ -294,7 +292,6 @@ begin
 end $$;
 
 
-
 -- ---- Catalogue area ----
 
 -- also inserted by the Journals area (lead dedupes at merge)
@@ -339,6 +336,31 @@ insert into project_students (project_id, student_id) values (1, 1), (1, 2), (1,
 
 -- ---- Reports area ----
 
+
+-- A donated copy (no bill, so its circulation record may be edited), a late return whose fine was paid on a receipt.
+insert into book_editions (edition_id, title_id, edition, bill_no, bill_date, cost, entry_date) values
+    (8601, 6, '43rd', '', null, null, current_date - 60);
+
+insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, status, category, department_id, course_id, accession_date) values
+    (8601, 'GF1', 'GF', 1, 8601, 'A', 'G', 3, 1, current_date - 60);
+
+insert into circulation (issue_id, book_id, student_id, category, issue_date, due_date, return_date, fine_amount, fine_paid) values
+    (8601, 8601, 4, 'G', current_date - 30, current_date - 16, current_date - 18, 0, 0),
+    (8602, 4, 2, 'G', current_date - 50, current_date - 36, current_date - 31, 10, 10);
+
+insert into fine_receipts (receipt_id, student_id, paid_date, paid_amount, remarks) values (8601, 2, current_date - 31, 10, '');
+insert into fine_receipt_items (receipt_id, issue_id, amount) values (8601, 8602, 10);
+
+do $$
+begin
+    perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), (select max(supplier_id) from suppliers));
+    perform setval(pg_get_serial_sequence('purchase_orders', 'po_id'), (select max(po_id) from purchase_orders));
+    perform setval(pg_get_serial_sequence('library_receipts', 'receipt_id'), (select max(receipt_id) from library_receipts));
+    perform setval(pg_get_serial_sequence('book_editions', 'edition_id'), (select max(edition_id) from book_editions));
+    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
+    perform setval(pg_get_serial_sequence('fine_receipts', 'receipt_id'), (select max(receipt_id) from fine_receipts));
+end $$;
 
 
 -- ---- Stock area ----

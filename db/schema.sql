@@ -292,7 +292,6 @@ create function library_fine(p_due date, p_on date, p_category char) returns int
 $$;
 
 
-
 -- ---- Fines area ----
 
 -- A fine receipt (receipt_id is its S.No) and the issues it settled, with the fine each was settled at.
@@ -314,7 +313,6 @@ create table fine_receipt_items (
 
 
 -- ---- Journals area ----
-
 
 
 -- ---- Acquisition area ----
@@ -416,7 +414,6 @@ create table library_budget (
 );
 
 
-
 -- ---- Catalogue area ----
 
 
@@ -475,7 +472,6 @@ create table project_students (
 
 
 -- ---- Reports area ----
-
 
 
 -- ---- Stock area ----

@@ -83,13 +83,20 @@ public class General
     // rptlibgeneral ("tblReport1")
     public static string AppendUtilityButtons(string elementId)
     {
-        throw new NotImplementedException();
+        return "<center><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>&nbsp;" +
+            "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'" + elementId + "')\"/></center>";
     }
 
     // journalnew, libreports
+    // <select id='ddlAccessories'>: material that comes with a book or journal issue.
     public static string LibraryJournalAccessories()
     {
-        throw new NotImplementedException();
+        string html = "<select id='ddlAccessories'><option value=''>-Select-</option>";
+        foreach (string item in new[] { "CD", "DVD", "Floppy", "Cassette", "Map", "Booklet" })
+        {
+            html += "<option value='" + item + "'>" + item + "</option>";
+        }
+        return html + "</select>";
     }
 
     // BookSearch, Opac1: <select> HTML
