@@ -201,6 +201,61 @@ end $$;
 
 -- ---- Journals area ----
 
+-- also inserted by the Acquisition area (lead dedupes at merge)
+insert into suppliers (supplier_id, supplier_name, address, phone, email_id, contact_person, supplier_for) values
+    (1, 'Sri Sai Book Distributors', '4-1-23 Abids, Hyderabad', '04024751234', 'srisai@example.com', 'K. Srinivas', 'T'),
+    (2, 'Universal Book House', '12 Sultan Bazar, Hyderabad', '04024657890', 'ubh@example.com', 'M. Prakash', 'B');
+
+insert into entry_types (entry_code, entry_description, entry_for) values
+    ('JL', 'Journals', 'J'),
+    ('MG', 'Magazines', 'J');
+
+insert into periodicities (serial_no, periodicity, issue_interval) values
+    (1, 'Weekly', '7 days'), (2, 'Fortnightly', '14 days'), (3, 'Monthly', '1 month'), (4, 'Bi-monthly', '2 months'),
+    (5, 'Quarterly', '3 months'), (6, 'Half-yearly', '6 months'), (7, 'Yearly', '1 year');
+
+insert into journals (journal_id, journal_name) values
+    (1, 'IEEE Transactions on Computers'), (2, 'Communications of the ACM'), (3, 'IEEE Spectrum'),
+    (4, 'Journal of Mechanical Design'), (5, 'Electronics For You');
+
+-- Dates relative to today: subscriptions 1 and 4 run this calendar year, 2 ends within 30 days, 5 has ended.
+insert into subscriptions (serial_no, journal_id, entry_code, periodicity_id, department_id, supplier_id, publisher_id,
+                           from_period, to_period, amount, currency, subscription_no, gen_or_tech, ind_or_foreign,
+                           pay_mode, cheque_no, cheque_date, in_favour_of, mailing_address, subscribed_on) values
+    (1, 1, 'JL', 3, 1, 1, null, date_trunc('year', current_date), date_trunc('year', current_date) + interval '1 year - 1 day',
+     12000, 'Rs', 'TC-44113', 'T', 'F', 'D', '556677', date_trunc('year', current_date) - interval '20 days',
+     'IEEE Computer Society', 'IEEE Service Center, 445 Hoes Lane, Piscataway NJ 08854, USA', date_trunc('year', current_date) - interval '20 days'),
+    (2, 3, 'JL', 3, 2, 1, null, current_date - 345, current_date + 20, 8500, 'Rs', 'SP-2231', 'T', 'F', 'C', '104512',
+     current_date - 360, 'IEEE', 'IEEE Service Center, 445 Hoes Lane, Piscataway NJ 08854, USA', current_date - 360),
+    (3, 5, 'MG', 3, 2, 1, null, current_date - 200, current_date + 165, 1200, 'Rs', 'EFY-7781', 'G', 'I', 'C', '104588',
+     current_date - 210, 'EFY Enterprises Pvt Ltd', 'D-87/1 Okhla Industrial Area Phase 1, New Delhi 110020', current_date - 210),
+    (4, 4, 'JL', 5, 3, 1, null, date_trunc('year', current_date), date_trunc('year', current_date) + interval '1 year - 1 day',
+     15000, 'Rs', 'MD-0915', 'T', 'F', '-', null, null, '', 'ASME, Two Park Avenue, New York NY 10016, USA',
+     date_trunc('year', current_date) - interval '10 days'),
+    (5, 2, 'JL', 3, 1, 1, null, date_trunc('year', current_date) - interval '1 year', date_trunc('year', current_date) - interval '1 day',
+     9000, 'Rs', 'CACM-301', 'T', 'F', 'D', '445566', date_trunc('year', current_date) - interval '1 year 15 days',
+     'ACM', 'ACM, 1601 Broadway, New York NY 10019, USA', date_trunc('year', current_date) - interval '1 year 15 days');
+
+insert into journal_issues (issue_id, subscription_id, journal_id, department_id, entry_code, coverage, publisher_id,
+                            supplier_id, periodicity_id, journal_date, volume, serial_no, received_by, received_date, cost, currency) values
+    (1, 1, 1, 1, 'JL', 'F', null, 1, 3, date_trunc('year', current_date), '73', '1', 'Librarian', date_trunc('year', current_date) + interval '12 days', 1000, 'Rs'),
+    (2, 5, 2, 1, 'JL', 'F', null, 1, 3, date_trunc('year', current_date) - interval '1 year', '66', '1', 'Librarian', date_trunc('year', current_date) - interval '1 year' + interval '9 days', 750, 'Rs'),
+    (3, 5, 2, 1, 'JL', 'F', null, 1, 3, date_trunc('year', current_date) - interval '11 months', '66', '2', 'Librarian', date_trunc('year', current_date) - interval '11 months' + interval '9 days', 750, 'Rs');
+
+insert into back_volumes (serial_no, volume_no, journal_id, subject_id, acc_no, from_period, to_period, issue_from, issue_to, coverage, volume_type) values
+    (1, 'Vol 72', 1, 1, 'BV001', '2023-01-01', '2023-12-31', 1, 12, 'F', 'B'),
+    (2, 'Vol 145', 4, 3, 'BV002', '2023-01-01', '2023-12-31', 1, 4, 'F', 'B');
+
+do $$
+begin
+    perform setval(pg_get_serial_sequence('suppliers', 'supplier_id'), (select max(supplier_id) from suppliers));
+    perform setval(pg_get_serial_sequence('periodicities', 'serial_no'), (select max(serial_no) from periodicities));
+    perform setval(pg_get_serial_sequence('journals', 'journal_id'), (select max(journal_id) from journals));
+    perform setval(pg_get_serial_sequence('subscriptions', 'serial_no'), (select max(serial_no) from subscriptions));
+    perform setval(pg_get_serial_sequence('journal_issues', 'issue_id'), (select max(issue_id) from journal_issues));
+    perform setval(pg_get_serial_sequence('back_volumes', 'serial_no'), (select max(serial_no) from back_volumes));
+end $$;
+
 
 
 -- ---- Acquisition area ----

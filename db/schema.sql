@@ -287,6 +287,96 @@ create table fine_settings (
 
 -- ---- Journals area ----
 
+-- also created by the Acquisition area (lead dedupes at merge)
+-- Suppliers of books and journals. supplier_for: B books, J journals, M magazines, T both.
+create table suppliers (
+    supplier_id    serial primary key,
+    supplier_name  text not null,
+    address        text not null default '',
+    phone          text not null default '',
+    email_id       text not null default '',
+    contact_person text not null default '',
+    supplier_for   char(1) not null default 'B',
+    magazine_type  char(1) not null default '-'
+);
+
+-- How often a journal comes out (Periodicity / SerialNo); issue_interval is the time from one issue to the next.
+create table periodicities (
+    serial_no      serial primary key,
+    periodicity    text not null,
+    issue_interval interval not null
+);
+
+-- Journal and magazine titles (JournalId / JournalName).
+create table journals (
+    journal_id   serial primary key,
+    journal_name text not null unique
+);
+
+-- One subscription of a title for a department and a period (SerialNo; the received issues' SubRefNo).
+-- entry_code: JL journal, MG magazine. gen_or_tech: G general, T technical. ind_or_foreign (coverage): I Indian,
+-- F foreign. pay_mode: '-' not paid, C cheque, D demand draft. subscribed_on: date of subscription (DOS).
+create table subscriptions (
+    serial_no       serial primary key,
+    journal_id      integer not null references journals,
+    entry_code      varchar(4) not null references entry_types,
+    periodicity_id  integer not null references periodicities,
+    department_id   integer references departments,
+    supplier_id     integer,                             -- suppliers
+    publisher_id    integer references publishers,
+    from_period     date not null,
+    to_period       date not null,
+    amount          numeric(10,2) not null default 0,
+    currency        text not null default 'Rs',
+    subscription_no text not null default '',
+    gen_or_tech     char(1) not null default 'G',
+    ind_or_foreign  char(1) not null default 'I',
+    pay_mode        char(1) not null default '-',
+    cheque_no       text,                                -- null when not paid
+    cheque_date     date,
+    in_favour_of    text not null default '',
+    mailing_address text not null default '',
+    subscribed_on   date not null default current_date
+);
+
+-- Issues received against a subscription. journal_date: the date the issue bears; serial_no: its number as printed.
+create table journal_issues (
+    issue_id          serial primary key,
+    subscription_id   integer not null references subscriptions,
+    journal_id        integer not null references journals,
+    department_id     integer references departments,
+    entry_code        varchar(4) not null,
+    coverage          char(1) not null default 'I',
+    no_of_copies      smallint not null default 1,
+    publisher_id      integer,
+    supplier_id       integer,
+    periodicity_id    integer references periodicities,
+    journal_date      date not null,
+    volume            text not null default '',
+    serial_no         text not null default '',
+    received_by       text not null default '',
+    received_date     date,
+    cost              numeric(10,2) not null default 0,
+    currency          text not null default 'Rs',
+    accessories       text not null default '',
+    no_of_accessories smallint not null default 0
+);
+
+-- Bound or loose back volumes of a journal. coverage: I Indian, F foreign. volume_type: B bound, L loose.
+create table back_volumes (
+    serial_no   serial primary key,
+    volume_no   text not null,
+    journal_id  integer not null references journals,
+    subject_id  integer references subjects,
+    acc_no      text not null default '',
+    from_period date,
+    to_period   date,
+    issue_from  integer not null default 0,
+    issue_to    integer not null default 0,
+    coverage    char(1) not null default 'I',
+    volume_type char(1) not null default 'B'
+);
+
 
 
 -- ---- Acquisition area ----
