@@ -81,7 +81,7 @@ public class Library_backvolumesreport : System.Web.UI.Page
             sb.Append("</td></tr>");
             sb.Append("</table>");
             sb.Append("</div><br/>");
-            if (i > 0)
+            if (i > 1)
             {
                 sb.Append(General.AppendUtilityButtons(true, "$('#divReport').html('');ResizeIFrame();"));
             }

@@ -52,7 +52,7 @@ public class General
     // rptmissingjournals, subscriptionreport
     public static string IndianDateFormat(DateTime date)
     {
-        throw new NotImplementedException();
+        return date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
     }
 
     // accessionhistory
@@ -63,12 +63,22 @@ public class General
 
     public static string ReportHead(string title)
     {
-        throw new NotImplementedException();
+        return "<div class='MainHead' align='center'>LIBRARY</div><div class='reportHeading2' align='center'>" + title + "</div>";
     }
 
+    // Print, Excel export of the report (id tblReport) and, with a script, Close.
     public static string AppendUtilityButtons(bool showExport, string cancelScript)
     {
-        throw new NotImplementedException();
+        string html = "<div align='center'><input type='button' class='buttonStyle' value='Print' onclick=\"window.print()\"/> ";
+        if (showExport)
+        {
+            html += "<input type='button' class='buttonStyle' value='Export' onclick=\"ExportToExcel(this,'tblReport')\"/> ";
+        }
+        if (cancelScript != "")
+        {
+            html += "<input type='button' class='buttonStyle' value='Close' onclick=\"" + cancelScript + "\"/>";
+        }
+        return html + "</div>";
     }
 
     // rptlibgeneral ("tblReport1")
@@ -78,9 +88,11 @@ public class General
     }
 
     // journalnew, libreports
+    // The accessory chooser (select ddlAccessories; value "" = none).
     public static string LibraryJournalAccessories()
     {
-        throw new NotImplementedException();
+        return "<select id='ddlAccessories'><option value=''>-None-</option><option>CD</option><option>DVD</option>" +
+            "<option>Booklet</option><option>Map</option><option>Poster</option></select>";
     }
 
     // BookSearch, Opac1: <select> HTML

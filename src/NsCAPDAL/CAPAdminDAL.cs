@@ -19,7 +19,8 @@ namespace NsCAPDAL
         // many pages, as GetDepartments(0)
         public DataTable GetDepartments(int departmentId)
         {
-            throw new NotImplementedException();
+            return Db.Table("select department_id as DepartmentId, department_name as DepartmentName " +
+                "from departments where @p0 = 0 or department_id = @p0 order by department_name", departmentId);
         }
 
         // projectdetails, listreport

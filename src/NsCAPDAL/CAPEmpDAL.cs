@@ -58,19 +58,21 @@ namespace NsCAPDAL
         // BooksSuppliers, librarysubjects ('J')
         public DataTable GetBooksSuppliersList(char supplierFor)
         {
-            throw new NotImplementedException();
+            return Db.Table("select supplier_id as SupplierId, supplier_name as SupplierName, address as Address, phone as Phone, " +
+                "email_id as EmailId, contact_person as ContactPerson, supplier_for as SupplierFor, magazine_type as MagazineType " +
+                "from suppliers where supplier_for in (@p0, 'T') order by supplier_name", supplierFor.ToString());
         }
 
         // LibrarySubjects, BookSearchUC, booktitles, backvolumes
         public DataTable GetLibrarySubjects()
         {
-            throw new NotImplementedException();
+            return Db.Table("select subject_id as SubjectId, subject_name as SubjectName, call_no as CallNo from subjects order by subject_name");
         }
 
         // BookSearchUC, librarysubjects
         public DataTable SearchBookPublisher()
         {
-            throw new NotImplementedException();
+            return Db.Table("select publisher_id as PublisherId, publisher_name as PublisherName from publishers order by publisher_name");
         }
     }
 }
