@@ -129,7 +129,7 @@ namespace NsCAPDAL
             }
         }
 
-        // journalnew: the running subscription of a title for a department and periodicity
+        // journalnew: subscriptions of a title for a department and periodicity, the running one (else the latest) first
         public DataTable GetSubscriptions(int departmentId, int periodicity, int titleId)
         {
             try
@@ -138,7 +138,7 @@ namespace NsCAPDAL
                     "coalesce(s.publisher_id, 0) as PublisherId, s.ind_or_foreign as IndOrForeign, coalesce(s.supplier_id, 0) as SupplierId, " +
                     "s.entry_code as Entrycode, s.serial_no as SerialNo" + SubscriptionJoins +
                     "where s.department_id = @p0 and s.periodicity_id = @p1 and s.journal_id = @p2 " +
-                    "and current_date between s.from_period and s.to_period order by s.from_period desc", departmentId, periodicity, titleId);
+                    "order by current_date between s.from_period and s.to_period desc, s.to_period desc", departmentId, periodicity, titleId);
             }
             catch (Exception)
             {
