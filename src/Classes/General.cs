@@ -55,7 +55,7 @@ public class General
     // rptmissingjournals, subscriptionreport
     public static string IndianDateFormat(DateTime date)
     {
-        throw new NotImplementedException();
+        return date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
     }
 
     // accessionhistory
