@@ -74,7 +74,7 @@ namespace Ajax
             if (type == null)
             {
                 response.StatusCode = 404;
-                response.Write("// Ajax.NET stand-in: no class with [AjaxMethod] methods named " + name.Replace("\n", " ") + "\n");
+                response.Write("// Ajax.NET stand-in: no class named " + name.Replace("\n", " ") + "\n");
                 return;
             }
             response.Write(ClientScripts.ForClass(type, AjaxTypes.ClassUrl(type)));

@@ -106,10 +106,6 @@ namespace Ajax
                     type = null;
                 }
             }
-            if (type == null || AjaxMethods(type).Count == 0)
-            {
-                return null;
-            }
             return type;
         }
 
