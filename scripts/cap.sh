@@ -97,8 +97,10 @@ test)
     start_site
     set +e
     CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo "${@:2}" \
-        | tee /dev/stderr | sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\).*/\2 passed, \1 failed/p'
-    rc=${PIPESTATUS[0]}
+        > "/tmp/cap-site-$PORT/test.log" 2>&1
+    rc=$?
+    cat "/tmp/cap-site-$PORT/test.log"
+    sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\).*/\2 passed, \1 failed/p' "/tmp/cap-site-$PORT/test.log"
     stop_site
     exit $rc
     ;;
