@@ -40,7 +40,7 @@
 
             if (document.getElementById('<%=ddlStatus.ClientID %>').value == 0)
                 message = "Enter status of transaction";
-            else if (document.getElementById('<%=spnBookId.ClientID %>').innerText == "")
+            else if (document.getElementById('<%=txtBookReg.ClientID %>').value == "")
                 message = "Please enter book reg.accno.";
             
             if (message != "") {
