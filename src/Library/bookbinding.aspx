@@ -9,7 +9,8 @@ Accession No : <input type="text" id="txtAccNo" maxlength="16" onkeydown="if (ev
 <script type="text/javascript">
 var _accNo = '';
 function _onBodyLoad() { $('#txtAccNo').focus(); }
-function _show() {
+function _show(keepMsg) {
+    if (!keepMsg) $('#divMsg').text('');
     _accNo = $.trim($('#txtAccNo').val());
     if (_accNo == '') { alert('Enter the Accession No'); return; }
     if (/^\d+$/.test(_accNo)) _accNo = String(parseInt(_accNo, 10));
@@ -24,7 +25,7 @@ function _onUpdateClick() {
     Library_bookbinding.UpdateStatus(_accNo, status, $('#ddlStatus').attr('title'), function (res) {
         var msg = res.error || res.value;
         $('#divMsg').text(msg == '' ? 'Status of ' + _accNo + ' updated' : msg);
-        if (msg == '') _show();
+        if (msg == '') _show(true);
     });
 }
 function _onCancel() { $('#divDetails,#divMsg').html(''); $('#txtAccNo').val('').focus(); }

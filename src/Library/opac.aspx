@@ -17,6 +17,7 @@
   <input type="button" value="Search" class="buttonStyle" onclick="_search()"/></td></tr>
 </table></fieldset></div>
 <div id="divResults"></div><div id="divDetails1"></div><div id="divDetails2"></div>
+<style type="text/css">#tblPDetails a img { width:16px; height:16px; }</style>
 <script type="text/javascript">
 var _page = 1;
 function _kind() { return $('input[name=rbKind]:checked').val(); }
@@ -27,10 +28,15 @@ function _show(id, html) {
     if (html !== undefined) $('#' + id).html(html);
     $('#' + id).show();
 }
-function _result(id) { return function (res) { _show(id, res.error ? '<span class="style24">' + res.error + '</span>' : res.value); }; }
+function _result(id) {
+    return function (res) {
+        _show(id, res.error ? '<span class="style24">' + res.error + '</span>' : res.value);
+        if (id == 'divResults' && !$('#divResults table').length) $('#divSearch').show();
+    };
+}
 function _search() {
     var w = $.trim($('#txtWord').val()), k = _kind();
-    if (w == '' && $('#ddlSearchBy').val() == 'N') { alert('Enter the Accession No'); return; }
+    if (w == '' && k == 'B' && $('#ddlSearchBy').val() == 'N') { alert('Enter the Accession No'); return; }
     _page = 1;
     if (k == 'B') Library_opac.SearchResults($('#ddlSearchBy').val(), w, _result('divResults'));
     else if (k == 'J') Library_opac.SearchJournal($('#ddlEntryType').val(), w, $('#ddlCoverage').val(), _result('divResults'));

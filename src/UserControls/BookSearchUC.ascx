@@ -12,11 +12,15 @@
 function loadTitles() {
     var subj = $('#<%= lstSubject.ClientID %>').val();
     if (!subj || subj == '0') { $('#divTitles').html(''); return; }
-    BookSearchUC.getTitlesDDL(subj, $.trim($('#txtTitleFilter').val()), function (res) { $('#divTitles').html(res.error || res.value); });
+    var f = $.trim($('#txtTitleFilter').val());
+    BookSearchUC.getTitlesDDL(subj, f, function (res) {
+        if (f == $.trim($('#txtTitleFilter').val()) && subj == $('#<%= lstSubject.ClientID %>').val()) $('#divTitles').html(res.error || res.value);
+    });
 }
 function _filterUC(kind) {
     var div = kind == 'Author' ? '#<%= divAuthor.ClientID %>' : '#<%= divPublisher.ClientID %>';
-    BookSearchUC['get' + kind + 's']($.trim($('#txt' + kind + 'Filter').val()), function (res) { $(div).html(res.error || res.value); });
+    var f = $.trim($('#txt' + kind + 'Filter').val());
+    BookSearchUC['get' + kind + 's'](f, function (res) { if (f == $.trim($('#txt' + kind + 'Filter').val())) $(div).html(res.error || res.value); });
 }
 $(function () { BookSearchUC.FillDepartments(function (res) { $('#divUCDepartments').html(res.error || res.value); }); });
 </script>
