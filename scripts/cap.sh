@@ -6,6 +6,9 @@
 # Settings (environment): PORT (8080 for start, 8090 for test), CAP_DB (cap, or cap_test for test).
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+# The college keeps Indian time, as the pages' General.ConvertUTCTimeToIndianTime does: the site, the tests and the
+# database's current_date agree on the day.
+export TZ=Asia/Kolkata
 CMD="${1:-start}"
 
 install_missing() {
@@ -30,6 +33,7 @@ start_postgres() {
 fresh_db() {
     su postgres -c "psql -qc 'drop database if exists $1'"
     su postgres -c "psql -qc 'create database $1 owner cap'"
+    su postgres -c "psql -qc \"alter database $1 set timezone to 'Asia/Kolkata'\""
     PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$1" -v ON_ERROR_STOP=1 -f "$ROOT/db/schema.sql"
     if [ "${2:-}" = "with-sample" ]; then
         PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$1" -v ON_ERROR_STOP=1 -f "$ROOT/db/sample.sql"
