@@ -7,10 +7,6 @@ namespace NsCAPDAL
     // Data layer: members called only from catalogue pages.
     public partial class CAPEmpDAL
     {
-        // Authors of a title in order, as one text (t = titles alias).
-        const string TitleAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
-
         // opac: titles by T title, A author, P publisher, S subject, C call no, N accession no (exact).
         public DataTable OPACSearch(char searchBy, string searchWord)
         {

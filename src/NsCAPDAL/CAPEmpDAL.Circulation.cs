@@ -7,10 +7,6 @@ namespace NsCAPDAL
     // Data layer: members called only from circulation pages.
     public partial class CAPEmpDAL
     {
-        const string IssueFrom = " from circulation c join books b on b.book_id = c.book_id join book_editions e on e.edition_id = b.edition_id " +
-            "join titles t on t.title_id = e.title_id left join publishers p on p.publisher_id = e.publisher_id ";
-        const string AuthorsOf = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
         const string StudentLimit = "coalesce((select r.issue_tickets + case when s.book_bank then r.bookbank_tickets else 0 end " +
             "+ case when s.welfare then r.sw_issue_tickets else 0 end from library_rules r where r.course_id = s.course_id limit 1), 0) " +
             "+ coalesce((select x.no_of_books from student_extra_books x where x.student_id = s.student_id), 0)";
@@ -33,8 +29,8 @@ namespace NsCAPDAL
                 "coalesce((select lending_period from fine_settings limit 1), 14) as LendingPeriod " +
                 "from students s join courses c on c.course_id = s.course_id left join branches br on br.branch_id = s.branch_id " +
                 "left join semesters sm on sm.semester_id = s.semester_id where upper(s.roll_no) = upper(@p0); " +
-                "select c.issue_id as IssueId, b.acc_no as AccNo, t.title || '~' || t.call_no as Title, " + AuthorsOf + " as AuthorNames, " +
-                AuthorsOf + " as AuthorName, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, to_char(c.due_date, 'DD/MM/YYYY') as DueDate, " +
+                "select c.issue_id as IssueId, b.acc_no as AccNo, t.title || '~' || t.call_no as Title, " + TitleAuthors + " as AuthorNames, " +
+                TitleAuthors + " as AuthorName, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, to_char(c.due_date, 'DD/MM/YYYY') as DueDate, " +
                 "c.due_date as ActDueDate" + IssueFrom + "join students s on s.student_id = c.student_id " +
                 "where upper(s.roll_no) = upper(@p0) and c.return_date is null order by c.issue_id",
                 (rollNo ?? "").Trim());
@@ -77,7 +73,7 @@ namespace NsCAPDAL
             }
             issued = status == "A" ? 'N' : 'Y';
             return Db.Table(
-                "select t.title as Title, " + AuthorsOf + " as Author, coalesce(p.publisher_name, '') as Publisher, t.call_no as CallNo, " +
+                "select t.title as Title, " + TitleAuthors + " as Author, coalesce(p.publisher_name, '') as Publisher, t.call_no as CallNo, " +
                 "k.category_name as Category, y.entry_description as Type from books b join book_editions e on e.edition_id = b.edition_id " +
                 "join titles t on t.title_id = e.title_id left join publishers p on p.publisher_id = e.publisher_id " +
                 "join book_categories k on k.category = b.category join entry_types y on y.entry_code = t.entry_code where upper(b.acc_no) = @p0",
@@ -142,7 +138,7 @@ namespace NsCAPDAL
         public DataTable GetIssueBookDetails(string accNo, int issueId)
         {
             return Db.Table(
-                "select t.call_no as CallNo, t.title as Title, " + AuthorsOf + " as Author, coalesce(p.publisher_name, '') as Publisher, " +
+                "select t.call_no as CallNo, t.title as Title, " + TitleAuthors + " as Author, coalesce(p.publisher_name, '') as Publisher, " +
                 "to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, to_char(c.due_date, 'DD/MM/YYYY') as DueDate, coalesce(e.cost, 0) as Cost, " +
                 "coalesce((select replacement_charges from fine_settings limit 1), 0) as ReplacementCharges" + IssueFrom +
                 "where c.issue_id = @p0 and upper(b.acc_no) = @p1", issueId, Acc(accNo));
@@ -152,7 +148,7 @@ namespace NsCAPDAL
         public DataTable GetIssueBookDetails(string accNo, int issueId, char studentCategory)
         {
             return Db.Table(
-                "select t.call_no as CallNo, t.title as Title, " + AuthorsOf + " as Author, coalesce(p.publisher_name, '') as Publisher, " +
+                "select t.call_no as CallNo, t.title as Title, " + TitleAuthors + " as Author, coalesce(p.publisher_name, '') as Publisher, " +
                 "to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, to_char(c.due_date, 'DD/MM/YYYY') as DueDate, " +
                 "library_fine(c.due_date, current_date, c.category) as FineAmount" + IssueFrom +
                 "where c.issue_id = @p0 and upper(b.acc_no) = @p1", issueId, Acc(accNo));
@@ -164,7 +160,7 @@ namespace NsCAPDAL
             DataSet ds = new DataSet();
             DataTable issue = Db.Table(
                 "select c.student_id as StudentId, c.employee_id as EmployeeId, c.issue_id as IssueId, t.title as Title, t.call_no as CallNo, " +
-                AuthorsOf + " as AuthorNames, coalesce(p.publisher_name, '') as Publisher, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, " +
+                TitleAuthors + " as AuthorNames, coalesce(p.publisher_name, '') as Publisher, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, " +
                 "to_char(c.due_date, 'DD/MM/YYYY') as DueDate, case when c.student_id is null then 0 " +
                 "else library_fine(c.due_date, current_date, c.category) end as FineAmount" + IssueFrom +
                 "where upper(b.acc_no) = @p0 and c.return_date is null and c.department_id is null", Acc(accNo));
@@ -226,7 +222,7 @@ namespace NsCAPDAL
         public DataTable GetDeptIssueBookDetails(string accNo)
         {
             return Db.Table(
-                "select t.title as Title, " + AuthorsOf + " as Author, coalesce(p.publisher_name, '') as Publisher, t.call_no as CallNo" + IssueFrom +
+                "select t.title as Title, " + TitleAuthors + " as Author, coalesce(p.publisher_name, '') as Publisher, t.call_no as CallNo" + IssueFrom +
                 "where upper(b.acc_no) = @p0 and c.return_date is null and c.department_id is not null", Acc(accNo));
         }
 

@@ -8,10 +8,6 @@ namespace NsCAPDAL
     // Data layer: members called only from fines pages.
     public partial class CAPEmpDAL
     {
-        const string FinesAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
-        const string FinesBookJoin = " from circulation c join books b on b.book_id = c.book_id join book_editions e on e.edition_id = b.edition_id " +
-            "join titles t on t.title_id = e.title_id ";
         const string FinesDates = "to_char(c.issue_date, 'DD/MM/YYYY') as DateOfIssue, to_char(c.due_date, 'DD/MM/YYYY') as DueDate, " +
             "coalesce(to_char(c.return_date, 'DD/MM/YYYY'), '') as ReturnDate";
         // Returned books whose fine is not yet fully paid.
@@ -176,12 +172,12 @@ namespace NsCAPDAL
             {
                 return null;
             }
-            string book = "select b.acc_no as AccNo, t.title as Title, " + FinesAuthors + " as Authors, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, ";
+            string book = "select b.acc_no as AccNo, t.title as Title, " + TitleAuthors + " as Authors, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, ";
             string student = book + "s.roll_no as RollNo, s.student_name as StudentName, coalesce(sem.semester_name, '') as SemesterName, " +
-                "coalesce(br.branch_code, '') as Branch" + FinesBookJoin + "join students s on s.student_id = c.student_id " +
+                "coalesce(br.branch_code, '') as Branch" + IssueFrom + "join students s on s.student_id = c.student_id " +
                 "left join semesters sem on sem.semester_id = s.semester_id left join branches br on br.branch_id = s.branch_id where c.{0} = @p0 order by c.issue_id;";
             string staff = book + "m.employee_code as EmployeeCode, m.employee_name as EmployeeName, coalesce(d.department_name, '') as Department" +
-                FinesBookJoin + "join employees m on m.employee_id = c.employee_id left join departments d on d.department_id = m.department_id " +
+                IssueFrom + "join employees m on m.employee_id = c.employee_id left join departments d on d.department_id = m.department_id " +
                 "where c.{0} = @p0 order by c.issue_id;";
             string sql = "";
             foreach (string column in new[] { "issue_date", "return_date", "renewed_on" })
@@ -195,7 +191,7 @@ namespace NsCAPDAL
         public DataTable ShowAccessionHistory(string accNo, int startRow, int endRow, ref double totalRecords)
         {
             accNo = (accNo ?? "").Trim();
-            totalRecords = Convert.ToDouble(Db.Scalar("select count(*)" + FinesBookJoin + "where b.acc_no = @p0", accNo));
+            totalRecords = Convert.ToDouble(Db.Scalar("select count(*)" + IssueFrom + "where b.acc_no = @p0", accNo));
             if (totalRecords == 0)
             {
                 DataTable msg = new DataTable();
@@ -206,7 +202,7 @@ namespace NsCAPDAL
             }
             return Db.Table(
                 "select s.roll_no as RollNo, s.student_name as StudentName, coalesce(m.employee_code, '') as EmployeeCode, " +
-                "coalesce(m.employee_name, d.department_name, '') as EmployeeName, t.title as Title, " + FinesDates + FinesBookJoin +
+                "coalesce(m.employee_name, d.department_name, '') as EmployeeName, t.title as Title, " + FinesDates + IssueFrom +
                 "left join students s on s.student_id = c.student_id left join employees m on m.employee_id = c.employee_id " +
                 "left join departments d on d.department_id = c.department_id where b.acc_no = @p0 " +
                 "order by c.issue_date desc, c.issue_id desc offset @p1 limit @p2",
@@ -238,7 +234,7 @@ namespace NsCAPDAL
             section = st.Rows[0]["section"].ToString();
             studentName = st.Rows[0]["name"].ToString();
             branch = st.Rows[0]["branch"].ToString();
-            return Db.Table("select b.acc_no as AccNo, t.title as Title, " + FinesAuthors + " as Authors, " + FinesDates + FinesBookJoin +
+            return Db.Table("select b.acc_no as AccNo, t.title as Title, " + TitleAuthors + " as Authors, " + FinesDates + IssueFrom +
                 "where c.student_id = @p0 order by c.issue_date desc, c.issue_id desc", st.Rows[0]["student_id"]);
         }
 
@@ -252,7 +248,7 @@ namespace NsCAPDAL
                 empName = emp.Rows[0]["name"].ToString();
                 designation = emp.Rows[0]["designation"].ToString();
             }
-            return Db.Table("select b.acc_no as AccNo, t.title as Title, " + FinesAuthors + " as Authors, " + FinesDates + FinesBookJoin +
+            return Db.Table("select b.acc_no as AccNo, t.title as Title, " + TitleAuthors + " as Authors, " + FinesDates + IssueFrom +
                 "where c.employee_id = @p0 order by c.issue_date desc, c.issue_id desc", employeeId);
         }
     }

@@ -6,9 +6,6 @@ namespace NsCAPDAL
     // Data layer: members called only from reports pages. Dates come as yyyy-MM-dd (to-dates may carry " 11:59 PM").
     public partial class CAPEmpDAL
     {
-        const string RptAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
-
         const string RptBook = " join books b on b.book_id = c.book_id join book_editions be on be.edition_id = b.edition_id " +
             "join titles t on t.title_id = be.title_id ";
 
@@ -197,7 +194,7 @@ namespace NsCAPDAL
             {
                 return Db.Table(
                     "select coalesce(b.course_id, 0) as cid, coalesce(b.department_id, 0) as deptid, b.acc_no as AccNo, t.title as Title, " +
-                    RptAuthors + " as AuthorName from books b join book_editions be on be.edition_id = b.edition_id join titles t on t.title_id = be.title_id " +
+                    TitleAuthors + " as AuthorName from books b join book_editions be on be.edition_id = b.edition_id join titles t on t.title_id = be.title_id " +
                     "where b.status = 'R' and (@p0 = 0 or b.department_id = @p0) and (@p1 = 0 or b.course_id = @p1) order by b.acc_prefix, b.acc_serial",
                     deptId, courseId);
             }
@@ -213,7 +210,7 @@ namespace NsCAPDAL
             try
             {
                 return Db.Table(
-                    "select b.acc_no as accno, t.title as title, " + RptAuthors + " as authors from books b " +
+                    "select b.acc_no as accno, t.title as title, " + TitleAuthors + " as authors from books b " +
                     "join book_editions be on be.edition_id = b.edition_id join titles t on t.title_id = be.title_id " +
                     "where lower(be.enclose_item) = lower(@p0) and (@p1 = 0 or b.course_id = @p1) and (@p2 = 0 or b.department_id = @p2) " +
                     "order by b.acc_prefix, b.acc_serial", accessoryType ?? "", courseId, deptId);
@@ -252,7 +249,7 @@ namespace NsCAPDAL
             try
             {
                 return Db.Table(
-                    "select t.title as Title, " + RptAuthors + " as AuthorName, be.bill_no as InvoiceNo, to_char(be.bill_date, 'DD/MM/YYYY') as InvoiceDate, " +
+                    "select t.title as Title, " + TitleAuthors + " as AuthorName, be.bill_no as InvoiceNo, to_char(be.bill_date, 'DD/MM/YYYY') as InvoiceDate, " +
                     "count(*) as NoOfCopies from books b join book_editions be on be.edition_id = b.edition_id join titles t on t.title_id = be.title_id " +
                     "where b.accession_date >= @p0::date and b.accession_date <= @p1::timestamp group by be.edition_id, t.title_id " +
                     "order by max(b.accession_date) desc, t.title", fromDate, toDate);

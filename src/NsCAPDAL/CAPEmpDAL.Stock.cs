@@ -27,8 +27,7 @@ namespace NsCAPDAL
             try
             {
                 return Db.Table(
-                    "select b.acc_no as AccNo, t.title as Title, coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) " +
-                    "from title_authors ta join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '') as Authors, " +
+                    "select b.acc_no as AccNo, t.title as Title, " + TitleAuthors + " as Authors, " +
                     "coalesce(p.publisher_name, '') as PublisherName, e.cost as Cost, e.currency as Currency " +
                     "from books b join book_editions e on e.edition_id = b.edition_id join titles t on t.title_id = e.title_id " +
                     "left join publishers p on p.publisher_id = e.publisher_id where b.status not in ('L', 'W') " +

@@ -6,6 +6,14 @@ namespace NsCAPDAL
     // Data layer: core members and those called from pages of more than one area.
     public partial class CAPEmpDAL
     {
+        // Authors of a title in order, as one text (t = titles alias).
+        const string TitleAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
+            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
+
+        // A circulation record with its copy, edition, title and publisher (c, b, e, t, p).
+        const string IssueFrom = " from circulation c join books b on b.book_id = c.book_id join book_editions e on e.edition_id = b.edition_id " +
+            "join titles t on t.title_id = e.title_id left join publishers p on p.publisher_id = e.publisher_id ";
+
         public CAPEmpDAL()
         {
         }
@@ -17,8 +25,7 @@ namespace NsCAPDAL
             {
                 return Db.Table(
                     "select t.title as Title, t.call_no as CallNo, coalesce(p.publisher_name, '') as Publisher, " +
-                    "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-                    "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '') as Author " +
+                    TitleAuthors + " as Author " +
                     "from books b join book_editions e on e.edition_id = b.edition_id join titles t on t.title_id = e.title_id " +
                     "left join publishers p on p.publisher_id = e.publisher_id where b.acc_no = @p0",
                     (AccNo ?? "").Trim());
