@@ -75,16 +75,21 @@ public class General
     // Print / Export / Cancel buttons under a report held in div#tblReport.
     public static string AppendUtilityButtons(bool showExport, string cancelScript)
     {
-        return "<center><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>&nbsp;" +
-            (showExport ? "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'tblReport')\"/>&nbsp;" : "") +
-            (cancelScript != "" ? "<input type='button' value='Cancel' class='buttonStyle' onclick=\"" + cancelScript + "\"/>" : "") + "</center>";
+        return UtilityButtons(showExport ? "tblReport" : "", cancelScript);
     }
 
     // rptlibgeneral ("tblReport1")
     public static string AppendUtilityButtons(string elementId)
     {
+        return UtilityButtons(elementId, "");
+    }
+
+    // Print, Export of the element exportId (none when ""), and Cancel running cancelScript (none when "").
+    static string UtilityButtons(string exportId, string cancelScript)
+    {
         return "<center><input type='button' value='Print' class='buttonStyle' onclick='window.print()'/>&nbsp;" +
-            "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'" + elementId + "')\"/></center>";
+            (exportId != "" ? "<input type='button' value='Export' class='buttonStyle' onclick=\"ExportToExcel(this,'" + exportId + "')\"/>&nbsp;" : "") +
+            (cancelScript != "" ? "<input type='button' value='Cancel' class='buttonStyle' onclick=\"" + cancelScript + "\"/>" : "") + "</center>";
     }
 
     // journalnew, libreports
