@@ -31,7 +31,9 @@ insert into students (student_id, roll_no, student_name, course_id, branch_id, s
     (3, '22EC001', 'Karthik Rao',    1, 2, 3, 1, 2022, '9866055566', '9866077788', 'karthik.rao@example.com', '3-1 Station Road, Vijayawada', false, true),
     (4, '21ME001', 'Sneha Patel',    1, 3, 5, 2, 2021, '9700012121', '9700034343', 'sneha.patel@example.com', '45 MG Road, Secunderabad', false, false),
     (5, '23MB001', 'Rahul Verma',    2, null, 9, 1, 2023, '9959011010', '9959022020', 'rahul.verma@example.com', '8 Park Street, Guntur', false, false),
-    (6, '23MB002', 'Lakshmi Iyer',   2, null, 9, 1, 2023, '9959033030', '9959044040', 'lakshmi.iyer@example.com', '21 Temple Road, Tirupati', false, false);
+    (6, '23MB002', 'Lakshmi Iyer',   2, null, 9, 1, 2023, '9959033030', '9959044040', 'lakshmi.iyer@example.com', '21 Temple Road, Tirupati', false, false),
+    -- A roll no in the college's own form (yy + college code 521A + serial): "21-501" finds her on Issue Books and Student Returns.
+    (7, '21521A0501', 'Divya Menon', 1, 1, 5, 1, 2021, '9848098765', '9848056789', 'divya.menon@example.com', '9 Beach Road, Visakhapatnam', false, false);
 
 insert into designations (designation_id, designation, staff_type) values
     (1, 'Professor', 'T'),
@@ -182,7 +184,7 @@ begin
     perform setval(pg_get_serial_sequence('publishers', 'publisher_id'), (select max(publisher_id) from publishers));
     perform setval(pg_get_serial_sequence('titles', 'title_id'), (select max(title_id) from titles));
     perform setval(pg_get_serial_sequence('book_editions', 'edition_id'), (select max(edition_id) from book_editions));
-    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('book_copies', 'book_id'), (select max(book_id) from books));
     perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
     perform setval(pg_get_serial_sequence('library_rules', 'serial_no'), (select max(serial_no) from library_rules));
 end $$;
@@ -199,7 +201,7 @@ insert into circulation (issue_id, book_id, department_id, category, issue_date,
     (8102, 8102, 2, 'G', current_date - 30, current_date + 150);
 do $$
 begin
-    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('book_copies', 'book_id'), (select max(book_id) from books));
     perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
 end $$;
 
@@ -374,7 +376,7 @@ begin
     perform setval(pg_get_serial_sequence('purchase_orders', 'po_id'), (select max(po_id) from purchase_orders));
     perform setval(pg_get_serial_sequence('library_receipts', 'receipt_id'), (select max(receipt_id) from library_receipts));
     perform setval(pg_get_serial_sequence('book_editions', 'edition_id'), (select max(edition_id) from book_editions));
-    perform setval(pg_get_serial_sequence('books', 'book_id'), (select max(book_id) from books));
+    perform setval(pg_get_serial_sequence('book_copies', 'book_id'), (select max(book_id) from books));
     perform setval(pg_get_serial_sequence('circulation', 'issue_id'), (select max(issue_id) from circulation));
     perform setval(pg_get_serial_sequence('fine_receipts', 'receipt_id'), (select max(receipt_id) from fine_receipts));
 end $$;

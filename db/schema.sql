@@ -182,9 +182,11 @@ create table book_editions (
 -- acc_no is text: acc_prefix || acc_serial ('1001', 'BB101'); numeric acc. nos have no leading zeros.
 -- status: A available, I issued, D issued to a department, R reference, S shelf, B binding, M damaged,
 --         L lost, P replaced, W withdrawn, X xerox copy.
-create table books (
+-- Every copy ever accessioned; a deleted copy stays (deleted) for its past issues' fines and receipts, and books
+-- is the view of the copies not deleted, through which the pages read and write.
+create table book_copies (
     book_id        serial primary key,
-    acc_no         text not null unique,
+    acc_no         text not null,
     acc_prefix     text not null default '',
     acc_serial     integer not null,
     edition_id     integer not null references book_editions,
@@ -196,8 +198,11 @@ create table books (
     sub_rack_no    text not null default '',
     accession_date date not null default current_date,
     remarks        text not null default '',
-    unique (acc_prefix, acc_serial)
+    deleted        boolean not null default false
 );
+create unique index on book_copies (acc_no) where not deleted;
+create unique index on book_copies (acc_prefix, acc_serial) where not deleted;
+create view books as select * from book_copies where not deleted;
 
 -- ============================================================
 -- Circulation: one row per issue of one copy
@@ -208,7 +213,7 @@ create table books (
 -- "returnid" of the fines pages. Outstanding fine = fine_amount - fine_paid.
 create table circulation (
     issue_id      serial primary key,
-    book_id       integer not null references books,
+    book_id       integer not null references book_copies,
     student_id    integer references students,
     employee_id   integer references employees,
     department_id integer references departments,

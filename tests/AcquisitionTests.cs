@@ -22,6 +22,8 @@ namespace CAP.Tests
             Assert.Equal("", (string)site.Call("BooksSuppliers", "DelSupplier", id));
             Assert.Equal(0L, Site.Scalar("select count(*) from suppliers where supplier_id = " + id));
             Assert.NotEqual("", (string)site.Call("BooksSuppliers", "DelSupplier", 1));
+            Assert.Contains("subscriptions", (string)site.Call("BooksSuppliers", "DelSupplier", 3));
+            Assert.Equal(1L, Site.Scalar("select count(*) from suppliers where supplier_id = 3"));
         }
 
         [Fact]
@@ -65,11 +67,11 @@ namespace CAP.Tests
             var site = new Site();
             string page = site.Post("Library/libbudget.aspx", new Dictionary<string, string>
             {
-                ["txtDate"] = "15/02/2019", ["txtAmount"] = "12500", ["ddlArea"] = "2", ["DeptType"] = "radMain",
+                ["txtDate"] = "15/02/2019", ["txtAmount"] = "150000.55", ["ddlArea"] = "2", ["DeptType"] = "radMain",
                 ["txtRemarks"] = "acq8105 ece books", ["btnSave"] = "Save"
             });
             Assert.Contains("Transaction completed successfully", page);
-            Assert.Equal(1L, Site.Scalar("select count(*) from library_budget where remarks = 'acq8105 ece books' and area_id = 2 and dept_type = 'M' and amount = 12500"));
+            Assert.Equal(1L, Site.Scalar("select count(*) from library_budget where remarks = 'acq8105 ece books' and area_id = 2 and dept_type = 'M' and amount = 150000.55"));
 
             page = site.Post("Library/libbudget.aspx", new Dictionary<string, string> { ["txtFrom"] = "01/02/2019", ["txtTo"] = "28/02/2019", ["btnSearch"] = "Search" });
             Assert.Contains("acq8105 foreign journals", page);

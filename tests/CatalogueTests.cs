@@ -125,6 +125,9 @@ namespace CAP.Tests
             Assert.Equal("1", (string)Search(site, 3, "paging8103 title 05", 2, "", "0", 1)[1]);
             Assert.Equal("1", (string)Search(site, 2, "paging8103", 3, "810312", "0", 1)[1]);
             Assert.Equal("0", (string)Search(site, 2, "paging8103", 3, "8103", "0", 1)[1]);
+            // Each author of a title on its own: 1011 and 1012 are by "R. S. Khurmi, J. K. Gupta".
+            Assert.Equal("2", (string)site.Call("BookSearch", "getRows", 2, "", 3, "r. s. khurmi", 2, "", 2, "", 1, "101", "0", 1, 10)[1]);
+            Assert.Equal("2", (string)site.Call("BookSearch", "getRows", 2, "", 1, "J. K.", 2, "", 2, "", 1, "101", "0", 1, 10)[1]);
             var bb = Search(site, 2, "", 1, "BB", "Book Bank", 1);
             Assert.Equal("2", (string)bb[1]);
             Assert.Contains("BB102", (string)bb[0]);

@@ -164,6 +164,13 @@ namespace CAP.Tests
             Assert.Contains("Invalid acc no", (string)site.Call("Library_bookrenewal", "ShowIssueDetails", "819999", true));
         }
 
+        // "yy-nnn" is yy + the college code (web.config) + 0nnn: 21-501 is the sample's 21521A0501.
+        [Fact]
+        public void RollNoShorthandFindsTheStudent()
+        {
+            Assert.Contains("Divya Menon", (string)new Site().Call("issuetostudent", "GetStudent", "21-501"));
+        }
+
         [Fact]
         public void BooksLimitReachedStopsIssue()
         {

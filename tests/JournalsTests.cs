@@ -22,12 +22,13 @@ namespace CAP.Tests
         public void AddsEditsListsAndDeletesASubscription()
         {
             var site = new Site();
-            Assert.Contains("ctl00_CapPlaceHolder_ddlPeriodicity", site.Get("Library/subscription.aspx"));
+            Assert.Contains("<option value=\"0\">- None -</option>", site.Get("Library/subscription.aspx"));
             int sn = Subscribe(site, "T8104 Subscribed Journal", 1, Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1500");
             Assert.Contains("T8104 Subscribed Journal", (string)site.Call("Library_subscription", "FillTitles", "T8104 Subscribed"));
 
             Assert.Equal("", (string)site.Call("Library_subscription", "SaveSubscription", sn, 0, "T8104 Subscribed Journal", 3, 1,
-                Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1750", "JL", "S-8104", 1, "", "T", "F", "", "", 1, "", "$", "-", "", ""));
+                Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1750", "JL", "S-8104", 0, "", "T", "F", "", "", 1, "", "$", "-", "", ""));
+            Assert.Equal(DBNull.Value, Site.Scalar("select publisher_id from subscriptions where serial_no = " + sn));
             string list = (string)site.Call("Library_subscription", "FllSubscriptions", "C");
             Assert.Contains("<span>1750.00</span><span>$</span>", list);
             Assert.Contains("_onDeleteClick(" + sn + ")", list);

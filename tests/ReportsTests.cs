@@ -17,7 +17,7 @@ insert into students (student_id, roll_no, student_name, course_id, branch_id, s
 insert into book_editions (edition_id, title_id, enclose_item, bill_no) values (81061, 5, 'Map', '') on conflict do nothing;
 insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, status, department_id, course_id, accession_date) values
     (81061, 'RP1', 'RP', 1, 81061, 'A', null, null, '2001-05-01'), (81062, 'RP2', 'RP', 2, 81061, 'A', 3, 2, '2001-05-01'),
-    (81064, 'RP4', 'RP', 4, 81061, 'R', 3, 2, '2001-05-01') on conflict do nothing;
+    (81064, 'RP4', 'RP', 4, 81061, 'R', 3, 2, '2001-05-01'), (81065, 'RP5', 'RP', 5, 81061, 'R', null, null, '2001-05-01') on conflict do nothing;
 insert into circulation (issue_id, book_id, student_id, employee_id, issue_date, due_date, return_date, fine_amount, fine_paid, issued_by, returned_to) values
     (81061, 81061, 81061, null, '2001-06-10', '2001-06-24', '2001-06-30', 4, 0, 1, 1),
     (81062, 81062, null, 3, '2001-06-05', '2001-06-20', '2001-06-30', 0, 0, 1, 1),
@@ -113,6 +113,9 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
         {
             var site = new Site();
             Assert.Contains("RP4", Text(site.Call(L, "ReferenceBooks", 3, 2, new[] { 3 }, new[] { 2 }, new[] { "MECH" }, new[] { "MBA" })));
+            // With -All-, the page's script adds entry 0 for copies without a course/department.
+            string all = Text(site.Call(L, "ReferenceBooks", 0, 0, new[] { 3, 0 }, new[] { 2, 0 }, new[] { "MECH", "No department" }, new[] { "MBA", "No course" }));
+            Assert.Matches("No course.*No department.*RP5", all);
             string maps = Text(site.Call(L, "AccessoriesReport", "Map", 0, 0, "", "", "Map"));
             Assert.Contains("RP1", maps);
             Assert.Contains("R8106B", Text(site.Call(L, "ShowLibNonUsers")));

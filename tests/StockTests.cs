@@ -89,7 +89,7 @@ namespace CAP.Tests
             Assert.True(uploaded > 0);
 
             string answer = (string)site.Call("Library_stockverify", "VerifyLibraryStock", ".xls", "Sheet1");
-            Assert.Contains("Microsoft.Jet.OLEDB.4.0", answer);
+            Assert.Contains("Microsoft.Jet.OLEDB.4.0 provider exists only on Windows<br/>No data in excel file", answer);
             Assert.Equal(uploaded - 1, Directory.GetFiles(TempPhotos(), "SV_*.xls").Length);
 
             string none = site.Post("Library/stockverify.aspx", new Dictionary<string, string> { ["btnVerify"] = "Verify" });

@@ -38,11 +38,11 @@ public partial class studentreturns : System.Web.UI.Page
         {
             if (arr[1].Length == 3)
             {
-                RollNo = arr[0] + General.CollegeCode + "0" + arr[1];
+                RollNo = arr[0] + "521A0" + arr[1];
             }
             else if (arr[1].Length == 4)
             {
-                RollNo = arr[0] + General.CollegeCode + arr[1];
+                RollNo = arr[0] + "521A" + arr[1];
             }
 
         }

@@ -8,7 +8,7 @@ using System.Web;
 // Helpers shared by the pages: dates, numbers and the common report HTML.
 public class General
 {
-    // issuetostudent, studentreturns: the college part of a roll no, from appSettings "CollegeCode".
+    // issuetostudent: the college part of a roll no, from appSettings "CollegeCode".
     public static string CollegeCode
     {
         get { return System.Configuration.ConfigurationManager.AppSettings["CollegeCode"] ?? ""; }

@@ -59,6 +59,7 @@ function _onShowClick() {
     else if (_type == 'RE') {
         var c = _sel('ddlCourse'), dp = _sel('ddlDept'), di = [], dn = [], ci = [], cn = [];
         _list('ddlDept', di, dn); _list('ddlCourse', ci, cn);
+        di.push(0); dn.push('No department'); ci.push(0); cn.push('No course');
         L.ReferenceBooks(dp.id, c.id, di, ci, dn, cn, _show);
     }
     else if (_type == 'AC') {

@@ -4,6 +4,7 @@
     // The upload VerifyLibraryStock expects: the sheet saved as TempPhotos/SV_<SessionID><ext>, then the method is called.
     protected void btnVerify_Click(object sender, EventArgs e)
     {
+        lblMessage.Text = "";
         if (!fuSheet.HasFile)
         {
             lblMessage.Text = "Choose the Excel file of accession nos";

@@ -38,7 +38,7 @@ public partial class Library_stockverify : System.Web.UI.Page
         // Jet exists only on Windows; elsewhere (Mono) even creating the connection throws, and its finalizer ends the server.
         if (Environment.OSVersion.Platform != PlatformID.Win32NT)
         {
-            str.Append("Error : the Microsoft.Jet.OLEDB.4.0 provider exists only on Windows</span>");
+            str.Append("Error : the Microsoft.Jet.OLEDB.4.0 provider exists only on Windows<br/>");
         }
         else
         using (OleDbConnection cn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;data source=" + filename + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'"))

@@ -9,8 +9,8 @@
 <tr><td>Entry Type</td><td><asp:DropDownList ID="ddlEntry" runat="server" /></td></tr>
 <tr><td>Periodicity</td><td><asp:DropDownList ID="ddlPeriodicity" runat="server" /></td></tr>
 <tr><td>Department</td><td><asp:DropDownList ID="ddlDept" runat="server" /></td></tr>
-<tr><td>Supplier</td><td><asp:ListBox ID="lstSupplier" runat="server" Rows="3" /></td></tr>
-<tr><td>Publisher</td><td><asp:ListBox ID="lstPublisher" runat="server" Rows="3" /></td></tr>
+<tr><td>Supplier</td><td><asp:ListBox ID="lstSupplier" runat="server" Rows="3" AppendDataBoundItems="true"><asp:ListItem Value="0" Text="- None -" /></asp:ListBox></td></tr>
+<tr><td>Publisher</td><td><asp:ListBox ID="lstPublisher" runat="server" Rows="3" AppendDataBoundItems="true"><asp:ListItem Value="0" Text="- None -" /></asp:ListBox></td></tr>
 <tr><td>Period</td><td><input type="text" id="txtFrom" class="datePicker" /> to <input type="text" id="txtTo" class="datePicker" /> (dd/mm/yyyy)</td></tr>
 <tr><td>Subscription No</td><td><input type="text" id="txtSubNo" /></td></tr>
 <tr><td>Amount</td><td><input type="text" id="txtAmount" value="0" />
@@ -43,6 +43,7 @@ function _clearForm() {
     $('#hdnSerialNo').val('0'); $('#divTitles').html('');
     $('#txtTitle,#txtFrom,#txtTo,#txtSubNo,#txtChqNo,#txtChqDate,#txtFavour,#txtAddress').val('');
     $('#txtAmount').val('0'); $('#spnMsg').html('');
+    $('#txtTitle').closest('fieldset').find('select').prop('selectedIndex', 0);
 }
 function _onSaveClick() {
     var amount = $.trim($('#txtAmount').val()) || '0';

@@ -43,9 +43,10 @@ namespace NsCAPDAL
             try
             {
                 if (Convert.ToBoolean(Db.Scalar("select exists (select 1 from book_editions where supplier_id = @p0) or " +
-                                                "exists (select 1 from purchase_orders where supplier_id = @p0)", supplierId)))
+                                                "exists (select 1 from purchase_orders where supplier_id = @p0) or " +
+                                                "exists (select 1 from subscriptions where supplier_id = @p0)", supplierId)))
                 {
-                    return "The supplier has books or purchase orders; it cannot be deleted.";
+                    return "The supplier has books, purchase orders or subscriptions; it cannot be deleted.";
                 }
                 Db.Execute("delete from suppliers where supplier_id = @p0", supplierId);
                 return "";
@@ -206,7 +207,7 @@ namespace NsCAPDAL
             }
             try
             {
-                object[] args = { serialNo, d, Math.Round((decimal)amount, 2), area, deptType == ' ' ? "-" : deptType.ToString(),
+                object[] args = { serialNo, d, Math.Round((decimal)(double)amount, 2), area, deptType == ' ' ? "-" : deptType.ToString(),
                                   covType == ' ' ? "-" : covType.ToString(), (remarks ?? "").Trim() };
                 if (serialNo == 0)
                 {

@@ -21,7 +21,7 @@ namespace NsCAPDAL
                 "coalesce(br.branch_name, '-') as Branch from students s left join semesters sem on sem.semester_id = s.semester_id " +
                 "left join branches br on br.branch_id = s.branch_id where s.roll_no = @p0; " +
                 "select b.acc_no as AccNo, to_char(c.issue_date, 'DD/MM/YYYY') as IssueDate, to_char(c.return_date, 'DD/MM/YYYY') as DOR, " +
-                "c.fine_amount - c.fine_paid as FineAmount, c.issue_id as returnid from circulation c join books b on b.book_id = c.book_id " +
+                "c.fine_amount - c.fine_paid as FineAmount, c.issue_id as returnid from circulation c join book_copies b on b.book_id = c.book_id " +
                 "join students s on s.student_id = c.student_id where s.roll_no = @p0 and" + FinesPending + "order by c.return_date, c.issue_id",
                 (rollNo ?? "").Trim());
             return ds.Tables[0].Rows.Count == 0 ? null : ds;

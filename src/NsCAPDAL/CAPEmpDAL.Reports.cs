@@ -6,7 +6,8 @@ namespace NsCAPDAL
     // Data layer: members called only from reports pages. Dates come as yyyy-MM-dd (to-dates may carry " 11:59 PM").
     public partial class CAPEmpDAL
     {
-        const string RptBook = " join books b on b.book_id = c.book_id join book_editions be on be.edition_id = b.edition_id " +
+        // Deleted copies too (book_copies): their past issues and fines stay in the reports.
+        const string RptBook = " join book_copies b on b.book_id = c.book_id join book_editions be on be.edition_id = b.edition_id " +
             "join titles t on t.title_id = be.title_id ";
 
         const string RptStudent = " join students s on s.student_id = c.student_id join courses co on co.course_id = s.course_id " +

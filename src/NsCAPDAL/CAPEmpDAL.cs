@@ -36,7 +36,7 @@ namespace NsCAPDAL
             }
         }
 
-        // deletebook: "" when deleted; a book on issue is kept. Its past issues go with it.
+        // deletebook: "" when deleted; a book on issue is kept. The copy stays in book_copies, marked deleted, for its past issues' fines.
         public string DeleteBookByAccNo(string AccNo)
         {
             try
@@ -53,7 +53,7 @@ namespace NsCAPDAL
                 {
                     return "The book is issued; return it before deleting it.";
                 }
-                Db.Execute("delete from circulation where book_id = @p0; delete from books where book_id = @p0", dt.Rows[0]["book_id"]);
+                Db.Execute("update book_copies set deleted = true where book_id = @p0", dt.Rows[0]["book_id"]);
                 return "";
             }
             catch (Exception ex)
