@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -49,6 +50,12 @@ namespace CAP.Tests
         // Posts a page back as its form would: the page's hidden fields, then the given fields (names without the AutoID prefix).
         public string Post(string path, Dictionary<string, string> fields)
         {
+            return Encoding.UTF8.GetString(PostBytes(path, fields));
+        }
+
+        // As Post, the answer as it came (a PDF).
+        public byte[] PostBytes(string path, Dictionary<string, string> fields)
+        {
             string page = Get(path);
             var form = new List<KeyValuePair<string, string>>();
             foreach (Match m in Regex.Matches(page, "<input[^>]*type=\"hidden\"[^>]*>"))
@@ -65,8 +72,8 @@ namespace CAP.Tests
                 form.Add(new KeyValuePair<string, string>(FullName(page, field.Key), field.Value));
             }
             var response = http.PostAsync(path, new FormUrlEncodedContent(form)).GetAwaiter().GetResult();
-            string body = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-            Assert.True(response.IsSuccessStatusCode, path + ": " + (int)response.StatusCode + "\n" + body);
+            byte[] body = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+            Assert.True(response.IsSuccessStatusCode, path + ": " + (int)response.StatusCode + "\n" + Encoding.UTF8.GetString(body));
             return body;
         }
 

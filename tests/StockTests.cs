@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -21,29 +22,44 @@ namespace CAP.Tests
                      "where not exists (select 1 from books where acc_prefix = 'SK' and acc_serial = s)");
         }
 
-        static string Labels(Site site, string from, string to, string list, string count, string row, string column)
+        static byte[] Labels(Site site, string from, string to, string list, string count, string row, string column)
         {
-            return site.Post(Page, new Dictionary<string, string>
+            return site.PostBytes(Page, new Dictionary<string, string>
             {
                 ["txtPrefix"] = from == "" ? "" : "SK", ["txtFromNo"] = from, ["txtToNo"] = to, ["txtAccnos"] = list,
                 ["txtNoOfLabels"] = count, ["drpRow"] = row, ["drpColumn"] = column, ["Button2"] = "Generate PDF"
             });
         }
 
-        // Label places (column 1..5, row 1..) of each accession no line under the bars, in the order drawn.
-        static List<Tuple<string, int, int>> Places(string pdf)
+        // The PDF's content streams, inflated (FlateDecode), as text.
+        static string Content(byte[] pdf)
+        {
+            Assert.StartsWith("%PDF-", Encoding.ASCII.GetString(pdf, 0, 5));
+            string raw = Encoding.Latin1.GetString(pdf), text = "";
+            foreach (Match m in Regex.Matches(raw, "stream\r?\n(.*?)\r?\nendstream", RegexOptions.Singleline))
+            {
+                using (var z = new ZLibStream(new MemoryStream(Encoding.Latin1.GetBytes(m.Groups[1].Value)), CompressionMode.Decompress))
+                using (var r = new StreamReader(z, Encoding.Latin1))
+                {
+                    text += r.ReadToEnd();
+                }
+            }
+            return text;
+        }
+
+        // Label places (column 1..5, row 1..) of each accession no line under the bars (bold, 8 pt), in the order drawn.
+        static List<Tuple<string, int, int>> Places(byte[] pdf)
         {
             const float labelWidth = (595f - 2 * 11.33f) / 5, top = 842f - 13f;
-            return Regex.Matches(pdf, @"BT /F2 8 Tf ([\d.]+) ([\d.]+) Td \((SK\d+)\) Tj").Select(m => Tuple.Create(m.Groups[3].Value,
+            return Regex.Matches(Content(pdf), @"1 0 0 1 ([\d.]+) ([\d.]+) Tm\s+/F1 8 Tf\s+2 Tr\s+[\d.]+ w\s+\((SK\d+)\)Tj").Select(m => Tuple.Create(m.Groups[3].Value,
                 (int)((float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) - 11.33f) / labelWidth) + 1,
-                (int)((top - float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)) / 66.5f) + 1)).ToList();
+                (int)((top - 4 - float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture)) / 66.5f) + 1)).ToList();
         }
 
         [Fact]
         public void PrintsLabelsForARangeFromTheChosenRowAndColumn()
         {
-            string pdf = Labels(new Site(), "81071", "81075", "", "1", "2", "3");
-            Assert.StartsWith("%PDF-", pdf);
+            byte[] pdf = Labels(new Site(), "81071", "81075", "", "1", "2", "3");
             Assert.Equal(new[]
             {
                 Tuple.Create("SK81071", 3, 2), Tuple.Create("SK81072", 4, 2), Tuple.Create("SK81073", 5, 2),
@@ -54,8 +70,7 @@ namespace CAP.Tests
         [Fact]
         public void PrintsEachListedAccessionNoAsManyTimesAsAsked()
         {
-            string pdf = Labels(new Site(), "", "", "SK81073, SK81071", "3", "1", "1");
-            Assert.StartsWith("%PDF-", pdf);
+            byte[] pdf = Labels(new Site(), "", "", "SK81073, SK81071", "3", "1", "1");
             Assert.Equal(new[] { "SK81073", "SK81073", "SK81073", "SK81071", "SK81071", "SK81071" }, Places(pdf).Select(p => p.Item1));
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 1 }, Places(pdf).Select(p => p.Item2));
         }
@@ -63,7 +78,7 @@ namespace CAP.Tests
         [Fact]
         public void AnEmptyNumberOfLabelsIsStoppedByItsValidator()
         {
-            string page = Labels(new Site(), "81071", "81072", "", "", "1", "1");
+            string page = Encoding.UTF8.GetString(Labels(new Site(), "81071", "81072", "", "", "1", "1"));
             Assert.DoesNotContain("%PDF", page);
             Assert.Contains("Enter the number of labels", page);
         }
