@@ -174,8 +174,8 @@ namespace NsCAPDAL
         // BookSearch
         public DataTable getBookSearchNew(int titleCri, string titleStr, int authorCri, string authorStr, int publisherCri, string publisherStr, int callNoCri, string callNoStr, int accNoCri, string accNoStr, string category, int startRecord, int maxRecord)
         {
-            string where = Criterion("t.title", titleCri, 0) + " and (@p1 = '' or exists (select 1 from title_authors ta join authors a on " +
-                "a.author_id = ta.author_id where ta.title_id = t.title_id and " + Criterion("a.author_name", authorCri, 1) + ")) and " +
+            string where = Criterion("t.title", titleCri, 0) + " and (@p1 = '' or exists (select 1" + TitleAuthorRows + " and " +
+                Criterion("a.author_name", authorCri, 1) + ")) and " +
                 Criterion("coalesce(p.publisher_name, '')", publisherCri, 2) + " and " + Criterion("t.call_no", callNoCri, 3) + " and " +
                 Criterion("b.acc_no", accNoCri, 4);
             return BookPage(where, category, startRecord, maxRecord, new object[] {

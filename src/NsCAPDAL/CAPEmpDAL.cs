@@ -6,9 +6,11 @@ namespace NsCAPDAL
     // Data layer: core members and those called from pages of more than one area.
     public partial class CAPEmpDAL
     {
+        // The author rows (ta, a) of a title (t = titles alias).
+        const string TitleAuthorRows = " from title_authors ta join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id";
+
         // Authors of a title in order, as one text (t = titles alias).
-        const string TitleAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order) from title_authors ta " +
-            "join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id), '')";
+        const string TitleAuthors = "coalesce((select string_agg(a.author_name, ', ' order by ta.author_order)" + TitleAuthorRows + "), '')";
 
         // A circulation record with its copy, edition, title and publisher (c, b, e, t, p).
         const string IssueFrom = " from circulation c join books b on b.book_id = c.book_id join book_editions e on e.edition_id = b.edition_id " +
