@@ -1,6 +1,8 @@
 -- CAP library module: database schema for PostgreSQL 15 (loaded into a fresh, empty database).
 -- Core tables shared by most pages; each area adds its own tables further down, under its own heading.
 
+create extension if not exists pgcrypto;       -- crypt() / gen_salt(): users' password hashes
+
 -- ============================================================
 -- Institution: departments, courses, branches, semesters, sections
 -- ============================================================
@@ -93,7 +95,7 @@ create table employees (
 create table users (
     user_id       smallint primary key,
     user_name     text not null unique,
-    password      text not null,                       -- plain text: stand-in only
+    password      text not null,                       -- bcrypt hash: crypt(password, gen_salt('bf'))
     level_id      smallint not null default 1,
     department_id integer references departments,
     employee_id   integer references employees          -- optional: the staff member behind the user

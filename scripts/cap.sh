@@ -97,7 +97,7 @@ test)
     PORT="${PORT:-8090}"; CAP_DB="${CAP_DB:-cap_test}"
     install_missing; start_postgres; build; fresh_db "$CAP_DB" with-sample
     PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$CAP_DB" -v ON_ERROR_STOP=1 -c \
-        "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'tester', 'tester', 2, 1)"
+        "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'tester', crypt('tester', gen_salt('bf')), 2, 1)"
     start_site
     set +e
     CAP_URL="http://127.0.0.1:$PORT/" CAP_DB="$CAP_DB" dotnet test "$ROOT/tests/CAP.Tests.csproj" -nologo "${@:2}" \
@@ -115,10 +115,15 @@ start)
         fresh_db "$CAP_DB" with-sample
         password="$(head -c 6 /dev/urandom | od -An -tx1 | tr -d ' \n')"
         PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$CAP_DB" -v ON_ERROR_STOP=1 -c \
-            "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'librarian', '$password', 2, 1)"
+            "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'librarian', crypt('$password', gen_salt('bf')), 2, 1)"
+        echo "First user: librarian / password: $password"
+    else
+        # Passwords are kept as bcrypt hashes; a database made before that keeps them in plain text until this start.
+        PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$CAP_DB" -v ON_ERROR_STOP=1 -c "create extension if not exists pgcrypto; \
+            update users set password = crypt(password, gen_salt('bf')) where password not like '\$2_\$%'"
+        PGPASSWORD=cap psql -qtA -h 127.0.0.1 -U cap -d "$CAP_DB" -c \
+            "select 'First user: ' || user_name || ' (password as printed when the database was made)' from users order by user_id limit 1"
     fi
-    PGPASSWORD=cap psql -qtA -h 127.0.0.1 -U cap -d "$CAP_DB" -c \
-        "select 'First user: ' || user_name || ' / password: ' || password from users order by user_id limit 1"
     start_site
     echo "CAP library is at http://127.0.0.1:$PORT/"
     ;;

@@ -21,7 +21,7 @@ public partial class Login : Page
 
     protected void btnLogin_Click(object sender, EventArgs e)
     {
-        DataTable dt = Db.Table("select user_id, level_id, department_id from users where user_name = @p0 and password = @p1",
+        DataTable dt = Db.Table("select user_id, level_id, department_id from users where user_name = @p0 and password = crypt(@p1, password)",
             txtUserName.Text.Trim(), txtPassword.Text);
         if (dt.Rows.Count == 0)
         {

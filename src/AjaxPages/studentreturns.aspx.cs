@@ -55,10 +55,10 @@ public partial class studentreturns : System.Web.UI.Page
             {
                 DataRow row = dsStd.Tables[0].Rows[0];
                 strBuilder.Append("<table width='100%' cellpadding='2' cellspacing='2' id='tblStudent' class='innerTable'>");
-                strBuilder.Append("<tr align='left'><td style='width:15%'><b>Name</b></td><td style='width:2%'><b>:</b></td><td>" + row["StudentName"].ToString() + "</td></tr>");
-                strBuilder.Append("<tr align='left'><td><b>Course</b><td style='width:2%'><b>:</b></td><td>" + row["Course"].ToString() + "</td></tr>");
-                strBuilder.Append("<tr align='left'><td><b>Branch</b><td style='width:2%'><b>:</b></td><td>" + row["Branch"].ToString() + "</td></tr>");
-                strBuilder.Append("<tr align='left'><td><b>Semester</b><td style='width:2%'><b>:</b></td><td>" + row["Semester"].ToString() + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td style='width:15%'><b>Name</b></td><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["StudentName"].ToString()) + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td><b>Course</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Course"].ToString()) + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td><b>Branch</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Branch"].ToString()) + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td><b>Semester</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Semester"].ToString()) + "</td></tr>");
                 strBuilder.Append("<tr><td style='display:none' colspan='3'><span id='spnCategory'>" + row["Caste"].ToString() + "</span></td></tr>");
                 strBuilder.Append("<tr><td colspan='3'><span id='spnStudentId' style='display:none'>" + row["StudentId"].ToString() + "</span></td></tr><tr><td colspan='3'>&nbsp;</td></tr></table>");
                 if (dsStd.Tables.Count > 1)
@@ -79,8 +79,8 @@ public partial class studentreturns : System.Web.UI.Page
                             strtitle = strCategory.Split('~');
 
                             strBuilder.Append("<tr align='left'><td style='display:none'>" + row["IssueId"].ToString() + "</td><td valign='top'><span class='spanLink' onclick='GetBookDetails(" +
-                                row["IssueId"].ToString() + ",this)' ><b>" + row["AccNo"].ToString() + "</b></span></td>");
-                            strBuilder.Append("<td valign='top'>" + ((strtitle.Length > 1) ? strtitle[1] : "-") + "</td><td valign='top'>" + strtitle[0] + "</td><td valign='top'>" + row["AuthorName"].ToString() + "</td></tr>");
+                                row["IssueId"].ToString() + ",this)' ><b>" + HttpUtility.HtmlEncode(row["AccNo"].ToString()) + "</b></span></td>");
+                            strBuilder.Append("<td valign='top'>" + HttpUtility.HtmlEncode((strtitle.Length > 1) ? strtitle[1] : "-") + "</td><td valign='top'>" + HttpUtility.HtmlEncode(strtitle[0]) + "</td><td valign='top'>" + HttpUtility.HtmlEncode(row["AuthorName"].ToString()) + "</td></tr>");
                         }
                         strBuilder.Append("</table>");
                     }
@@ -115,13 +115,13 @@ public partial class studentreturns : System.Web.UI.Page
         objEmp = new CAPEmpDAL();
         DataTable dtIssue = objEmp.GetIssueBookDetails(AccNo, IssueId, Char.Parse(StudentCategory));
 
-        strBuilder.Append("<table widtth='100%' cellpadding='2' cellspacing='2' id='tblReturn' class='innerTable'>");
+        strBuilder.Append("<table width='100%' cellpadding='2' cellspacing='2' id='tblReturn' class='innerTable'>");
 
         DataRow row = dtIssue.Rows[0];
-        strBuilder.Append("<tr align='left'><td style='width:25%'><b>Call No</b><td style='width:2%'><b>:</b></td><td>" + row["CallNo"].ToString() + "</td></tr>");
-        strBuilder.Append("<tr align='left'><td><b>Title</b><td style='width:2%'><b>:</b></td><td>" + row["Title"].ToString() + "</td></tr>");
-        strBuilder.Append("<tr align='left'><td><b>Author</b><td style='width:2%'><b>:</b></td><td>" + row["Author"].ToString() + "</td></tr>");
-        strBuilder.Append("<tr align='left'><td><b>Publisher</b><td style='width:2%'><b>:</b></td><td>" + row["Publisher"].ToString() + "</td></tr>");
+        strBuilder.Append("<tr align='left'><td style='width:25%'><b>Call No</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["CallNo"].ToString()) + "</td></tr>");
+        strBuilder.Append("<tr align='left'><td><b>Title</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Title"].ToString()) + "</td></tr>");
+        strBuilder.Append("<tr align='left'><td><b>Author</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Author"].ToString()) + "</td></tr>");
+        strBuilder.Append("<tr align='left'><td><b>Publisher</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(row["Publisher"].ToString()) + "</td></tr>");
         strBuilder.Append("<tr align='left'><td><b>Issue Date</b><td style='width:2%'><b>:</b></td><td>" + row["IssueDate"].ToString() + "</td></tr>");
         strBuilder.Append("<tr align='left'><td><b>Due Date</b><td style='width:2%'><b>:</b></td><td>" + row["DueDate"].ToString() + "</td></tr>");
         if (int.Parse(row["FineAmount"].ToString()) > 0)
@@ -131,7 +131,7 @@ public partial class studentreturns : System.Web.UI.Page
         }
         strBuilder.Append("<tr align='left'><td><b>Return Date</b></td><td><b>:</b></td><td>" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "</td></tr>");
         strBuilder.Append("<tr><td colspan='3'><input type='button' class='buttonStyle' value='Return' onclick='OnReturnClick()' />&nbsp;<input type='button' class='buttonStyle' value='Cancel' onclick='OnCancel2Click()'/></td></tr>");
-        strBuilder.Append("<tr><td colspan='3'><span id='spnIssueNaccno' style='display:none'>" + IssueId + "*" + AccNo + "*" + row["IssueDate"].ToString()
+        strBuilder.Append("<tr><td colspan='3'><span id='spnIssueNaccno' style='display:none'>" + IssueId + "*" + HttpUtility.HtmlEncode(AccNo) + "*" + row["IssueDate"].ToString()
             + "*" + row["FineAmount"].ToString() + "</span></td></tr>");
         strBuilder.Append("</table>");
 

@@ -35,11 +35,11 @@ public class BooksSuppliers : System.Web.UI.Page
 
             foreach (DataRow row in dtSupplDtls.Rows)
             {
-                sb.Append("<tr align='left'><td>" + row["SupplierName"].ToString().Trim() + "</td>");
-                sb.Append("<td>" + row["Address"].ToString().Trim() + "</td>");
-                sb.Append("<td>" + row["Phone"].ToString().Trim() + "</td>");
-                sb.Append("<td>" + row["EmailId"].ToString().Trim() + "</td>");
-                sb.Append("<td>" + row["ContactPerson"].ToString().Trim() + "</td>");
+                sb.Append("<tr align='left'><td>" + HttpUtility.HtmlEncode(row["SupplierName"].ToString().Trim()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(row["Address"].ToString().Trim()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(row["Phone"].ToString().Trim()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(row["EmailId"].ToString().Trim()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(row["ContactPerson"].ToString().Trim()) + "</td>");
                 sb.Append("<td>");
                 switch (row["SupplierFor"].ToString())
                 {
@@ -75,6 +75,8 @@ public class BooksSuppliers : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string insertUpdtSupplier(int suppId, string suppName, string address, string Phone, string emailId, string contPer,string SupplierFor,string MagazineType)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         suppName = General.ToProperCase(suppName);
         string recSaved = empDal.InsertUpdateBooksSupplier(suppId, suppName, address, Phone, emailId, contPer,Convert.ToChar(SupplierFor),Convert.ToChar(MagazineType));
         return recSaved;
@@ -84,6 +86,8 @@ public class BooksSuppliers : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string DelSupplier(int SupplId)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         string suppDel = empDal.DeleteBooksSupplier(SupplId);
         return suppDel;
     }

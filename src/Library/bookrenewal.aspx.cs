@@ -51,13 +51,13 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
                 sb.Append("<td style='width:20%' align='right'>Id</td><td style='width:1%'>:</td>");
                 sb.Append("<td align='left'><span id='spnId'>" + dr["StudentId"].ToString() + "</span><span id='spnType'>true</span></td>");
                 sb.Append("</tr>");
-                sb.Append("<tr><td align='right'>Roll.No</td><td>:</td><td align='left'>" + dr2["RollNo"].ToString() + "</td></tr>");
-                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + dr2["StudentName"].ToString() + "</td></tr>");
+                sb.Append("<tr><td align='right'>Roll.No</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["RollNo"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["StudentName"].ToString()) + "</td></tr>");
                 if (dr2["Branch"] != DBNull.Value)
                 {
-                    sb.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + dr2["Branch"].ToString() + "</td></tr>");
+                    sb.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["Branch"].ToString()) + "</td></tr>");
                 }
-                sb.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'>" + dr2["SemesterName"].ToString() + "</td></tr>");
+                sb.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["SemesterName"].ToString()) + "</td></tr>");
             }
             else
             {
@@ -66,9 +66,9 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
                 sb.Append("<td style='width:20%' align='right'>Emp.Id</td><td style='width:1%'>:</td>");
                 sb.Append("<td align='left'><span id='spnId'>" + dr["EmployeeId"].ToString() + "</span><span id='spnType'>false</span></td>");
                 sb.Append("</tr>");
-                sb.Append("<tr><td align='right'>Emp.Code</td><td>:</td><td align='left'>" + dr2["EmployeeCode"].ToString() + "</td></tr>");
-                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + dr2["EmployeeName"].ToString() + "</td></tr>");
-                sb.Append("<tr><td align='right'>Department</td><td>:</td><td align='left'>" + dr2["DepartmentName"].ToString() + "</td></tr>");
+                sb.Append("<tr><td align='right'>Emp.Code</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["EmployeeCode"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["EmployeeName"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Department</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["DepartmentName"].ToString()) + "</td></tr>");
             }
             sb.Append("</table><br/>");
             sb.Append("<table width='75%' class='popupTable' cellspacing='0' cellpadding='2'>");
@@ -77,10 +77,10 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
             sb.Append("<td style='width:20%' align='right'>issueId</td><td style='width:1%'>:</td>");
             sb.Append("<td align='left' ><span id='spnIssueId'>" + dr["IssueId"].ToString() + "</span></td>");
             sb.Append("</tr>");
-            sb.Append("<tr><td align='right'>Title</td><td>:</td><td align='left'>" + dr["Title"].ToString() + "</td></tr>");
-            sb.Append("<tr><td align='right'>Call.No</td><td>:</td><td align='left'>" + dr["CallNo"].ToString() + "</td></tr>");
-            sb.Append("<tr><td align='right'>Author</td><td>:</td><td align='left'>" + dr["AuthorNames"].ToString() + "</td></tr>");
-            sb.Append("<tr><td align='right'>Publisher</td><td>:</td><td align='left'>" + dr["Publisher"].ToString() + "</td></tr>");
+            sb.Append("<tr><td align='right'>Title</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td></tr>");
+            sb.Append("<tr><td align='right'>Call.No</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["CallNo"].ToString()) + "</td></tr>");
+            sb.Append("<tr><td align='right'>Author</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["AuthorNames"].ToString()) + "</td></tr>");
+            sb.Append("<tr><td align='right'>Publisher</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr["Publisher"].ToString()) + "</td></tr>");
             sb.Append("<tr><td align='right'>Issue.Date</td><td>:</td><td align='left'><span id='spnIssueDate'>" + dr["IssueDate"].ToString() + "</span></td></tr>");
             sb.Append("<tr><td align='right'>Due.Date</td><td>:</td><td align='left'><span id='spnDueDate'>" + dr["DueDate"].ToString() + "</span></td></tr>");
             if (dr["FineAmount"].ToString() != "0")

@@ -28,7 +28,7 @@ function _showBooks() {
     if (_books.length == 0) { $('#divBooks').html(''); return; }
     var h = "<table width='100%' cellpadding='2' class='popupTable'><tr class='gvHeaderStyle'><td>Acc No</td><td>Title</td><td>Author</td><td>Publisher</td><td>Call No</td><td></td></tr>";
     for (var i = 0; i < _books.length; i++) {
-        h += '<tr><td>' + _books[i].slice(0, 5).join('</td><td>') + "</td><td><span class='spanLink' onclick='_books.splice(" + i + ",1);_showBooks()'>Remove</span></td></tr>";
+        h += '<tr><td>' + _books[i].slice(0, 5).map(HtmlText).join('</td><td>') + "</td><td><span class='spanLink' onclick='_books.splice(" + i + ",1);_showBooks()'>Remove</span></td></tr>";
     }
     $('#divBooks').html(h + "</table><input type='button' class='buttonStyle' value='Return' onclick='_returnBooks()' />");
 }

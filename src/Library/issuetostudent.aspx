@@ -53,7 +53,7 @@ function _showSelected(msg) {
     var h = "<table width='100%' cellpadding='2' class='popupTable' id='tblSelected'><tr class='gvHeaderStyle'><td>Acc No</td><td>Title</td><td>Author</td><td>Publisher</td><td>Call No</td><td>Category</td><td></td></tr>";
     for (var i = 0; i < _books.length; i++) {
         var b = _books[i];
-        h += '<tr><td>' + b.acc + '</td><td>' + b.title + '</td><td>' + b.author + '</td><td>' + b.publisher + '</td><td>' + b.callNo + '</td><td>' + b.category +
+        h += '<tr><td>' + HtmlText(b.acc) + '</td><td>' + HtmlText(b.title) + '</td><td>' + HtmlText(b.author) + '</td><td>' + HtmlText(b.publisher) + '</td><td>' + HtmlText(b.callNo) + '</td><td>' + HtmlText(b.category) +
             "</td><td><span class='spanLink' onclick='_removeBook(" + i + ")'>Remove</span></td></tr>";
     }
     h += "<tr><td colspan='7'><input type='button' class='buttonStyle' value='Issue' onclick='_issueBooks()' /> <span class='subMainHead'>" + msg + '</span></td></tr></table>';

@@ -74,12 +74,12 @@ public partial class Library_journalnew : System.Web.UI.Page
             {
                 DataRow dr = dt.Rows[0];
                 strBuilder.Append("<table width='100%' class='popupTable' id='tblDetails' cellspacing='0' cellpadding='2'>");
-                strBuilder.Append("<tr><td style='width:40%' align='right'>Department</td><td style='width:1%'>:</td><td align='left'>" + DepartmentName + "</td></tr>");
+                strBuilder.Append("<tr><td style='width:40%' align='right'>Department</td><td style='width:1%'>:</td><td align='left'>" + HttpUtility.HtmlEncode(DepartmentName) + "</td></tr>");
                 strBuilder.Append("<tr><td align='right'>Entry Type</td><td>:</td><td align='left'>");
                 strBuilder.Append(dr["EntryType"].ToString());
                 strBuilder.Append("</td></tr>");
-                strBuilder.Append("<tr><td align='right'>Title</td><td>:</td><td align='left'>" + Title + "</td></tr>");
-                strBuilder.Append("<tr><td align='right'>Periodicity</td><td>:</td><td align='left'>" + Strperiodicity + "</td></tr>");
+                strBuilder.Append("<tr><td align='right'>Title</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(Title) + "</td></tr>");
+                strBuilder.Append("<tr><td align='right'>Periodicity</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(Strperiodicity) + "</td></tr>");
                 strBuilder.Append("<tr><td align='right'>Period</td><td>:</td><td align='left'>" + Convert.ToDateTime(dr["FromPeriod"]).ToString("MMM/yyyy To ") + Convert.ToDateTime(dr["ToPeriod"]).ToString("MMM/yyyy") + "</td></tr>");
                 strBuilder.Append("<tr><td align='right'>Magazine/Journal Date</td><td>:</td>");
                 strBuilder.Append("<td align='left'>");

@@ -105,7 +105,7 @@ public partial class Library_libbudget : System.Web.UI.Page
         }
         else
         {
-            ScriptManager.RegisterStartupScript(this, this.updNew.GetType(), "Error", "alert('" + result + "')", true);
+            ScriptManager.RegisterStartupScript(this, this.updNew.GetType(), "Error", "alert('" + HttpUtility.JavaScriptStringEncode(result) + "')", true);
         }
     }
 	#endregion
@@ -187,7 +187,7 @@ public partial class Library_libbudget : System.Web.UI.Page
             }
             else
             {
-                ScriptManager.RegisterStartupScript(this, this.GetType(), "Error", "alert('" + result + "')", true);
+                ScriptManager.RegisterStartupScript(this, this.GetType(), "Error", "alert('" + HttpUtility.JavaScriptStringEncode(result) + "')", true);
             }
         }
     }

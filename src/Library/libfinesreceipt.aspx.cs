@@ -37,10 +37,10 @@ public partial class Library_libfinesreceipt : System.Web.UI.Page
                 strBuilder.Append("<table width='75%' class='popupTable' cellspacing='0' id='tblStudent'>");
                 strBuilder.Append("<tr class='gvHeaderStyle'><td colspan='4' >Student Details</td></tr>");
                 strBuilder.Append("<tr><td style='width:10%' align='right'>Roll.No</td><td style='width:1%'>:</td>");
-                strBuilder.Append("<td align='left'>" + rollNo + "</td>");
+                strBuilder.Append("<td align='left'>" + HttpUtility.HtmlEncode(rollNo) + "</td>");
                 strBuilder.Append("<td valign='top' rowspan='4' align='right'>" + gn.AppendStudentPhoto(rollNo) + "</td></tr>");
                 strBuilder.Append("<tr><td style='width:10%' align='right'>Name</td><td style='width:1%'>:</td>");
-                strBuilder.Append("<td align='left'>" + drStudent["StudentName"].ToString() + "</td><td align='right'></td></tr>");
+                strBuilder.Append("<td align='left'>" + HttpUtility.HtmlEncode(drStudent["StudentName"].ToString()) + "</td><td align='right'></td></tr>");
                 strBuilder.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'>" + drStudent["Semester"].ToString() + "</td><td></td></tr>");
 
                 if (drStudent["Branch"].ToString() != "-")
@@ -152,7 +152,7 @@ public partial class Library_libfinesreceipt : System.Web.UI.Page
                 strBuilder.Append("<tr class='reportData1'><td align='left'>S.No : " + serialNo + "</td><td align='right'>Date : " + paidDate + "</td></tr>");
                 strBuilder.Append("<tr><td colspan='2'>&nbsp;</td></tr>");
                 strBuilder.Append("<tr class='reportData1'><td style='width:15%'>&nbsp;</td>");
-                strBuilder.Append("<td align='left'>Received with thanks from " + studentName + " ( " + rollNo + " ) through library fine</td></tr>");
+                strBuilder.Append("<td align='left'>Received with thanks from " + HttpUtility.HtmlEncode(studentName) + " ( " + HttpUtility.HtmlEncode(rollNo) + " ) through library fine</td></tr>");
 
                 AmountInWords.AmountInWords aWord = new AmountInWords.AmountInWords();
 

@@ -97,7 +97,7 @@ public partial class Library_subscription : System.Web.UI.Page
              DataTable dt = objEmp.GetJournalTitles(SearchWord);
              foreach (DataRow dr in dt.Rows)
              {
-                 sbData.Append("<option value='" + dr["JournalId"].ToString() + "'>" + dr["JournalName"].ToString() + "</option>");
+                 sbData.Append("<option value='" + dr["JournalId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["JournalName"].ToString()) + "</option>");
              }
          }
          sbData.Append("</select>");
@@ -135,7 +135,7 @@ public partial class Library_subscription : System.Web.UI.Page
              foreach (DataRow dr in dt.Rows)
              {
                  sbData.Append("<tr><td>" + iCnt + "</td>");
-                 sbData.Append("<td align='left'>" + dr["JournalName"].ToString() + "</td>");
+                 sbData.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["JournalName"].ToString()) + "</td>");
                  sbData.Append("<td>" + dr["FromPeriod"].ToString() + "</td>");
                  sbData.Append("<td>" + dr["ToPeriod"].ToString() + "</td>");
                  sbData.Append("<td align='right'><span>" + dr["Amount"].ToString() + "</span><span>" + dr["Currency"].ToString() + "</span></td>");
@@ -145,15 +145,15 @@ public partial class Library_subscription : System.Web.UI.Page
                  sbData.Append("<td style='display:none'>" + dr["SerialNo"].ToString() + "</td>");
                  sbData.Append("<td style='display:none'>" + dr["Periodicity"].ToString() + "</td>");
                  sbData.Append("<td style='display:none'>" + dr["SupplierId"].ToString() + "</td>");
-                 sbData.Append("<td style='display:none' title=\"" + dr["PayMode"].ToString() + "~" + dr["MailingAddress"].ToString() + "~" + dr["InFavourOf"].ToString() + "\">");
+                 sbData.Append("<td style='display:none' title=\"" + HttpUtility.HtmlAttributeEncode(dr["PayMode"].ToString() + "~" + dr["MailingAddress"].ToString() + "~" + dr["InFavourOf"].ToString()) + "\">");
                  sbData.Append(dr["EntryType"].ToString() + "~");
-                 sbData.Append(dr["SubscriptionNo"].ToString() + "~");
+                 sbData.Append(HttpUtility.HtmlEncode(dr["SubscriptionNo"].ToString()) + "~");
                  sbData.Append(dr["PublisherId"].ToString() + "~");
                  sbData.Append(dr["GenOrTech"].ToString() + "~");
                  sbData.Append(dr["IndOrForeign"].ToString() + "~");
                  if (dr["ChequeNo"] != DBNull.Value)
                  {
-                     sbData.Append(dr["ChequeNo"].ToString() + "~" + dr["ChequeDate"].ToString() + "~");
+                     sbData.Append(HttpUtility.HtmlEncode(dr["ChequeNo"].ToString()) + "~" + dr["ChequeDate"].ToString() + "~");
                  }
                  else
                  {

@@ -55,7 +55,7 @@ function PageNavigation(mode, el) {
 function _showDetails1(titleId, el, accno) { Library_opac.ShowDetails1(titleId, accno, _result('divDetails1')); }
 function _showDetails2(slNo, titleId, el, accno) { Library_opac.ShowDetails2(slNo, titleId, accno, _result('divDetails2')); }
 function _onClickBack(level) { _show(level == 1 ? 'divResults' : 'divDetails1'); }
-function _showIssueDetails(accNo) { window.open('BookIssueDetails.aspx?AccNo=' + accNo); }
+function _showIssueDetails(accNo) { window.open('BookIssueDetails.aspx?AccNo=' + encodeURIComponent(accNo)); }
 function _showJournalDetails(id, name) {
     Library_opac.ShowJournalDetails(id, $('#ddlEntryType').val(), $('#ddlCoverage').val(), name, _result('divDetails1'));
     return false;

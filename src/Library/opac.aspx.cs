@@ -62,7 +62,7 @@ public partial class Library_opac : System.Web.UI.Page
                             DataRow dr = dt.Rows[start];
                             bool opac = Convert.ToBoolean(dr["OPACChecked"]);
                             sb.Append("<tr style='background-color:White' class='reportData1'><td>" + srl + "</td>");                            
-                            sb.Append("<td align='left'><span title='view details' class='spanLink'  onclick=\"_showDetails1(" + dr["TitleId"].ToString() + ",this,'" + (SearchBy == "N" ? HttpUtility.JavaScriptStringEncode(SWord) : "") + "')\" " + (opac ? "style='color:Purple'" : "") + " >" + dr["Title"].ToString() + "</span>");                           
+                            sb.Append("<td align='left'><span title='view details' class='spanLink'  onclick=\"_showDetails1(" + dr["TitleId"].ToString() + ",this,'" + (SearchBy == "N" ? HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(SWord)) : "") + "')\" " + (opac ? "style='color:Purple'" : "") + " >" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</span>");                           
                             sb.Append("</td><td align='left'>" + dr["CallNo"].ToString() + "</td></tr>");
                             start++;
                         }
@@ -117,14 +117,14 @@ public partial class Library_opac : System.Web.UI.Page
             {
                 sb.Append("<tr style='background-color:White' class='reportData1'>");
                 sb.Append("<td align='left'>" + srl + "</td>");
-                sb.Append("<td align='left'>" + dr["Edition"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["Volume"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Edition"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["Volume"].ToString()) + "</td>");
                 sb.Append("<td align='left'>" + (dr["Year"].ToString() == "0" ? "" : dr["Year"].ToString()) + "</td>");
                 sb.Append("<td align='left'>" + (dr["NoOfPages"].ToString() == "0" ? "" : dr["NoOfPages"].ToString()) + "</td>");
-                sb.Append("<td align='left'>" + dr["PublisherName"].ToString() + "</td>");
-                sb.Append("<td align='left'>" + dr["AuthorName"].ToString() + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["PublisherName"].ToString()) + "</td>");
+                sb.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["AuthorName"].ToString()) + "</td>");
                 bool opac = Convert.ToBoolean(dr["OPACChecked"]);
-                sb.Append("<td><span class='spanLink' onclick=\"_showDetails2(" + dr["SlNo"].ToString() + "," + TitleId + ",this,'" + HttpUtility.JavaScriptStringEncode(accno) + "')\" " + (opac ? "style='color:Purple'" : "") + ">Details</span></td>");
+                sb.Append("<td><span class='spanLink' onclick=\"_showDetails2(" + dr["SlNo"].ToString() + "," + TitleId + ",this,'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(accno)) + "')\" " + (opac ? "style='color:Purple'" : "") + ">Details</span></td>");
                 sb.Append("</tr>");
                 srl = srl + 1;
             }
@@ -150,10 +150,10 @@ public partial class Library_opac : System.Web.UI.Page
             DataTable dtIssue = ds.Tables[3];
 
             sb.Append("<table width='90%'  cellspacing='1' cellpadding='2' style='background-color:Gray'>");
-            sb.Append("<tr class='gvHeaderStyle'><td colspan='4'>" + dtTitle.Rows[0]["Title"].ToString() + "</td></tr>");
+            sb.Append("<tr class='gvHeaderStyle'><td colspan='4'>" + HttpUtility.HtmlEncode(dtTitle.Rows[0]["Title"].ToString()) + "</td></tr>");
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
             sb.Append("<td align='right' style='width:15%'>Subject</td>");
-            sb.Append("<td align='left' style='width:34%'>" + dtTitle.Rows[0]["SubjectName"].ToString() + "</td>");
+            sb.Append("<td align='left' style='width:34%'>" + HttpUtility.HtmlEncode(dtTitle.Rows[0]["SubjectName"].ToString()) + "</td>");
             sb.Append("<td align='right' style='width:15%'></td>");
             sb.Append("<td align='left' style='width:34%'></td>");
             sb.Append("</tr>");
@@ -179,7 +179,7 @@ public partial class Library_opac : System.Web.UI.Page
                         DataRow[] drs = dtIssue.Select("AccNo='" + accessionNo.Replace("'", "''") + "'");
                         if (drs.Length == 0)
                         {
-                            sbAccNosInCirculation.Append("<span class='spanLink' onclick='_showIssueDetails(" + accessionNo + ")'>" + accessionNo + "</span>, ");
+                            sbAccNosInCirculation.Append("<span class='spanLink' onclick=\"_showIssueDetails('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(accessionNo)) + "')\">" + accessionNo + "</span>, ");
                         }
                         else
                         {
@@ -222,7 +222,7 @@ public partial class Library_opac : System.Web.UI.Page
 
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
             sb.Append("<td align='right'>Cost</td><td align='left'>" + drBill["Cost"].ToString() + " " + drBill["Currency"].ToString() + "</td>");
-            sb.Append("<td align='right'>Source</td><td align='left'>" + drBill["SupplierName"].ToString() + "</td>");
+            sb.Append("<td align='right'>Source</td><td align='left'>" + HttpUtility.HtmlEncode(drBill["SupplierName"].ToString()) + "</td>");
             sb.Append("</tr>");
 
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
@@ -294,7 +294,7 @@ public partial class Library_opac : System.Web.UI.Page
                             int srl = start + 1;
                             DataRow dr = dt.Rows[start];
                             sb.Append("<tr style='background-color:White' class='reportData1'><td>" + srl + "</td>");
-                            sb.Append("<td align='left'><a href='#' title='view details' onclick=\"_showJournalDetails(" + dr["JournalId"].ToString() + ",'" + HttpUtility.JavaScriptStringEncode(dr["JournalName"].ToString()) + "')\" style='text-decoration:none'>" + dr["JournalName"].ToString() + "</a>");
+                            sb.Append("<td align='left'><a href='#' title='view details' onclick=\"_showJournalDetails(" + dr["JournalId"].ToString() + ",'" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["JournalName"].ToString())) + "')\" style='text-decoration:none'>" + HttpUtility.HtmlEncode(dr["JournalName"].ToString()) + "</a>");
                             sb.Append("</td></tr>");
                             start++;
                         }
@@ -381,15 +381,15 @@ public partial class Library_opac : System.Web.UI.Page
             {
                 sb.Append("<tr style='background-color:White' align='left' class='reportData1'>");
                 sb.Append("<td>" + i + "</td>");
-                sb.Append("<td>" + dr["ProjectName"].ToString() + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["ProjectName"].ToString()) + "</td>");
                 sb.Append("<td>" + dr["Batch"].ToString() + "</td>");
-                sb.Append("<td>" + dr["CourseName"].ToString());
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["CourseName"].ToString()));
                 if (dr["Branch"].ToString() != "")
                 {
-                    sb.Append(", " + dr["Branch"].ToString());
+                    sb.Append(", " + HttpUtility.HtmlEncode(dr["Branch"].ToString()));
                 }
                 sb.Append("</td>");
-                sb.Append("<td>" + dr["EmployeeName"].ToString() + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["EmployeeName"].ToString()) + "</td>");
                 sb.Append("<td><span class='spanLink' onclick=\"_showProjectDetails('" + dr["AbsFile"].ToString() + "','" + dr["ReportFile"].ToString() + "',this)\" title='" + dr["ProjectId"].ToString() + "'>Details</span></td>");
                 sb.Append("</tr>");
                 i = i + 1;
@@ -413,7 +413,7 @@ public partial class Library_opac : System.Web.UI.Page
         if (dt != null)
         {
             sb.Append("<table width='90%' style='background-color:Gray' id='tblPDetails'>");
-            sb.Append("<tr class='gvHeaderStyle'><td colspan='5' align='center'>" + projectTitle + "(" + batch + ")<br/>" + courseBranch + "</td></tr>");
+            sb.Append("<tr class='gvHeaderStyle'><td colspan='5' align='center'>" + HttpUtility.HtmlEncode(projectTitle) + "(" + batch + ")<br/>" + HttpUtility.HtmlEncode(courseBranch) + "</td></tr>");
             sb.Append("<tr align='left' style='background-color:White' class='reportHeading1'>");
             sb.Append("<td style='width:5%'>S.No</td><td style='width:15%'>Roll.No</td>");
             sb.Append("<td style='width:40%'>Student Name</td><td style='width:15%'>Mobile.No</td><td>Email</td>");
@@ -424,11 +424,11 @@ public partial class Library_opac : System.Web.UI.Page
                 sb.Append("<td colspan='5' align='center'>");
                 if (absFileExt != "")
                 {
-                    sb.Append("<a href='../ProjectAbstracts/abstract_" + projectId + absFileExt + "' target='_blank'><img src='../Images/download.jpg' border='0' title='download'/></a><label class='style24'>Abstract File</label>" + (reportFileExt != "" ? "&nbsp;|&nbsp;" : ""));
+                    sb.Append("<a href='../ProjectAbstracts/abstract_" + projectId + HttpUtility.HtmlAttributeEncode(System.IO.Path.GetExtension(absFileExt)) + "' target='_blank'><img src='../Images/download.jpg' border='0' title='download'/></a><label class='style24'>Abstract File</label>" + (reportFileExt != "" ? "&nbsp;|&nbsp;" : ""));
                 }
                 if (reportFileExt != "")
                 {
-                    sb.Append("<a href='../ProjectReports/PR" + projectId + reportFileExt + "' target='_blank'><img src='../Images/download.jpg' border='0' title='download'/></a><label class='style24'>Project Report</label>");
+                    sb.Append("<a href='../ProjectReports/PR" + projectId + HttpUtility.HtmlAttributeEncode(System.IO.Path.GetExtension(reportFileExt)) + "' target='_blank'><img src='../Images/download.jpg' border='0' title='download'/></a><label class='style24'>Project Report</label>");
                 }
                 sb.Append("</td>");
                 sb.Append("</tr>");
@@ -438,10 +438,10 @@ public partial class Library_opac : System.Web.UI.Page
             {
                 sb.Append("<tr style='background-color:White' class='reportData1' align='left'>");
                 sb.Append("<td>" + i + "</td>");
-                sb.Append("<td>" + dr["RollNo"].ToString() + "</td>");
-                sb.Append("<td>" + dr["StudentName"].ToString() + "</td>");
-                sb.Append("<td>" + dr["MobileNo"].ToString() + "</td>");
-                sb.Append("<td>" + dr["EmailId"].ToString() + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["RollNo"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["MobileNo"].ToString()) + "</td>");
+                sb.Append("<td>" + HttpUtility.HtmlEncode(dr["EmailId"].ToString()) + "</td>");
                 sb.Append("</tr>");
                 i = i + 1;
             }

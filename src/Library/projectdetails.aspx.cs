@@ -52,9 +52,9 @@ public partial class Library_projectdetails : System.Web.UI.Page
             {
                 strbuild.Append("<tr align='left'><td style='display:none'>"+dr["SlNo"].ToString()+"</td>");
                 strbuild.Append("<td>" + dr["Year"].ToString() + "</td>");
-                strbuild.Append("<td>" + dr["BranchName"].ToString() + "</td>");
-                strbuild.Append("<td>" + dr["Title"].ToString() + "</td>");                
-                strbuild.Append("<td>" + dr["PlaceofProject"].ToString() + "</td>");
+                strbuild.Append("<td>" + HttpUtility.HtmlEncode(dr["BranchName"].ToString()) + "</td>");
+                strbuild.Append("<td>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td>");                
+                strbuild.Append("<td>" + HttpUtility.HtmlEncode(dr["PlaceofProject"].ToString()) + "</td>");
                 strbuild.Append("<td><span class='spanLink' onclick='OnEditClick(" + dr["SlNo"].ToString() + ")' style='display:" + (AllowEdit ? "block" : "none") + "' >Edit</span></td>");
                 strbuild.Append("<td><span class='spanLink' onclick='OnDelClick(" + dr["SlNo"].ToString() + ")' style='display:" + (AllowDelete ? "block" : "none") + "'>Delete</span></td></tr>");
             }
@@ -95,6 +95,8 @@ public partial class Library_projectdetails : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string insertUpdtProject(int SNO,int TeamSize, int CourseId, int BrId, int year, string Title, string projGuide, string StdNames, string Place)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         string retmsg;
         retmsg = empdal.InsertUpdateProject(SNO,TeamSize, CourseId, BrId, year, Title, projGuide, StdNames, Place);
         return retmsg;
@@ -103,6 +105,8 @@ public partial class Library_projectdetails : System.Web.UI.Page
     [Ajax.AjaxMethod()]
     public string DelProject(int SlNo)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         string retmsg;
         retmsg = empdal.DeleteProject(SlNo);
         return retmsg;

@@ -50,7 +50,7 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                 sbData.Append(dr["NoOfBooks"].ToString());
                 sbData.Append("</td>");
                 xtotal = xtotal + Convert.ToInt32(dr["NoOfBooks"]);
-                xntotal = xntotal + Convert.ToInt16(dr["NoOfTitles"]);
+                xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"]);
                 sbData.Append("</tr>");
             }
             sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + xntotal+"</td><td align='right'>" + xtotal + "</td></tr>");
@@ -66,7 +66,7 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                 sbData.Append("<td align='right' class='cellBorder'>" + dr["NoOfTitles"].ToString() + "</td>");
                 sbData.Append("<td align='right' align='right' class='cellBorder'>" + dr["NoOfBooks"].ToString() + "</td>");
                 xtotal = xtotal + Convert.ToInt32(dr["NoOfBooks"]);
-                xntotal = xntotal + Convert.ToInt16(dr["NoOfTitles"]);
+                xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"]);
                 sbData.Append("</tr>");
             }
             sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + xntotal + "</td><td align='right'>" + xtotal + "</td></tr>");
@@ -99,7 +99,7 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                     }
                     sbData.Append("</td>");
                     xtotal = xtotal + xx;
-                    xntotal = xntotal + Convert.ToInt16(dr["NoOfTitles"].ToString());
+                    xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"].ToString());
                     sbData.Append("</tr>");
                 }
             }
@@ -223,8 +223,8 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                 {
                     sbData.Append("<tr>");
                     sbData.Append("<td align='center' class='cellBorder'>" + s + "</td>");
-                    sbData.Append("<td align='center' class='cellBorder'>" + dr["accno"].ToString() + "</td>");
-                    sbData.Append("<td align='left' class='cellBorder'>" + dr["title"].ToString() + "</td>");
+                    sbData.Append("<td align='center' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["accno"].ToString()) + "</td>");
+                    sbData.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(dr["title"].ToString()) + "</td>");
                     sbData.Append("</tr>");
                     s++;
                 }

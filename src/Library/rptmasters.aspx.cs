@@ -93,7 +93,7 @@ public class Library_rptmasters : System.Web.UI.Page, System.Web.SessionState.IR
             {
                 sb.Append("<tr>");
                 sb.Append("<td class='cellBorder'> " + i + "</td>");
-                sb.Append("<td class='cellBorder' align='left'>"+dr["HeadName"].ToString()+"</td>");
+                sb.Append("<td class='cellBorder' align='left'>"+HttpUtility.HtmlEncode(dr["HeadName"].ToString())+"</td>");
                 if (reportFor == "T")
                 {
                     sb.Append("<td class='cellBorder' align='center'><span class='spanLink' "+ (dr["noofvoulmes"].ToString() !="0" ?" onclick='showTitleDetails("+dr["titleid"].ToString()+")'":"") +"><b>"+ dr["noofvoulmes"].ToString() +"</span></b></td>");

@@ -32,7 +32,7 @@ public partial class Library_stockverify : System.Web.UI.Page
     {
         StringBuilder str=new StringBuilder();
         str.Append("<span class='style24'>");
-        string filename = Server.MapPath("..\\TempPhotos") + "/SV_" + Session.SessionID + fileExt;
+        string filename = Server.MapPath("..\\TempPhotos") + "/SV_" + Session.SessionID + Path.GetExtension(fileExt);
 
         DataTable dt = new DataTable();
         // Jet exists only on Windows; elsewhere (Mono) even creating the connection throws, and its finalizer ends the server.
@@ -41,7 +41,7 @@ public partial class Library_stockverify : System.Web.UI.Page
             str.Append("Error : the Microsoft.Jet.OLEDB.4.0 provider exists only on Windows<br/>");
         }
         else
-        using (OleDbConnection cn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;data source=" + filename + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'"))
+        using (OleDbConnection cn = new OleDbConnection(new OleDbConnectionStringBuilder("Provider=Microsoft.Jet.OLEDB.4.0;Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'") { DataSource = filename }.ConnectionString))
         {
             try
             {

@@ -244,7 +244,7 @@ namespace NsCAPDAL
                 (object)accs.ToArray());
             foreach (DataRow dr in dt.Rows)
             {
-                accs.Remove(dr["acc"].ToString());
+                accs.RemoveAll(a => a == dr["acc"].ToString());
             }
             return accs.Count == 0 ? "" : "Not on issue to a department: " + string.Join(", ", accs);
         }

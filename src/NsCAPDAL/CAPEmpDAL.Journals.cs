@@ -104,7 +104,7 @@ namespace NsCAPDAL
                     "s.subscription_no as SubscriptionNo, coalesce(s.publisher_id, 0) as PublisherId, s.gen_or_tech as GenOrTech, " +
                     "s.ind_or_foreign as IndOrForeign, s.cheque_no as ChequeNo, to_char(s.cheque_date, 'DD/MM/YYYY') as ChequeDate, " +
                     "s.department_id as DepartmentId" + SubscriptionJoins +
-                    "where @p0 = 'A' or (@p0 = 'C') = (s.to_period >= current_date) order by j.journal_name, s.from_period", subType.ToString());
+                    "where @p0 not in ('C', 'E') or (@p0 = 'C') = (s.to_period >= current_date) order by j.journal_name, s.from_period", subType.ToString());
             }
             catch (Exception)
             {

@@ -311,7 +311,7 @@ namespace NsCAPDAL
                 return Db.Set(string.Format(byType, "B") + string.Format(byType, "J") +
                     "select coalesce(b.department_id, 0) as departmentid, coalesce(d.department_name, 'No department') as DepartmentName, " +
                     "count(distinct be.title_id) as NoOfTitles, count(*) as NoOfBooks from books b join book_editions be on be.edition_id = b.edition_id " +
-                    "left join departments d on d.department_id = b.department_id group by 1, 2 order by 1 = 0, 2");
+                    "left join departments d on d.department_id = b.department_id group by 1, 2 order by coalesce(b.department_id, 0) = 0, 2");
             }
             catch (Exception)
             {
@@ -434,11 +434,12 @@ namespace NsCAPDAL
                     return "";
                 }
                 Db.Execute(
-                    "update books set status = 'A' where status = 'I' and book_id = (select book_id from circulation where issue_id = @p0); " +
+                    "update books set status = 'A' where status = 'I' and book_id = (select book_id from circulation where issue_id = @p0 and return_date is null); " +
                     "update circulation set book_id = b.book_id, return_date = case when @p2 = 'I' then null else coalesce(return_date, current_date) end, " +
                     "remarks = case when @p2 = 'T' then 'Clearance/TC' when circulation.remarks = 'Clearance/TC' then '' else circulation.remarks end " +
                     "from books b where issue_id = @p0 and b.acc_no = @p1; " +
-                    "update books set status = case when @p2 = 'I' then 'I' else 'A' end where acc_no = @p1 and status in ('A', 'I') " +
+                    "update books set status = case when exists (select 1 from circulation o where o.book_id = books.book_id and o.return_date is null) then 'I' else 'A' end " +
+                    "where acc_no = @p1 and status in ('A', 'I') " +
                     "and exists (select 1 from circulation where issue_id = @p0 and book_id = books.book_id)",
                     rowId, (accNo ?? "").Trim(), status.ToString());
                 return "1";

@@ -7,6 +7,11 @@ function ResizeIFrame() {
     }
 }
 
+// Text (a title, a name) as HTML, for the tables the pages' scripts build.
+function HtmlText(text) {
+    return $('<div/>').text(text).html();
+}
+
 // Sends the HTML of a container to the browser as an Excel-readable file.
 function ExportToExcel(btn, id) {
     var html = '<html><head><meta charset="utf-8"/></head><body>' + document.getElementById(id).innerHTML + '</body></html>';

@@ -141,7 +141,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
 
             iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4, 11.33f, 11.33f, 13f, 13f);
             string sTempPhotoPath = Server.MapPath("..\\TempPhotos");
-            string strFile = sTempPhotoPath + "/" + iFrom +"_"+ iTo  +"_"+ntimes+ "_" +General.ConvertUTCTimeToIndianTime().ToString("ddMMyyyyhhmmss") + ".pdf";
+            string strFile = sTempPhotoPath + "/" + iFrom +"_"+ iTo  +"_"+ntimes+ "_" +General.ConvertUTCTimeToIndianTime().ToString("ddMMyyyyHHmmss") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".pdf";
             try
             {
 
@@ -278,14 +278,19 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
 
 
                 doc.Add(table1);
+                doc.Close();
             }
-            catch
+            catch (Exception ex)
             {
+                strFile = "";
+                ClientScript.RegisterStartupScript(GetType(), "error", "alert('" + HttpUtility.JavaScriptStringEncode("The labels could not be made: " + ex.Message) + "');", true);
             }
             finally
             {
-                doc.Close();
-                downloadPdf(strFile);
+                if (strFile != "")
+                {
+                    downloadPdf(strFile);
+                }
             }
         }
     }
@@ -297,6 +302,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
         Response.AppendHeader("Content-Disposition", "attachment; filename=" + System.IO.Path.GetFileName(fileName));
         Response.TransmitFile(fileName);
         Response.Flush();
+        System.IO.File.Delete(fileName);
         Response.End();
 
     }

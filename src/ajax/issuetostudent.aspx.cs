@@ -49,8 +49,8 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
             {
                 DataRow dr = dsStudent.Tables[0].Rows[0];
                 strBuilder.Append("<table width='100%' cellspacing='0' cellpadding='2' id='tblStudent' class='popupTable'>");
-                strBuilder.Append("<tr align='left'><td align='right' style='width:15%'><b>Name :</b></td><td style='width:25%'>" + dr["StudentName"].ToString() + "</td>");
-                strBuilder.Append("<td align='right' style='width:15%'><b>Course :</b></td><td style='width:25%'>" + dr["Course"].ToString() + "</td><td rowspan='3'>");
+                strBuilder.Append("<tr align='left'><td align='right' style='width:15%'><b>Name :</b></td><td style='width:25%'>" + HttpUtility.HtmlEncode(dr["StudentName"].ToString()) + "</td>");
+                strBuilder.Append("<td align='right' style='width:15%'><b>Course :</b></td><td style='width:25%'>" + HttpUtility.HtmlEncode(dr["Course"].ToString()) + "</td><td rowspan='3'>");
                 string strFileName;
                 strFileName = RollNo + ".jpg";
                 if (System.IO.File.Exists(HttpContext.Current.Server.MapPath(strFileName).Replace("ajax", "StudentPhotos")))
@@ -59,8 +59,8 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                     strBuilder.Append("<img src='../images/imgna.gif' height='100' width='100'/>");
                 int intBooksLimit = int.Parse(dr["BooksLimit"].ToString());
                 strBuilder.Append("</td></tr>");
-                strBuilder.Append("<tr align='left'><td align='right'><b>Branch :</b></td><td>" + dr["Branch"].ToString() + "</td>");
-                strBuilder.Append("<td align='right'><b>Semester :</b></td><td>" + dr["Semester"].ToString() + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td align='right'><b>Branch :</b></td><td>" + HttpUtility.HtmlEncode(dr["Branch"].ToString()) + "</td>");
+                strBuilder.Append("<td align='right'><b>Semester :</b></td><td>" + HttpUtility.HtmlEncode(dr["Semester"].ToString()) + "</td></tr>");
                 string strCaste = dr["Caste"].ToString();
                 if (strCaste == "BK")
                     strCaste = "Book Bank";
@@ -107,8 +107,8 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                         dtActDueDate = Convert.ToDateTime(dr["ActDueDate"]);
                         diffDate = General.ConvertUTCTimeToIndianTime() - dtActDueDate;
                         intfineDays = diffDate.Days; //dif days
-                        strBuilder.Append("<tr align='left'><td>" + dr["AccNo"].ToString() + "</td><td>" + dr["Title"].ToString().Replace('~','-') + "</td>");
-                        strBuilder.Append("<td>" + dr["AuthorNames"].ToString().Replace('~', '-')+ "</td><td>" + dr["IssueDate"].ToString() + "</td><td>" + dr["DueDate"].ToString() + "</td><td style='display:none'>" + intfineDays + "</td></tr>");
+                        strBuilder.Append("<tr align='left'><td>" + HttpUtility.HtmlEncode(dr["AccNo"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(dr["Title"].ToString().Replace('~','-')) + "</td>");
+                        strBuilder.Append("<td>" + HttpUtility.HtmlEncode(dr["AuthorNames"].ToString().Replace('~', '-'))+ "</td><td>" + dr["IssueDate"].ToString() + "</td><td>" + dr["DueDate"].ToString() + "</td><td style='display:none'>" + intfineDays + "</td></tr>");
                     }
                     strBuilder.Append("</table>");
                 }
@@ -223,9 +223,9 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
             {
                 DataRow dr = dsStudent.Tables[0].Rows[0];
                 strBuilder.Append("<table><tr><td style='width:80%'><table width='95%' cellspacing='2' cellpadding='2' id='tblStaff'  class='innerTable'>");
-                strBuilder.Append("<tr align='left'><td align='right' style='width:20%'><b>Name :</b></td><td style='width:35%'>" + dr["EmployeeName"].ToString() + "</td>");
-                strBuilder.Append("<td align='right' style='width:20%'><b>Designation :</b></td><td style='width:25%'>" + dr["Designation"].ToString() + "</td></tr>");
-                strBuilder.Append("<tr align='left'><td align='right'><b>Department :</b></td><td>" + dr["Department"].ToString() + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td align='right' style='width:20%'><b>Name :</b></td><td style='width:35%'>" + HttpUtility.HtmlEncode(dr["EmployeeName"].ToString()) + "</td>");
+                strBuilder.Append("<td align='right' style='width:20%'><b>Designation :</b></td><td style='width:25%'>" + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td></tr>");
+                strBuilder.Append("<tr align='left'><td align='right'><b>Department :</b></td><td>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td></tr>");
                 strBuilder.Append("<tr><td colspan='4'><input type='hidden' id='hdnId' value='" + dr["EmployeeId"].ToString() + "'/></td></tr>");
                 int intBooksLimit = int.Parse(dr["BooksLimit"].ToString());
                 int intStudent = dsStudent.Tables[1].Rows.Count;

@@ -31,9 +31,9 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
         {            
             DataRow drStaff = dsStaff.Tables[0].Rows[0];
             strStaff.Append("<table width='100%' cellpadding='2' cellspacing='2' id='tblStaff' class='innerTable'>");
-            strStaff.Append("<tr align='left'><td style='width:15%'><b>Name</b></td><td style='width:2%'><b>:</b></td><td>" + drStaff["EmployeeName"].ToString() + "</td></tr>");
-            strStaff.Append("<tr align='left'><td><b>Department</b></td><td style='width:2%'><b>:</b></td><td>" + drStaff["Department"].ToString() + "</td></tr>");
-            strStaff.Append("<tr align='left'><td><b>Designation</b></td><td style='width:2%'><b>:</b></td><td>" + drStaff["Designation"].ToString() + "</td></tr>");
+            strStaff.Append("<tr align='left'><td style='width:15%'><b>Name</b></td><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(drStaff["EmployeeName"].ToString()) + "</td></tr>");
+            strStaff.Append("<tr align='left'><td><b>Department</b></td><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(drStaff["Department"].ToString()) + "</td></tr>");
+            strStaff.Append("<tr align='left'><td><b>Designation</b></td><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(drStaff["Designation"].ToString()) + "</td></tr>");
             strStaff.Append("<tr><td colspan='3'></td><input id='hdEmpId' type='hidden' value='" + drStaff["EmployeeId"].ToString() + "' /></tr>");
             strStaff.Append("</table>");
             if (dsStaff.Tables.Count > 1)
@@ -52,8 +52,8 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
                         arrTitle = strTitle.Split('~');
 
                         strStaff.Append("<tr align='left'><td style='display:none'>" + drStaff["IssueId"].ToString() + "</td><td><a href='#' onclick='GetBookDetails(" + drStaff["IssueId"].ToString()
-                        + ",this)' class='spanLink'>" + drStaff["AccNo"].ToString() + "</a></td>");
-                        strStaff.Append("<td>" + (arrTitle.Length > 1 ? arrTitle[1] : "") + "</td><td>" + arrTitle[0] + "</td></tr>");
+                        + ",this)' class='spanLink'>" + HttpUtility.HtmlEncode(drStaff["AccNo"].ToString()) + "</a></td>");
+                        strStaff.Append("<td>" + HttpUtility.HtmlEncode(arrTitle.Length > 1 ? arrTitle[1] : "") + "</td><td>" + HttpUtility.HtmlEncode(arrTitle[0]) + "</td></tr>");
                     }
                     strStaff.Append("</table>");
                 }
@@ -76,17 +76,17 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
         StringBuilder strTable = new StringBuilder();
         empdal = new CAPEmpDAL();
         DataTable dt = empdal.GetIssueBookDetails(AccNo, IssueId);
-        strTable.Append("<table widtth='100%' cellpadding='2' cellspacing='2' id='tblReturn' class='innerTable'>");
+        strTable.Append("<table width='100%' cellpadding='2' cellspacing='2' id='tblReturn' class='innerTable'>");
         DataRow dr = dt.Rows[0];
-        strTable.Append("<tr align='left'><td style='width:25%'><b>Call No</b><td style='width:2%'><b>:</b></td><td>" + dr["CallNo"].ToString() + "</td></tr>");
-        strTable.Append("<tr align='left'><td><b>Title</b><td style='width:2%'><b>:</b></td><td>" + dr["Title"].ToString() + "</td></tr>");
-        strTable.Append("<tr align='left'><td><b>Author</b><td style='width:2%'><b>:</b></td><td>" + dr["Author"].ToString() + "</td></tr>");
-        strTable.Append("<tr align='left'><td><b>Publisher</b><td style='width:2%'><b>:</b></td><td>" + dr["Publisher"].ToString() + "</td></tr>");
+        strTable.Append("<tr align='left'><td style='width:25%'><b>Call No</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(dr["CallNo"].ToString()) + "</td></tr>");
+        strTable.Append("<tr align='left'><td><b>Title</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td></tr>");
+        strTable.Append("<tr align='left'><td><b>Author</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(dr["Author"].ToString()) + "</td></tr>");
+        strTable.Append("<tr align='left'><td><b>Publisher</b><td style='width:2%'><b>:</b></td><td>" + HttpUtility.HtmlEncode(dr["Publisher"].ToString()) + "</td></tr>");
         strTable.Append("<tr align='left'><td><b>Issue Date</b><td style='width:2%'><b>:</b></td><td>" + dr["IssueDate"].ToString() + "</td></tr>");
         strTable.Append("<tr align='left'><td><b>Due Date</b><td style='width:2%'><b>:</b></td><td>" + dr["DueDate"].ToString() + "</td></tr>");
         strTable.Append("<tr align='left'><td><b>Return Date</b></td><td><b>:</b></td><td>" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "</td></tr>");
         strTable.Append("<tr><td colspan='3'><input type='button' class='buttonStyle' value='Return' onclick='OnReturnEmp()' />&nbsp;<input type='button' class='buttonStyle' value='Cancel' onclick='OnCancel2Click()'/></td></tr>");
-        strTable.Append("<tr><td colspan='3'><span style='display:none' id='spnIssueDtNaccno'>" + AccNo + "*" + dr["IssueDate"].ToString()+"*"+IssueId+ "</span></td></tr>");
+        strTable.Append("<tr><td colspan='3'><span style='display:none' id='spnIssueDtNaccno'>" + HttpUtility.HtmlEncode(AccNo) + "*" + dr["IssueDate"].ToString()+"*"+IssueId+ "</span></td></tr>");
         strTable.Append("</table>");
         return strTable.ToString();
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -40,7 +41,7 @@ public partial class LibrarySubjects : System.Web.UI.Page
             sb.Append("<tr class='gvHeaderStyle'><td align='left'>SubjectName</td><td align='left'>Call Number</td><td></td><td></td></tr>");
             foreach (DataRow dr in dt.Rows)
             {
-                sb.Append("<tr><td style='display:none'>" + dr["SubjectId"].ToString() + "</td><td align='left'>" + dr["SubjectName"].ToString() + "</td><td align='left'>" + dr["CallNo"].ToString() + "</td>");
+                sb.Append("<tr><td style='display:none'>" + dr["SubjectId"].ToString() + "</td><td align='left'>" + HttpUtility.HtmlEncode(dr["SubjectName"].ToString()) + "</td><td align='left'>" + HttpUtility.HtmlEncode(dr["CallNo"].ToString()) + "</td>");
                 sb.Append("<td><div class='editimage' title='edit' onclick='OnEditClick(this)' style='display:" + (AllowEdit == true ? "block" : "none") + "' ></div></td>");
                 sb.Append("<td><div class='deleteimage' title='delete' onclick='OnDelClick(" + dr["SubjectId"].ToString() + ")' style='display:" + (AllowDelete == true ? "block" : "none") + "'></div></td></tr>");
                 

@@ -92,7 +92,7 @@ public partial class Library_listreport : System.Web.UI.Page
             sb.Append("<div id='tblReport' style='background-color:White'>");
             sb.Append("<table width='95%' cellpadding='2' cellspacing='0' class='reportTable'>");
             sb.Append("<tr><td>");
-            sb.Append(General.ReportHead("STUDENTS LIST (" + Course + ", " + Semester + ", " + Branch + ")"));
+            sb.Append(General.ReportHead(HttpUtility.HtmlEncode("STUDENTS LIST (" + Course + ", " + Semester + ", " + Branch + ")")));
             sb.Append("</td></tr>");
             sb.Append("<tr><td valign='top'>");
             sb.Append("<table width='100%' cellspacing='0' cellpadding='2'>");
@@ -153,7 +153,7 @@ public partial class Library_listreport : System.Web.UI.Page
             }
             else
             {
-                heading = "LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : "") + (DeptId > 0 ? " OF " + DeptName.ToUpper() : "");
+                heading = HttpUtility.HtmlEncode("LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : "") + (DeptId > 0 ? " OF " + DeptName.ToUpper() : ""));
             }
 
             sb.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
@@ -255,9 +255,9 @@ public partial class Library_listreport : System.Web.UI.Page
 
         if (dt.Rows.Count > 0)
         {
-            string heading = Batch + " " + courseName + " STUDENTS LIST";
+            string heading = Batch + " " + HttpUtility.HtmlEncode(courseName) + " STUDENTS LIST";
             if (BranchName != string.Empty)
-                heading += " ( " + BranchName + " )";
+                heading += " ( " + HttpUtility.HtmlEncode(BranchName) + " )";
 
             sb.Append("<div id='tblReport' style='background-color:White'>");
             sb.Append(General.ReportHead(heading));
@@ -332,7 +332,7 @@ public partial class Library_listreport : System.Web.UI.Page
             }
             else
             {
-                heading = "LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : "");
+                heading = HttpUtility.HtmlEncode("LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : ""));
             }
 
             sb.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
@@ -372,7 +372,7 @@ public partial class Library_listreport : System.Web.UI.Page
                 if (dr.Length > 0)
                 {
                     sb.Append("<tr  class='reportHeading2WithBackground'>");
-                    sb.Append("<td align='left' colspan='" + colSpanLength + "'>Department :&nbsp;" + arrDeptName[j] + "</td>");
+                    sb.Append("<td align='left' colspan='" + colSpanLength + "'>Department :&nbsp;" + HttpUtility.HtmlEncode(arrDeptName[j]) + "</td>");
                     sb.Append("</tr>");
 
                     foreach (DataRow dr1 in dr)
@@ -434,7 +434,7 @@ public partial class Library_listreport : System.Web.UI.Page
             }
             else
             {
-                heading = "LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : "");
+                heading = HttpUtility.HtmlEncode("LIST " + (DesigId > 0 ? " OF " + desigName + "(s)" : ""));
             }
 
             sb.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");

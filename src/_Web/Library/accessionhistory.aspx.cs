@@ -69,15 +69,15 @@ public class Library_accessionhistory : System.Web.UI.Page
                     builder.Append("<td>" + count + "</td>");
                     if (row["RollNo"] != DBNull.Value)
                     {
-                        builder.Append("<td align='left'>" + row["RollNo"].ToString() + "</td>");
-                        builder.Append("<td align='left'>" + row["StudentName"].ToString() + "</td>");
+                        builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["RollNo"].ToString()) + "</td>");
+                        builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["StudentName"].ToString()) + "</td>");
                     }
                     else
                     {
-                        builder.Append("<td align='left'>" + row["EmployeeCode"].ToString() + "</td>");
-                        builder.Append("<td align='left'>" + row["EmployeeName"].ToString() + "</td>");
+                        builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["EmployeeCode"].ToString()) + "</td>");
+                        builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["EmployeeName"].ToString()) + "</td>");
                     }
-                    builder.Append("<td align='left'>" + row["Title"].ToString() + "</td>");
+                    builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(row["Title"].ToString()) + "</td>");
                     builder.Append("<td align='left'>" + row["DateOfIssue"].ToString() + "</td>");
                     builder.Append("<td align='left'>" + row["DueDate"].ToString() + "</td>");
                     builder.Append("<td align='left'>" + row["ReturnDate"].ToString() + "</td>");
@@ -126,7 +126,7 @@ public class Library_accessionhistory : System.Web.UI.Page
                 builder.Append("<optgroup label='Present Staff'>");
                 foreach (DataRow row in rows)
                 {
-                    builder.Append("<option value='"+row["EmployeeId"].ToString()+"' name='P'>"+row["EmployeeName"].ToString()+"</option>");
+                    builder.Append("<option value='"+row["EmployeeId"].ToString()+"' name='P'>"+HttpUtility.HtmlEncode(row["EmployeeName"].ToString())+"</option>");
                 }
                 builder.Append("</optgroup>");
             }
@@ -136,7 +136,7 @@ public class Library_accessionhistory : System.Web.UI.Page
                 builder.Append("<optgroup label='Retiered/Resigned Staff'>");
                 foreach (DataRow row in rows)
                 {
-                    builder.Append("<option value='" + row["EmployeeId"].ToString() + "' name='R'>" + row["EmployeeName"].ToString() + "</option>");
+                    builder.Append("<option value='" + row["EmployeeId"].ToString() + "' name='R'>" + HttpUtility.HtmlEncode(row["EmployeeName"].ToString()) + "</option>");
                 }
                 builder.Append("</optgroup>");
             }
@@ -156,7 +156,7 @@ public class Library_accessionhistory : System.Web.UI.Page
         if (dt != null)
         {
             builder.Append("<div id='tblReport' style='background-color:White'>");
-            string studentName = section + ", " + branch + " " + studentname;
+            string studentName = HttpUtility.HtmlEncode(section + ", " + branch + " " + studentname);
             builder.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
             builder.Append("<tr>");
             builder.Append("<td>" + General.ReportHead(string.Concat("STUDENT ACCESSION HISTORY <br/>", studentName)) + "</td>");
@@ -170,9 +170,9 @@ public class Library_accessionhistory : System.Web.UI.Page
             {
                 builder.Append("<tr align='left'>");
                 builder.Append("<td class='cellBorder'>" + count + "</td>");
-                builder.Append("<td class='cellBorder'>" + row["AccNo"].ToString() + "</td>");
-                builder.Append("<td class='cellBorder'>" + row["Title"].ToString() + "</td>");
-                builder.Append("<td class='cellBorder'>" + row["Authors"].ToString() + "</td>");
+                builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["AccNo"].ToString()) + "</td>");
+                builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["Title"].ToString()) + "</td>");
+                builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["Authors"].ToString()) + "</td>");
                 builder.Append("<td class='cellBorder'>" + row["DateOfIssue"].ToString() + "</td>");
                 builder.Append("<td class='cellBorder'>" + row["DueDate"].ToString() + "</td>");
                 builder.Append("<td class='cellBorder'>" + row["ReturnDate"].ToString() + "</td>");
@@ -200,7 +200,7 @@ public class Library_accessionhistory : System.Web.UI.Page
             if (dt.Rows.Count > 0)
             {
                 builder.Append("<div id='tblReport' style='background-color:White'>");
-                string staffName = empName + ", " + designation;
+                string staffName = HttpUtility.HtmlEncode(empName + ", " + designation);
                 builder.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
                 builder.Append("<tr><td>");
                 builder.Append(General.ReportHead("STAFF ACCESSION HISTORY <br/>" + staffName + ""));
@@ -214,9 +214,9 @@ public class Library_accessionhistory : System.Web.UI.Page
                 {
                     builder.Append("<tr align='left'>");
                     builder.Append("<td class='cellBorder'>" + count + "</td>");
-                    builder.Append("<td class='cellBorder'>" + row["AccNo"].ToString() + "</td>");
-                    builder.Append("<td class='cellBorder'>" + row["Title"].ToString() + "</td>");
-                    builder.Append("<td class='cellBorder'>" + row["Authors"].ToString() + "</td>");
+                    builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["AccNo"].ToString()) + "</td>");
+                    builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["Title"].ToString()) + "</td>");
+                    builder.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(row["Authors"].ToString()) + "</td>");
                     builder.Append("<td class='cellBorder'>" + row["DateOfIssue"].ToString() + "</td>");
                     builder.Append("<td class='cellBorder'>" + row["DueDate"].ToString() + "</td>");
                     builder.Append("<td class='cellBorder'>" + row["ReturnDate"].ToString() + "</td>");

@@ -79,6 +79,8 @@ public partial class LibraryRules : System.Web.UI.Page
     [AjaxMethod]
     public string UpdateFines(string AllVals)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         string Vals = AllVals.Substring(0, AllVals.Length - 1);
         int[] nVals = Array.ConvertAll<string, int>(Vals.Split(','), Convert.ToInt32);
 

@@ -68,9 +68,9 @@ public partial class Library_backvolumes : System.Web.UI.Page
                     dt1 = dt1 + " - " + Convert.ToDateTime(dr["ToPeriod"]).ToString("dd/MM/yyyy");
 
                 strHtml.Append("<tr>");
-                strHtml.Append("<td align='left' name='" + dr["SubjectId"].ToString() + "'>" + dr["VolumeNo"].ToString() + "</td>");
-                strHtml.Append("<td align='left' name='" + dr["TitleId"].ToString() + "'>" + dr["Title"].ToString() + "</td>");
-                strHtml.Append("<td align='left'>" + dr["AccNo"].ToString() + "</td>");
+                strHtml.Append("<td align='left' name='" + dr["SubjectId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["VolumeNo"].ToString()) + "</td>");
+                strHtml.Append("<td align='left' name='" + dr["TitleId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td>");
+                strHtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["AccNo"].ToString()) + "</td>");
                 strHtml.Append("<td align='left'> " + dt1 + "</td>");
                 strHtml.Append("<td align='left' align='center' >" + dr["IssueFrom"].ToString() + "</td>");
                 strHtml.Append("<td align='left' align='center'>" + dr["IssueTo"].ToString() + "</td>");

@@ -665,6 +665,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                 {
                     toAccNo = Convert.ToInt32(obj);
                 }
+                int prefixStart = sbMissing.Length;
                 for (; fromAccno <= toAccNo; fromAccno++)
                 {
                     DataRow[] drRes = dt.Select("prefix='" + dr["prefix"].ToString() + "' and intaccno=" + fromAccno);
@@ -674,8 +675,8 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                         missingAccFound = true;
                     }
                 }
-                if (missingAccFound)
-                    sbMissing.Append("<br/>");
+                if (sbMissing.Length > prefixStart)
+                    sbMissing.Replace(", ", "<br/>", sbMissing.Length - 2, 2);
 
             }
             if (missingAccFound)
@@ -997,7 +998,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                 int sno = 1;
                 double finetotal = 0;
                 DataRow[] drRes = dt.Select("", "rollno");
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in drRes)
                 {
                     object obj = dtFines.Compute("sum(finedue)", "rollno='" + dr["rollno"].ToString() + "'");
                     double amount = 0;
