@@ -17,8 +17,15 @@ namespace CAP.Tests
             int id = (int)Site.Scalar("select supplier_id from suppliers where supplier_name = 'Acq8105 Book House'");
             Assert.Equal("", (string)site.Call("BooksSuppliers", "insertUpdtSupplier", id, "acq8105 magazines", "Abids", "040-1", "a@b.in", "Ravi", "M", "W"));
             Assert.Contains("OnEditClick(this," + id + ",'W')", (string)site.Call("BooksSuppliers", "getBookSupplDtes", true, true, "M"));
+            Assert.Equal("", (string)site.Call("BooksSuppliers", "insertUpdtSupplier", 0, "acq8105 pages & co", "Door 4 < 5", "040-2", "", "", "B", "-"));
+            Assert.Contains("<td>Acq8105 Pages &amp; Co</td><td>Door 4 &lt; 5</td>", (string)site.Call("BooksSuppliers", "getBookSupplDtes", true, true, "B"));
+            Site.Sql("delete from suppliers where supplier_name = 'Acq8105 Pages & Co'");
             Assert.DoesNotContain("Acq8105", (string)site.Call("BooksSuppliers", "getBookSupplDtes", true, true, "B"));
 
+            var visitor = new Site(false);
+            Assert.Contains("sign in", (string)visitor.Call("BooksSuppliers", "DelSupplier", id));
+            Assert.Contains("sign in", (string)visitor.Call("BooksSuppliers", "insertUpdtSupplier", id, "acq8105 renamed", "", "", "", "", "B", "-"));
+            Assert.Equal("Acq8105 Magazines", Site.Scalar("select supplier_name from suppliers where supplier_id = " + id));
             Assert.Equal("", (string)site.Call("BooksSuppliers", "DelSupplier", id));
             Assert.Equal(0L, Site.Scalar("select count(*) from suppliers where supplier_id = " + id));
             Assert.NotEqual("", (string)site.Call("BooksSuppliers", "DelSupplier", 1));
@@ -33,9 +40,9 @@ namespace CAP.Tests
             Assert.Contains("Library_equipment.ShowEquipments", site.Get("Library/equipment.aspx"));
             Assert.Equal("", (string)site.Call("Library_equipment", "SaveLibEquipment", 0, "Acq8105 scanner", "A4", "Sai", "S1", "D1", "05/03/2024", "", true));
             int id = (int)Site.Scalar("select equipment_id from library_equipment where equip_description = 'Acq8105 scanner'");
-            Assert.Equal("", (string)site.Call("Library_equipment", "SaveLibEquipment", id, "Acq8105 scanner", "A3", "Sai", "S1", "D1", "", "old", false));
+            Assert.Equal("", (string)site.Call("Library_equipment", "SaveLibEquipment", id, "Acq8105 scanner", "A3 & A4", "Sai", "S1", "D1", "", "old", false));
             string list = (string)site.Call("Library_equipment", "ShowEquipments", true, true);
-            Assert.Contains("<td>A3</td>", list);
+            Assert.Contains("<td>A3 &amp; A4</td>", list);
             Assert.Contains("_onDeleteClick(" + id + ")", list);
             Assert.Equal(1L, Site.Scalar("select count(*) from library_equipment where equipment_id = " + id + " and not in_use and install_date is null"));
 
@@ -110,10 +117,15 @@ namespace CAP.Tests
 
             Assert.Equal("", (string)site.Call("Library_projectdetails", "insertUpdtProject", 0, 2, 1, 1, 2025, "Acq8105 shelf", "E1004-Ramesh Naidu", "A, B", "Campus"));
             int id = (int)Site.Scalar("select sl_no from projects where title = 'Acq8105 shelf'");
-            Assert.Equal("", (string)site.Call("Library_projectdetails", "insertUpdtProject", id, 3, 1, 1, 2024, "Acq8105 shelf", "E1001-Dr. Venkat Rao", "A, B, C", "Campus"));
-            Assert.Equal("3*Dr. Venkat Rao*A, B, C*Computer Science and Engineering*2024*Acq8105 shelf*1*Campus",
+            Assert.Equal("", (string)site.Call("Library_projectdetails", "insertUpdtProject", id, 3, 1, 1, 2024, "Acq8105 shelf", "E1001-Dr. Venkat Rao", "A, B, C", "Campus & Lab"));
+            Assert.Equal("3*Dr. Venkat Rao*A, B, C*Computer Science and Engineering*2024*Acq8105 shelf*1*Campus & Lab",
                          (string)site.Call("Library_projectdetails", "getProjDetBySNO", id));
-            Assert.Contains("OnDelClick(" + id + ")", (string)site.Call("Library_projectdetails", "getProjDetails", true, true));
+            Assert.Contains("<td>Acq8105 shelf</td><td>Campus &amp; Lab</td><td><span class='spanLink' onclick='OnEditClick(" + id + ")'",
+                            (string)site.Call("Library_projectdetails", "getProjDetails", true, true));
+            var visitor = new Site(false);
+            Assert.Contains("sign in", (string)visitor.Call("Library_projectdetails", "DelProject", id));
+            Assert.Contains("sign in", (string)visitor.Call("Library_projectdetails", "insertUpdtProject", 0, 2, 1, 1, 2025, "Acq8105 visitor", "E1004-Ramesh Naidu", "A", "X"));
+            Assert.Equal(0L, Site.Scalar("select count(*) from projects where title = 'Acq8105 visitor'"));
 
             Assert.Equal("", (string)site.Call("Library_projectdetails", "DelProject", id));
             Assert.DoesNotContain("Acq8105", (string)site.Call("Library_projectdetails", "getProjDetails", true, true));

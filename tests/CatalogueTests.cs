@@ -32,6 +32,11 @@ namespace CAP.Tests
             Assert.Contains("B8103", holding);
             Assert.Contains((string)Site.Scalar("select supplier_name from suppliers where supplier_id = 2"), holding);
             Assert.Contains("Books Available</td><td align='left'>810301</td>", holding);
+            // A copy on issue whose acc. no has letters and a leading zero: the link passes it as text.
+            Site.Sql("insert into books (book_id, acc_no, acc_serial, edition_id, status) values (810390, '0B8103', 8103, " + e + ", 'I') on conflict do nothing; " +
+                     "insert into circulation (issue_id, book_id, student_id, issue_date, due_date) values (810390, 810390, 2, current_date, current_date + 14) on conflict do nothing");
+            Assert.Contains("onclick=\"_showIssueDetails('0B8103')\">0B8103</span>", Html(site.Call("Library_opac", "ShowDetails2", e, t, "")));
+            Site.Sql("delete from circulation where issue_id = 810390; delete from book_copies where book_id = 810390");
             Assert.Contains("No data found", Html(site.Call("Library_opac", "SearchResults", "T", "no such title 8103")));
         }
 
@@ -42,6 +47,8 @@ namespace CAP.Tests
             string author = Html(site.Call("Library_opac", "SearchResults", "A", "tanenbaum"));
             Assert.Contains("Computer Networks", author);
             Assert.Contains("'1004')", Html(site.Call("Library_opac", "SearchResults", "N", "1004")));
+            Site.Sql("insert into titles (title, call_no, subject_id) select 'Signals & Systems 8103', '8103.S', 4 where not exists (select 1 from titles where call_no = '8103.S')");
+            Assert.Contains(">Signals &amp; Systems 8103</span>", Html(site.Call("Library_opac", "SearchResults", "T", "Signals & Systems 8103")));
             string paged = Html(site.Call("Library_opac", "SearchResults", "T", "Paging8103"));
             Assert.Contains("<div id='div2' style='display:none'>", paged);
             Assert.DoesNotContain("id='div3'", paged);
@@ -65,8 +72,9 @@ namespace CAP.Tests
             var site = new Site();
             string found = Html(site.Call("Library_opac", "SearchProjects", "rfid"));
             Assert.Contains("_showProjectDetails('.pdf','',this)\" title='1'>Details</span>", found);
-            string team = Html(site.Call("Library_opac", "ShowProjectDetails", 1, "Library Management with RFID", 2024, "B.Tech, CSE", ".pdf", ""));
+            string team = Html(site.Call("Library_opac", "ShowProjectDetails", 1, "Library Management with RFID", 2024, "B.Tech, R & D", ".pdf", ""));
             Assert.Contains("21CS002", team);
+            Assert.Contains("Library Management with RFID(2024)<br/>B.Tech, R &amp; D</td>", team);
             Assert.Contains("../ProjectAbstracts/abstract_1.pdf", team);
             Assert.Contains("%PDF", site.Get("ProjectAbstracts/abstract_1.pdf"));
         }
@@ -157,8 +165,8 @@ namespace CAP.Tests
             Assert.Contains("tblSubjects", Html(site.Call("LibrarySubjects", "getLibSubjects", true, true, true)));
             Assert.Equal("", (string)site.Call("LibrarySubjects", "InsertUpdateSubject", 0, "subject eight one", "8103"));
             int id = (int)Site.Scalar("select subject_id from subjects where subject_name = 'Subject Eight One'");
-            Assert.Equal("", (string)site.Call("LibrarySubjects", "InsertUpdateSubject", id, "subject eight two", "8103.1"));
-            Assert.Contains("Subject Eight Two</td><td align='left'>8103.1", Html(site.Call("LibrarySubjects", "getLibSubjects", true, true, true)));
+            Assert.Equal("", (string)site.Call("LibrarySubjects", "InsertUpdateSubject", id, "subject eight & two", "8103.1"));
+            Assert.Contains("Subject Eight &amp; Two</td><td align='left'>8103.1", Html(site.Call("LibrarySubjects", "getLibSubjects", true, true, true)));
             Assert.Equal("", (string)site.Call("LibrarySubjects", "delSubject", id));
             Assert.Equal(0L, Site.Scalar("select count(*) from subjects where subject_id = " + id));
         }

@@ -6,16 +6,16 @@ namespace CAP.Tests
     public class CirculationTests
     {
         // A B.Tech student (3 tickets), an Assistant Professor (4 tickets), copies of Communication Systems (621.382 HAY).
-        static long Student(string roll)
+        static long Student(string roll, string name = "Test Student")
         {
             return (int)Site.Scalar("insert into students (roll_no, student_name, course_id, branch_id, semester_id) " +
-                                    "values ('" + roll + "', 'Test Student', 1, 2, 3) returning student_id");
+                                    "values ('" + roll + "', '" + name + "', 1, 2, 3) returning student_id");
         }
 
-        static long Staff(string code)
+        static long Staff(string code, string name = "Test Staff")
         {
             return (int)Site.Scalar("insert into employees (employee_code, employee_name, department_id, designation_id) " +
-                                    "values ('" + code + "', 'Test Staff', 2, 3) returning employee_id");
+                                    "values ('" + code + "', '" + name + "', 2, 3) returning employee_id");
         }
 
         static void Book(string acc)
@@ -40,21 +40,24 @@ namespace CAP.Tests
         [Fact]
         public void IssuesBooksToAStudentAndAStaffMember()
         {
-            long student = Student("81CS001");
-            long staff = Staff("E81001");
+            long student = Student("81CS001", "Ravi & Sons");
+            long staff = Staff("E81001", "Rao & Rao");
             Book("81001"); Book("81002"); Book("81003");
             var site = new Site();
             Assert.Contains("issuetostudent.GetStudent", site.Get("Library/issuetostudent.aspx"));
 
             string member = (string)site.Call("issuetostudent", "GetStudent", "81CS001");
             Assert.Contains("<span id='spnLimit'>3</span>", member);
+            Assert.Contains("<td style='width:25%'>Ravi &amp; Sons</td>", member);
             Assert.Contains("id='txtAccNo'", member);
             Assert.StartsWith("Communication Systems~Simon Haykin~Wiley India~621.382 HAY~", (string)site.Call("issuetostudent", "GetBookDetails", "81001"));
             Assert.Equal("", (string)site.Call("issuetostudent", "IssueBook", student, "81001|81002|", "G", "S", "", "", "", "", ""));
             Assert.Equal("", (string)site.Call("issuetostudent", "IssueBook", staff, "81003|", "G", "E", "", "", "", "", ""));
 
             Assert.Contains("<td>81002</td><td>Communication Systems-621.382 HAY</td>", (string)site.Call("issuetostudent", "GetStudent", "81CS001"));
-            Assert.Contains("<td>81003</td><td>Communication Systems-621.382 HAY</td>", (string)site.Call("issuetostudent", "GetEmployee", "E81001"));
+            string staffMember = (string)site.Call("issuetostudent", "GetEmployee", "E81001");
+            Assert.Contains("<td>81003</td><td>Communication Systems-621.382 HAY</td>", staffMember);
+            Assert.Contains("<td style='width:35%'>Rao &amp; Rao</td>", staffMember);
             Assert.Equal("I", Status("81002"));
         }
 
@@ -71,6 +74,7 @@ namespace CAP.Tests
             long fine = (int)Site.Scalar("select library_fine(current_date - 10, current_date, 'G')");
             string details = (string)site.Call("studentreturns", "GetBookDetails", issue, "81011", "G");
             Assert.Contains("<input id='txtFine' style='text-align:right' value='" + fine + "'/>", details);
+            Assert.StartsWith("<table width='100%'", details);
 
             Assert.Equal("", (string)site.Call("studentreturns", "OnStudentReturn", student, "81011", fine, 3, "20/01/2024", issue));
             Assert.Equal("A", Status("81011"));
@@ -88,6 +92,7 @@ namespace CAP.Tests
 
             Assert.Contains(">81021</a></td><td>621.382 HAY</td><td>Communication Systems</td>", (string)site.Call("staffreturns", "FillStaff", "E81002"));
             string details = (string)site.Call("staffreturns", "GetBookDetails", issue, "81021");
+            Assert.StartsWith("<table width='100%'", details);
             string issueDate = System.Text.RegularExpressions.Regex.Match(details, "81021\\*([0-9/]+)\\*").Groups[1].Value;
             Assert.Equal("", (string)site.Call("staffreturns", "returnEmp", staff, "81021", issueDate, issue));
             Assert.Equal("A", Status("81021"));
@@ -119,7 +124,7 @@ namespace CAP.Tests
             Assert.Contains("Library_deptreturn.GetBookDetails", site.Get("Library/deptreturn.aspx"));
 
             Assert.Equal("Communication Systems~Simon Haykin~Wiley India~621.382 HAY", (string)site.Call("Library_deptreturn", "GetBookDetails", "81041"));
-            Assert.Equal("", (string)site.Call("Library_deptreturn", "DeptBooksReturn", "81041|81042|"));
+            Assert.Equal("", (string)site.Call("Library_deptreturn", "DeptBooksReturn", "81041|81041|81042|"));
             Assert.Equal("A", Status("81042"));
             Assert.Equal("Invalid acc no / not issued ", (string)site.Call("Library_deptreturn", "GetBookDetails", "81041"));
         }
@@ -127,7 +132,7 @@ namespace CAP.Tests
         [Fact]
         public void RenewalChargesTheFineAndMovesTheDueDate()
         {
-            long student = Student("81CS005");
+            long student = Student("81CS005", "Kiran & Co");
             Book("81051");
             long issue = Issue("81051", "student_id=" + student, -3);
             var site = new Site();
@@ -137,6 +142,7 @@ namespace CAP.Tests
             string details = (string)site.Call("Library_bookrenewal", "ShowIssueDetails", "81051", true);
             Assert.Contains("<span id='spnIssueId'>" + issue + "</span>", details);
             Assert.Contains("81CS005", details);
+            Assert.Contains("<td align='left'>Kiran &amp; Co</td>", details);
             Assert.Equal("", (string)site.Call("Library_bookrenewal", "BookRenewal", issue, (int)fine));
             Assert.Equal(true, Site.Scalar("select due_date = current_date + 14 and renewals = 1 and fine_amount = " + fine + " from circulation where issue_id = " + issue));
         }
@@ -144,11 +150,11 @@ namespace CAP.Tests
         [Fact]
         public void BookIssueDetailsShowsTheHolder()
         {
-            long staff = Staff("E81006");
+            long staff = Staff("E81006", "Test & Staff");
             Book("81061"); Book("81062");
             Issue("81061", "employee_id=" + staff, 5);
             var site = new Site();
-            Assert.Contains("<td style='text-transform:capitalize'>E81006</td><td>Test Staff</td>", site.Get("Library/BookIssueDetails.aspx?AccNo=81061"));
+            Assert.Contains("<td style='text-transform:capitalize'>E81006</td><td>Test &amp; Staff</td>", site.Get("Library/BookIssueDetails.aspx?AccNo=81061"));
             Assert.DoesNotContain("Book Issue Details of AccNo", site.Get("Library/BookIssueDetails.aspx?AccNo=81062"));
             Assert.Contains("Issue by RFID", site.Get("Library/issuebyrfid.aspx"));
         }

@@ -4,6 +4,19 @@ namespace CAP.Tests
 {
     public class DeleteBookTests
     {
+        // The sign-in the pages sit behind: the stored password is a hash, a wrong one is refused.
+        [Fact]
+        public void SignsInAgainstTheStoredHash()
+        {
+            new Site();
+            Assert.StartsWith("$2a$", (string)Site.Scalar("select password from users where user_name = 'tester'"));
+            string page = new Site(false).Post("Login.aspx", new System.Collections.Generic.Dictionary<string, string>
+            {
+                ["txtUserName"] = "tester", ["txtPassword"] = "Tester", ["btnLogin"] = "Sign in"
+            });
+            Assert.Contains("Invalid user name or password", page);
+        }
+
         [Fact]
         public void DeletesABookFoundByItsAccessionNo()
         {

@@ -40,7 +40,7 @@ namespace CAP.Tests
 
         static string Pay(Site site, int student, string amount, string[] hidden, string[] fines)
         {
-            return (string)site.Call(Fines, "SaveFineReceipt", student, amount, "10/12/2026", "F" + student, "Fines Student", "", hidden, fines);
+            return (string)site.Call(Fines, "SaveFineReceipt", student, amount, "10/12/2026", "F" + student, "Fines & Co", "", hidden, fines);
         }
 
         [Fact]
@@ -62,6 +62,7 @@ namespace CAP.Tests
 
             Assert.Contains("S.No : " + Site.Scalar("select max(receipt_id) from fine_receipts where student_id = 81021"), receipt);
             Assert.Contains("Rupees Thirty Only", receipt);
+            Assert.Contains("Received with thanks from Fines &amp; Co ( F81021 )", receipt);
             Assert.Equal(0L, Site.Scalar("select sum(fine_amount - fine_paid) from circulation where student_id = 81021"));
             Assert.Equal(25, Site.Scalar("select fine_paid from circulation where issue_id = 81022"));
             Assert.Contains("No library dues", (string)site.Call(Fines, "ShowLibraryFines", "F81021"));
@@ -123,6 +124,7 @@ namespace CAP.Tests
             {
                 Assert.Equal("", (string)site.Call(Rules, "UpdateFines", "3,21,5,1,10,2,4,90,1,60,1,250,45,20,", !sundays));
                 Assert.Contains("Lending period</td><td>:</td><td>21</td>", (string)site.Call(Rules, "GetLibraryFines", true));
+                Assert.Contains("sign in", (string)new Site(false).Call("LibraryRules", "UpdateFines", "3,30,5,1,10,2,4,90,1,60,"));
                 Assert.Equal("3,21,5,1,10,2,11,4,90,1,60,1,250,45,20," + !sundays, Site.Scalar(
                     "select concat_ws(',', no_of_renewals, lending_period, fine_period1, period1_fine, fine_period2, period2_fine, fine_period3, " +
                     "period3_fine, bookbank_lending_period, bookbank_fine, welfare_lending_period, welfare_fine, replacement_charges, " +
@@ -191,8 +193,10 @@ namespace CAP.Tests
             Book(81028);
             Issue(81028, 81028, "student_id, 81028", "2025-05-05", "2025-05-12", 0);
             Issue(81029, 81028, "employee_id, 4001", "2024-05-05", "2024-05-12", 0);
+            Site.Sql("update students set student_name = 'Fines & Student 81028' where student_id = 81028");
             var site = new Site();
-            Assert.Contains("Fines Student 81028 (F81028)</td></tr></table></td></tr><tr><td valign='top'>",
+            Assert.Contains("<td align='left'>F81028</td><td align='left'>Fines &amp; Student 81028</td>", (string)site.Call(History, "ShowAccessionHistory", "F81028", 1));
+            Assert.Contains("Fines &amp; Student 81028 (F81028)</td></tr></table></td></tr><tr><td valign='top'>",
                 (string)site.Call(History, "StudentHistory", "F81028"));
             Assert.Equal("", (string)site.Call(History, "StudentHistory", "F00000"));
 

@@ -23,14 +23,17 @@ namespace CAP.Tests
         {
             var site = new Site();
             Assert.Contains("<option value=\"0\">- None -</option>", site.Get("Library/subscription.aspx"));
-            int sn = Subscribe(site, "T8104 Subscribed Journal", 1, Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1500");
-            Assert.Contains("T8104 Subscribed Journal", (string)site.Call("Library_subscription", "FillTitles", "T8104 Subscribed"));
+            int sn = Subscribe(site, "T8104 Subscribed & Journal", 1, Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1500");
+            Assert.Contains("T8104 Subscribed &amp; Journal</option>", (string)site.Call("Library_subscription", "FillTitles", "T8104 Subscribed"));
 
-            Assert.Equal("", (string)site.Call("Library_subscription", "SaveSubscription", sn, 0, "T8104 Subscribed Journal", 3, 1,
-                Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1750", "JL", "S-8104", 0, "", "T", "F", "", "", 1, "", "$", "-", "", ""));
+            Assert.Equal("", (string)site.Call("Library_subscription", "SaveSubscription", sn, 0, "T8104 Subscribed & Journal", 3, 1,
+                Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1750", "JL", "S-8104", 0, "", "T", "F", "", "", 1, "", "$", "-", "Box 5 & 6", ""));
             Assert.Equal(DBNull.Value, Site.Scalar("select publisher_id from subscriptions where serial_no = " + sn));
             string list = (string)site.Call("Library_subscription", "FllSubscriptions", "C");
             Assert.Contains("<span>1750.00</span><span>$</span>", list);
+            Assert.Contains("T8104 Subscribed &amp; Journal</td>", list);
+            Assert.Contains("title=\"-~Box 5 &amp; 6~\"", list);
+            Assert.Contains("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FllSubscriptions", "X"));
             Assert.Contains("_onDeleteClick(" + sn + ")", list);
             Assert.DoesNotContain("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FllSubscriptions", "E"));
 
@@ -57,9 +60,10 @@ namespace CAP.Tests
             int titleId = Convert.ToInt32(Site.Scalar("select journal_id from subscriptions where serial_no = " + sn));
             Assert.Contains("T8104 Received Journal", (string)site.Call("Library_journalnew", "FillTitles", 2, 3));
 
-            string form = (string)site.Call("Library_journalnew", "SearchSubscription", 2, 3, titleId, "ECE", "Monthly", "T8104 Received Journal");
+            string form = (string)site.Call("Library_journalnew", "SearchSubscription", 2, 3, titleId, "E & C E", "Monthly", "T8104 Received Journal");
             Assert.Contains("<span id='spnData' style='display:none'>1~I~1~JL~" + sn + "</span>", form);
             Assert.Contains("ddlAccessories", form);
+            Assert.Contains("<td align='left'>E &amp; C E</td>", form);
 
             object[] issue = { 0, 2, "JL", "I", 3, Dmy(DateTime.Today.AddDays(-5)), "12", "4", "Ravi", titleId, 1, 1, "", "250", "CD", 1, sn, "Rs" };
             Assert.Equal("", (string)site.Call("Library_journalnew", "SaveJournal", issue));
@@ -146,7 +150,8 @@ namespace CAP.Tests
             Assert.Equal("", (string)site.Call("Library_backvolumes", "SaveBackVolume", 0, "V8104", titleId, 1, "BV8104", "01/03/2009", "31/05/2009", 3, 5, "F", "L"));
             int sn = Convert.ToInt32(Site.Scalar("select serial_no from back_volumes where volume_no = 'V8104'"));
             Assert.Contains("<td align='left'> 01/03/2009 - 31/05/2009</td>", (string)site.Call("Library_backvolumes", "ShowBackVolumes"));
-            Assert.Equal("", (string)site.Call("Library_backvolumes", "SaveBackVolume", sn, "V8104", titleId, 1, "BV8104", "01/03/2009", "30/04/2009", 3, 4, "F", "B"));
+            Assert.Equal("", (string)site.Call("Library_backvolumes", "SaveBackVolume", sn, "V8104 & 5", titleId, 1, "BV8104", "01/03/2009", "30/04/2009", 3, 4, "F", "B"));
+            Assert.Contains(">V8104 &amp; 5</td>", (string)site.Call("Library_backvolumes", "ShowBackVolumes"));
 
             Assert.Contains("V8104", (string)site.Call("Library_backvolumesreport", "ShowReport", "Apr-2009"));
             Assert.DoesNotContain("V8104", (string)site.Call("Library_backvolumesreport", "ShowReport", "May-2009"));

@@ -105,6 +105,9 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
             Assert.Contains("INV/2024/311", Text(site.Call(L, "PurchaseReportByInvoice", "01/06/2024", "30/06/2024")));
             Assert.Contains("2001-2002", Text(site.Call(L, "PurchasesByYearwise")));
             Assert.Contains("RP3", Text(site.Call(L, "ShowMissingAccNosByYearwise", "2001-2002")));
+            Site.Sql("insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, accession_date) values (81071, 'RQ1', 'RQ', 1, 81061, '2002-06-01'), " +
+                     "(81073, 'RQ3', 'RQ', 3, 81061, '2002-06-01'), (81074, 'RR1', 'RR', 1, 81061, '2002-06-01'), (81075, 'RR2', 'RR', 2, 81061, '2002-06-01') on conflict do nothing");
+            Assert.Contains("<td valign='top'>RQ2<br/></td>", Text(site.Call(L, "ShowMissingAccNosByYearwise", "2002-2003")));
             Assert.Contains("A Textbook of Machine Design", Text(site.Call(L, "ShowReport", "NA", "01/05/2001", "01/05/2001", false, "A", "", "")));
         }
 
@@ -127,10 +130,16 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
         {
             var site = new Site();
             Assert.Contains("ddlCBSCourse", site.Get("Library/listreport.aspx?rpttype=S"));
-            string students = Text(site.Call("Library_listreport", "ShowStudentsList", 1, 5, "B.Tech", "CSE", "V Semester", 2));
+            string students = Text(site.Call("Library_listreport", "ShowStudentsList", 1, 5, "B.Tech", "CS & E", "V Semester", 2));
+            Assert.Contains("STUDENTS LIST (B.Tech, V Semester, CS &amp; E)", students);
             Assert.Contains("R8106A", students);
             Assert.DoesNotContain("21CS001", students);
-            Assert.Contains("R8106B", Text(site.Call("Library_listreport", "ShowPreviousStudents", 2001, 1, "CSE", 1, "B.Tech")));
+            string previous = Text(site.Call("Library_listreport", "ShowPreviousStudents", 2001, 1, "CS & E", 1, "B.Tech"));
+            Assert.Contains("R8106B", previous);
+            Assert.Contains("2001 B.Tech STUDENTS LIST ( CS &amp; E )", previous);
+            Assert.Contains("LIST  OF R &amp; D", Text(site.Call("Library_listreport", "ShowStaffList", 1, "R & D", "T", 0, "T", "")));
+            Assert.Contains("LIST  OF Lab &amp; Library Assistant(s)", Text(site.Call("Library_listreport", "ShowAllDepartmentsStaffList", 0, new[] { 1 }, new[] { "CSE" }, "T", 5, "N", "Lab & Library Assistant")));
+            Assert.Contains("Department :&nbsp;R &amp; D", Text(site.Call("Library_listreport", "ShowAllDepartmentsStaffList_Old", 0, new[] { 1 }, new[] { "R & D" }, "T", 0, "N", "")));
             string staff = Text(site.Call("Library_listreport", "ShowStaffList", 0, "", "T", 0, "N", ""));
             Assert.Contains("Ramesh Naidu", staff);
             Assert.DoesNotContain("Venkat Rao", staff);
@@ -142,8 +151,15 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
         {
             var site = new Site();
             Assert.Contains("GeneralLibraryReport", site.Get("Library/rptlibgeneral.aspx"));
+            Site.Sql("insert into departments (department_id, department_name) values (81069, 'Zoology 8106') on conflict do nothing; " +
+                     "insert into titles (title_id, title, call_no) values (81069, 'Tests & Measures 8106', '8106.T') on conflict do nothing; " +
+                     "insert into book_editions (edition_id, title_id) values (81069, 81069) on conflict do nothing; " +
+                     "insert into books (book_id, acc_no, acc_prefix, acc_serial, edition_id, department_id) values " +
+                     "(81068, 'RP8', 'RP', 8, 81069, null), (81069, 'RP9', 'RP', 9, 81069, 81069) on conflict do nothing");
             string html = Text(site.Call("Library_rptlibgeneral", "GeneralLibraryReport"));
             Assert.Contains("showMissingDepartmentAccnos('D',0)", html);
+            Assert.Matches("Zoology 8106</td>.*No department</td>", html);
+            Assert.Contains("<td align='left' class='cellBorder'>Tests &amp; Measures 8106</td>", Text(site.Call("Library_rptlibgeneral", "FillMissingDepartmentAccnos", "D", 0)));
             Assert.Contains("Mechanical Engineering", Text(site.Call("Library_rptlibgeneral", "GeneralLibraryReportByCourse", 0, new[] { 1, 2, 0 }, new[] { "B.Tech", "MBA", "None" })));
             Assert.Contains("RP1", Text(site.Call("Library_rptlibgeneral", "FillMissingDepartmentAccnos", "C", 0)));
         }
@@ -160,6 +176,13 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
             Assert.Equal("Clearance/TC", (string)Site.Scalar("select remarks from circulation where issue_id = 81063"));
             Assert.Equal("", Text(site.Call("Library_rptlibgeneral", "UpdateBookTransaction", 81063, "NOSUCH", "R")));
             Assert.Equal("1", Text(site.Call("Library_rptlibgeneral", "UpdateBookTransaction", 81063, "RP4", "R")));
+            // Correcting the returned record 81062 of RP2 while RP2 is out again on 81067: RP2 stays issued.
+            Site.Sql("insert into circulation (issue_id, book_id, student_id, issue_date, due_date) values (81067, 81062, 81062, current_date, current_date + 14); " +
+                     "update books set status = 'I' where book_id = 81062");
+            Assert.Equal("1", Text(site.Call("Library_rptlibgeneral", "UpdateBookTransaction", 81062, "RP2", "R")));
+            object status = Site.Scalar("select status::text from books where book_id = 81062");
+            Site.Sql("delete from circulation where issue_id = 81067; update books set status = 'A' where book_id = 81062");
+            Assert.Equal("I", status);
         }
 
         [Fact]
@@ -167,7 +190,10 @@ insert into fine_receipt_items (receipt_id, issue_id, amount) values (81061, 810
         {
             var site = new Site();
             Assert.Contains("_showReport", site.Get("Library/rptmasters.aspx"));
-            Assert.Contains("Thomas H. Cormen", Text(site.Call("Library_rptmasters", "ShowReport", "A", 0)));
+            Site.Sql("insert into authors (author_name) select 'Kernighan & Ritchie 8106' where not exists (select 1 from authors where author_name like 'Kernighan%8106')");
+            string authors = Text(site.Call("Library_rptmasters", "ShowReport", "A", 0));
+            Assert.Contains("Thomas H. Cormen", authors);
+            Assert.Contains(">Kernighan &amp; Ritchie 8106</td>", authors);
             Assert.Contains("PHI Learning", Text(site.Call("Library_rptmasters", "ShowReport", "P", 0)));
             Assert.Contains("Universal Book Sellers", Text(site.Call("Library_rptmasters", "ShowReport", "S", 0)));
             string titles = Text(site.Call("Library_rptmasters", "ShowReport", "T", 3));

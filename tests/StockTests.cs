@@ -65,6 +65,8 @@ namespace CAP.Tests
                 Tuple.Create("SK81071", 3, 2), Tuple.Create("SK81072", 4, 2), Tuple.Create("SK81073", 5, 2),
                 Tuple.Create("SK81074", 1, 3), Tuple.Create("SK81075", 2, 3)
             }, Places(pdf));
+            Assert.Empty(Directory.GetFiles(TempPhotos(), "81071_81075_*.pdf"));
+            Assert.Contains("The labels could not be made: The document has no pages.", Encoding.UTF8.GetString(Labels(new Site(), "91071", "91075", "", "1", "1", "1")));
         }
 
         [Fact]
