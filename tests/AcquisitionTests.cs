@@ -46,6 +46,7 @@ namespace CAP.Tests
             Assert.Contains("_onDeleteClick(" + id + ")", list);
             Assert.Equal(1L, Site.Scalar("select count(*) from library_equipment where equipment_id = " + id + " and not in_use and install_date is null"));
 
+            Assert.Contains("sign in", (string)new Site(false).Call("Library_equipment", "DeleteLibEquipment", id));
             Assert.Equal("", (string)site.Call("Library_equipment", "DeleteLibEquipment", id));
             Assert.DoesNotContain("Acq8105", (string)site.Call("Library_equipment", "ShowEquipments", true, true));
         }

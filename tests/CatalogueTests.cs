@@ -167,6 +167,7 @@ namespace CAP.Tests
             int id = (int)Site.Scalar("select subject_id from subjects where subject_name = 'Subject Eight One'");
             Assert.Equal("", (string)site.Call("LibrarySubjects", "InsertUpdateSubject", id, "subject eight & two", "8103.1"));
             Assert.Contains("Subject Eight &amp; Two</td><td align='left'>8103.1", Html(site.Call("LibrarySubjects", "getLibSubjects", true, true, true)));
+            Assert.Contains("sign in", (string)new Site(false).Call("LibrarySubjects", "delSubject", id));
             Assert.Equal("", (string)site.Call("LibrarySubjects", "delSubject", id));
             Assert.Equal(0L, Site.Scalar("select count(*) from subjects where subject_id = " + id));
         }

@@ -124,7 +124,9 @@ namespace CAP.Tests
             {
                 Assert.Equal("", (string)site.Call(Rules, "UpdateFines", "3,21,5,1,10,2,4,90,1,60,1,250,45,20,", !sundays));
                 Assert.Contains("Lending period</td><td>:</td><td>21</td>", (string)site.Call(Rules, "GetLibraryFines", true));
-                Assert.Contains("sign in", (string)new Site(false).Call("LibraryRules", "UpdateFines", "3,30,5,1,10,2,4,90,1,60,"));
+                var visitor = new Site(false);
+                Assert.Contains("sign in", (string)visitor.Call("LibraryRules", "UpdateFines", "3,30,5,1,10,2,4,90,1,60,"));
+                Assert.Contains("sign in", (string)visitor.Call(Rules, "UpdateFines", "3,30,5,1,10,2,4,90,1,60,1,250,45,20,", sundays));
                 Assert.Equal("3,21,5,1,10,2,11,4,90,1,60,1,250,45,20," + !sundays, Site.Scalar(
                     "select concat_ws(',', no_of_renewals, lending_period, fine_period1, period1_fine, fine_period2, period2_fine, fine_period3, " +
                     "period3_fine, bookbank_lending_period, bookbank_fine, welfare_lending_period, welfare_fine, replacement_charges, " +

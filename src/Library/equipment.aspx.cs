@@ -26,6 +26,8 @@ public class Library_equipment : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string SaveLibEquipment(int EquipId, string Description, string EquipSpec, string Supplier, string SupplierNo, string DeptInvNo, string InstallDate, string Remarks, bool InUse)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         if (InstallDate != "")
         {
             InstallDate = General.DateConversion(InstallDate);
@@ -36,6 +38,8 @@ public class Library_equipment : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string DeleteLibEquipment(int EquipId)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
         return objEmp.DeleteLibraryEquipment(EquipId);
     }

@@ -179,7 +179,7 @@ public partial class Library_opac : System.Web.UI.Page
                         DataRow[] drs = dtIssue.Select("AccNo='" + accessionNo.Replace("'", "''") + "'");
                         if (drs.Length == 0)
                         {
-                            sbAccNosInCirculation.Append("<span class='spanLink' onclick=\"_showIssueDetails('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(accessionNo)) + "')\">" + accessionNo + "</span>, ");
+                            sbAccNosInCirculation.Append("<span class='spanLink' onclick=\"_showIssueDetails('" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(accessionNo)) + "')\">" + HttpUtility.HtmlEncode(accessionNo) + "</span>, ");
                         }
                         else
                         {

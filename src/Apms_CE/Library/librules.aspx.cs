@@ -54,6 +54,8 @@ public partial class Library_librules : System.Web.UI.Page
     [AjaxMethod]
     public string SaveLibraryRules(Int32 SerialNo, Int32 CourseId, Int32 DesigId, Int32 IssueBooks, Int32 RefBooks, Int32 BookbankBooks, Int32 SWTickets)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
         string retVal;
 
@@ -216,6 +218,8 @@ public partial class Library_librules : System.Web.UI.Page
     [AjaxMethod]
     public string UpdateFines(string AllVals,bool excludesundays)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         AllVals = AllVals.Substring(0, AllVals.Length - 1);
         Int32[] charr;
         string retVal;
@@ -229,6 +233,8 @@ public partial class Library_librules : System.Web.UI.Page
     [AjaxMethod]
     public string DeleteLibraryRule(Int32 SerialNo)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
         string retVal = objEmp.DeleteLibraryRule(SerialNo);
 
@@ -282,6 +288,8 @@ public partial class Library_librules : System.Web.UI.Page
     [AjaxMethod]
     public string SaveExtraBooks(Int32 studentId, Int32 noOfBooks, string mode)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
         return objEmp.SaveStudentExtraBooks(studentId, noOfBooks, Convert.ToChar(mode));
     }

@@ -59,6 +59,8 @@ public partial class LibrarySubjects : System.Web.UI.Page
     [AjaxMethod]
     public string InsertUpdateSubject(int SubjId, string txtSubvalue, string txtCalvalue)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
 
         txtSubvalue = General.ToProperCase(txtSubvalue);
         string str = empDal.InsertUpdateLibrarySubjects(SubjId, txtSubvalue, txtCalvalue);
@@ -69,6 +71,8 @@ public partial class LibrarySubjects : System.Web.UI.Page
     [AjaxMethod]
     public string delSubject(int subjID)
     {
+        if (HttpContext.Current.Session["UserId"] == null)
+            return "Your session has expired; sign in again";
         string str = empDal.DeleteLibrarySubject(subjID);
         return str;
     }
