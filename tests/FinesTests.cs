@@ -144,11 +144,11 @@ namespace CAP.Tests
         {
             Student(81025);
             var site = new Site();
-            Assert.Contains("Invalid roll number", (string)site.Call(Rules, "ShoStudentDetails", "F00000"));
-            Assert.Contains("value='Save'", (string)site.Call(Rules, "ShoStudentDetails", "F81025"));
+            Assert.Contains("Invalid roll number", (string)site.Call(Rules, "ShowStudentDetails", "F00000"));
+            Assert.Contains("value='Save'", (string)site.Call(Rules, "ShowStudentDetails", "F81025"));
 
             Assert.Equal("", (string)site.Call(Rules, "SaveExtraBooks", 81025, 2, "S"));
-            string details = (string)site.Call(Rules, "ShoStudentDetails", "F81025");
+            string details = (string)site.Call(Rules, "ShowStudentDetails", "F81025");
             Assert.Contains("value='2' id='txtNoOfBooks'", details);
             Assert.Contains("value='Update'", details);
         }

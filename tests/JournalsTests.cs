@@ -29,16 +29,16 @@ namespace CAP.Tests
             Assert.Equal("", (string)site.Call("Library_subscription", "SaveSubscription", sn, 0, "T8104 Subscribed & Journal", 3, 1,
                 Dmy(DateTime.Today.AddDays(-10)), Dmy(DateTime.Today.AddDays(300)), "1750", "JL", "S-8104", 0, "", "T", "F", "", "", 1, "", "$", "-", "Box 5 & 6", ""));
             Assert.Equal(DBNull.Value, Site.Scalar("select publisher_id from subscriptions where serial_no = " + sn));
-            string list = (string)site.Call("Library_subscription", "FllSubscriptions", "C");
+            string list = (string)site.Call("Library_subscription", "FillSubscriptions", "C");
             Assert.Contains("<span>1750.00</span><span>$</span>", list);
             Assert.Contains("T8104 Subscribed &amp; Journal</td>", list);
             Assert.Contains("title=\"-~Box 5 &amp; 6~\"", list);
-            Assert.Contains("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FllSubscriptions", "X"));
+            Assert.Contains("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FillSubscriptions", "X"));
             Assert.Contains("_onDeleteClick(" + sn + ")", list);
-            Assert.DoesNotContain("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FllSubscriptions", "E"));
+            Assert.DoesNotContain("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FillSubscriptions", "E"));
 
             Assert.Equal("", (string)site.Call("Library_subscription", "DeleteSubscription", sn));
-            Assert.DoesNotContain("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FllSubscriptions", "A"));
+            Assert.DoesNotContain("_onDeleteClick(" + sn + ")", (string)site.Call("Library_subscription", "FillSubscriptions", "A"));
         }
 
         [Fact]

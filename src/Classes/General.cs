@@ -147,14 +147,14 @@ public class General
         return "<img src='../images/imgna.gif' alt='" + HttpUtility.HtmlAttributeEncode(rollNo) + "' height='100' width='100'/>";
     }
 
-    static readonly byte[] PhotoKey = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("CAP library hidden values"));
+    static readonly byte[] HiddenValueKey = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("CAP library hidden values"));
 
     // libfinesreceipt: AES, then base64 (no quotes, safe in an HTML attribute).
-    public string EncryptPhoto(string text)
+    public string EncryptHiddenValue(string text)
     {
         using (Aes aes = Aes.Create())
         {
-            aes.Key = PhotoKey;
+            aes.Key = HiddenValueKey;
             byte[] data = Encoding.UTF8.GetBytes(text);
             byte[] sealedData = aes.CreateEncryptor().TransformFinalBlock(data, 0, data.Length);
             byte[] all = new byte[aes.IV.Length + sealedData.Length];
@@ -164,15 +164,15 @@ public class General
         }
     }
 
-    // libfinesreceipt: inverse of EncryptPhoto; "" for text it did not make.
-    public string DecryptPhoto(string text)
+    // libfinesreceipt: inverse of EncryptHiddenValue; "" for text it did not make.
+    public string DecryptHiddenValue(string text)
     {
         try
         {
             byte[] all = Convert.FromBase64String(text);
             using (Aes aes = Aes.Create())
             {
-                aes.Key = PhotoKey;
+                aes.Key = HiddenValueKey;
                 byte[] iv = new byte[16];
                 Array.Copy(all, iv, 16);
                 aes.IV = iv;

@@ -57,13 +57,13 @@ public partial class LibrarySubjects : System.Web.UI.Page
     }
 
     [AjaxMethod]
-    public string InsertUpdateSubject(int SubjId, string txtSubvalue, string txtCalvalue)
+    public string InsertUpdateSubject(int SubjId, string subjectName, string callNo)
     {
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
 
-        txtSubvalue = General.ToProperCase(txtSubvalue);
-        string str = empDal.InsertUpdateLibrarySubjects(SubjId, txtSubvalue, txtCalvalue);
+        subjectName = General.ToProperCase(subjectName);
+        string str = empDal.InsertUpdateLibrarySubjects(SubjId, subjectName, callNo);
         return str;
 
     }

@@ -81,8 +81,8 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
             int iColumn = Convert.ToInt16(drpColumn.SelectedItem.Value);
             int iRow = Convert.ToInt16(drpRow.SelectedItem.Value);
 
-            int ialign = ((iRow - 1) * 5 + iColumn);
-            int iSkip = ialign;
+            int iStartLabel = ((iRow - 1) * 5 + iColumn);
+            int iSkip = iStartLabel;
 
 
             DataTable dt2 = dt.Clone();
@@ -108,7 +108,7 @@ public class Library_BarcodeGeneration : System.Web.UI.Page
 
             DataRow drNew = null;
 
-            for (int i = 1; i < ialign; i++)
+            for (int i = 1; i < iStartLabel; i++)
             {
                 drNew = dt2.NewRow();
                 drNew["slno"] = i;

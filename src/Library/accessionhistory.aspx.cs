@@ -116,7 +116,7 @@ public class Library_accessionhistory : System.Web.UI.Page
     {
         StringBuilder builder = new StringBuilder();
         objEmp = new NsCAPDAL.CAPEmpDAL();
-        DataTable staffListDt = objEmp.GetEmployeesListVELTEVIO(deptId, 'A', 0, Convert.ToChar("-"));
+        DataTable staffListDt = objEmp.GetEmployeesListByStatus(deptId, 'A', 0, Convert.ToChar("-"));
         builder.Append("<select id='ddlStaff'><option value='0'>-Select-</option>");
         if (staffListDt != null)
         {
@@ -156,10 +156,10 @@ public class Library_accessionhistory : System.Web.UI.Page
         if (dt != null)
         {
             builder.Append("<div id='tblReport' style='background-color:White'>");
-            string studentName = HttpUtility.HtmlEncode(section + ", " + branch + " " + studentname);
+            string studentHeading = HttpUtility.HtmlEncode(section + ", " + branch + " " + studentname);
             builder.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
             builder.Append("<tr>");
-            builder.Append("<td>" + General.ReportHead(string.Concat("STUDENT ACCESSION HISTORY <br/>", studentName)) + "</td>");
+            builder.Append("<td>" + General.ReportHead(string.Concat("STUDENT ACCESSION HISTORY <br/>", studentHeading)) + "</td>");
             builder.Append("</tr>");
             builder.Append("<tr><td valign='top'>");
             builder.Append("<table width='100%' cellpadding='2' cellspacing='0'>");

@@ -58,20 +58,20 @@ public partial class Library_backvolumes : System.Web.UI.Page
             strHtml.Append("<td>Vol.Type</td>");
             strHtml.Append("<td></td><td></td>");
             strHtml.Append("</tr>");
-            int row = 1; string dt1;
+            int row = 1; string strPeriod;
             foreach (DataRow dr in dt.Rows)
             {
-                dt1 = string.Empty;
+                strPeriod = string.Empty;
                 if (dr["FromPeriod"] != DBNull.Value)
-                    dt1 = Convert.ToDateTime(dr["FromPeriod"]).ToString("dd/MM/yyyy");
+                    strPeriod = Convert.ToDateTime(dr["FromPeriod"]).ToString("dd/MM/yyyy");
                 if (dr["ToPeriod"].ToString() != string.Empty)
-                    dt1 = dt1 + " - " + Convert.ToDateTime(dr["ToPeriod"]).ToString("dd/MM/yyyy");
+                    strPeriod = strPeriod + " - " + Convert.ToDateTime(dr["ToPeriod"]).ToString("dd/MM/yyyy");
 
                 strHtml.Append("<tr>");
                 strHtml.Append("<td align='left' name='" + dr["SubjectId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["VolumeNo"].ToString()) + "</td>");
                 strHtml.Append("<td align='left' name='" + dr["TitleId"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["Title"].ToString()) + "</td>");
                 strHtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["AccNo"].ToString()) + "</td>");
-                strHtml.Append("<td align='left'> " + dt1 + "</td>");
+                strHtml.Append("<td align='left'> " + strPeriod + "</td>");
                 strHtml.Append("<td align='left' align='center' >" + dr["IssueFrom"].ToString() + "</td>");
                 strHtml.Append("<td align='left' align='center'>" + dr["IssueTo"].ToString() + "</td>");
                 strHtml.Append("<td align='left' name='" + dr["Coverage"].ToString().Substring(0, 1) + "'>" + dr["Coverage"].ToString() + "</td>");
@@ -87,19 +87,19 @@ public partial class Library_backvolumes : System.Web.UI.Page
     }
 
     [AjaxMethod]
-    public string SaveBackVolume(int serialNo, string volNo, int titleId, int subjectId, string accNo, string jPeriod, string jPeriod1, int fromIssue, int toIssue, string coverage, string volumeType)
+    public string SaveBackVolume(int serialNo, string volNo, int titleId, int subjectId, string accNo, string periodFrom, string periodTo, int fromIssue, int toIssue, string coverage, string volumeType)
     {
         char action = 'I';
         if (serialNo > 0)
             action = 'U';
 
-        if (jPeriod != string.Empty)
-            jPeriod = General.DateConversion(jPeriod);
-        if (jPeriod1 != string.Empty)
-            jPeriod1 = General.DateConversion(jPeriod1);
+        if (periodFrom != string.Empty)
+            periodFrom = General.DateConversion(periodFrom);
+        if (periodTo != string.Empty)
+            periodTo = General.DateConversion(periodTo);
 
         objEmp = new CAPEmpDAL();
-        string result = objEmp.SaveBackVolume(action, serialNo, volNo, titleId, subjectId, accNo, jPeriod, jPeriod1, fromIssue, toIssue, char.Parse(coverage), char.Parse(volumeType));
+        string result = objEmp.SaveBackVolume(action, serialNo, volNo, titleId, subjectId, accNo, periodFrom, periodTo, fromIssue, toIssue, char.Parse(coverage), char.Parse(volumeType));
         return result;
     }
 

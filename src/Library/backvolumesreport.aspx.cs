@@ -28,10 +28,10 @@ public class Library_backvolumesreport : System.Web.UI.Page
                 ddlYear.Items.Add(currentyear.ToString());
                 currentyear--;
             }
-            HtmlGenericControl div = (HtmlGenericControl)Master.FindControl("MasterBody");
-            if (div != null)
+            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
+            if (body != null)
             {
-                div.Attributes.Add("onload", "_onRadioClick('A')");
+                body.Attributes.Add("onload", "_onRadioClick('A')");
             }
         }
     }

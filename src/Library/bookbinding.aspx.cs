@@ -22,10 +22,10 @@ public class Library_bookbinding : System.Web.UI.Page
         Ajax.Utility.RegisterTypeForAjax(typeof(Library_bookbinding));
         if (!IsPostBack)
         {
-            HtmlGenericControl div = (HtmlGenericControl)Master.FindControl("MasterBody");
-            if (div != null)
+            HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
+            if (body != null)
             {
-                div.Attributes.Add("onload", "_onBodyLoad()");
+                body.Attributes.Add("onload", "_onBodyLoad()");
             }
         }
     }

@@ -39,10 +39,10 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
         DataSet ds = objEmp.GetIssueBookDetails(AccNo,ref mess);
         if (mess == "")
         {
-            DataTable dtb = ds.Tables[0];
-            DataTable dta = ds.Tables[1];
-            DataRow dr = dta.Rows[0];
-            DataRow dr2 = dtb.Rows[0];
+            DataTable dtBorrower = ds.Tables[0];
+            DataTable dtIssue = ds.Tables[1];
+            DataRow dr = dtIssue.Rows[0];
+            DataRow drBorrower = dtBorrower.Rows[0];
             sb.Append("<table width='75%' class='popupTable' cellspacing='0' cellpadding='2'>");
             if (dr["StudentId"] != DBNull.Value)
             {
@@ -51,13 +51,13 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
                 sb.Append("<td style='width:20%' align='right'>Id</td><td style='width:1%'>:</td>");
                 sb.Append("<td align='left'><span id='spnId'>" + dr["StudentId"].ToString() + "</span><span id='spnType'>true</span></td>");
                 sb.Append("</tr>");
-                sb.Append("<tr><td align='right'>Roll.No</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["RollNo"].ToString()) + "</td></tr>");
-                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["StudentName"].ToString()) + "</td></tr>");
-                if (dr2["Branch"] != DBNull.Value)
+                sb.Append("<tr><td align='right'>Roll.No</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["RollNo"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["StudentName"].ToString()) + "</td></tr>");
+                if (drBorrower["Branch"] != DBNull.Value)
                 {
-                    sb.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["Branch"].ToString()) + "</td></tr>");
+                    sb.Append("<tr><td align='right'>Branch</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["Branch"].ToString()) + "</td></tr>");
                 }
-                sb.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["SemesterName"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Semester</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["SemesterName"].ToString()) + "</td></tr>");
             }
             else
             {
@@ -66,9 +66,9 @@ public partial class Library_bookrenewal : System.Web.UI.Page, System.Web.Sessio
                 sb.Append("<td style='width:20%' align='right'>Emp.Id</td><td style='width:1%'>:</td>");
                 sb.Append("<td align='left'><span id='spnId'>" + dr["EmployeeId"].ToString() + "</span><span id='spnType'>false</span></td>");
                 sb.Append("</tr>");
-                sb.Append("<tr><td align='right'>Emp.Code</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["EmployeeCode"].ToString()) + "</td></tr>");
-                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["EmployeeName"].ToString()) + "</td></tr>");
-                sb.Append("<tr><td align='right'>Department</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(dr2["DepartmentName"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Emp.Code</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["EmployeeCode"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Name</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["EmployeeName"].ToString()) + "</td></tr>");
+                sb.Append("<tr><td align='right'>Department</td><td>:</td><td align='left'>" + HttpUtility.HtmlEncode(drBorrower["DepartmentName"].ToString()) + "</td></tr>");
             }
             sb.Append("</table><br/>");
             sb.Append("<table width='75%' class='popupTable' cellspacing='0' cellpadding='2'>");

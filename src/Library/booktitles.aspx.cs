@@ -23,7 +23,7 @@ public partial class Library_booktitles : System.Web.UI.Page
             if (body != null)
                 body.Attributes.Add("onload", "_onbodyLoad();");
 
-            FiillListBoxes();
+            FillListBoxes();
 
             lstLibrary.Attributes.Add("onclick", "funLibraryTitle();");
             lstPublishers.Attributes.Add("onclick", "funPublishers()");
@@ -38,7 +38,7 @@ public partial class Library_booktitles : System.Web.UI.Page
         }
     }
 
-    private void FiillListBoxes()
+    private void FillListBoxes()
     {
         objEmp = new CAPEmpDAL();
         DataSet dsTitleAndPublishers = objEmp.GetBookTitlesAndPublishers();

@@ -72,8 +72,8 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                 strBuilder.Append("<td align='right'><b>Books Limit :</b></td><td align='left'><span id='spnLimit'>" + intBooksLimit + "</span></td></tr>");
                 strBuilder.Append("<tr><td colspan='4'><input type='hidden' id='hdnId' value='" + dr["StudentId"].ToString() + "'/></td></tr>");
 
-                int intStudent = dsStudent.Tables[1].Rows.Count;
-                if (intStudent < intBooksLimit)
+                int intBooksHeld = dsStudent.Tables[1].Rows.Count;
+                if (intBooksHeld < intBooksLimit)
                 {
                     strBuilder.Append("<tr><td colspan='2' align='right'><b>Issue.Date :</b></td>");
                     strBuilder.Append("<td><input type='text' id='txtDate'  style='width:45%' readonly='readonly' value='" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "'/><a href='javascript:void(0)' onclick=\"OnDatePickerClick('txtDate')\"><img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' border='0' alt='' id='IMG' /></a></td>");
@@ -88,10 +88,10 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                 }
                 else
                 {
-                    strBuilder.Append("<tr><td colspan='4' class='style24'>Already you have taken " + intStudent.ToString() + " books</td></tr>");
+                    strBuilder.Append("<tr><td colspan='4' class='style24'>Already you have taken " + intBooksHeld.ToString() + " books</td></tr>");
                 }
                 strBuilder.Append("</table>");
-                if (intStudent > 0)
+                if (intBooksHeld > 0)
                 {
                     strBuilder.Append("~<table  width='100%' id='tblIssues' cellspacing='0' cellpadding='2' " +
                         "class='popupTable'>");
@@ -101,7 +101,7 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                     DateTime dtActDueDate;
                     TimeSpan diffDate;
                     int intfineDays;
-                    for (int i = 0; i < intStudent; i++)
+                    for (int i = 0; i < intBooksHeld; i++)
                     {
                         dr = dsStudent.Tables[1].Rows[i];
                         dtActDueDate = Convert.ToDateTime(dr["ActDueDate"]);
@@ -129,14 +129,14 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
             AccNo = Convert.ToString(int.Parse(AccNo));
         }
         objEmp = new CAPEmpDAL();
-        char chrbkDetails = 'Y';
-        DataTable dt = objEmp.GetBookDetails(AccNo, ref chrbkDetails,true);
+        char chrIssued = 'Y';
+        DataTable dt = objEmp.GetBookDetails(AccNo, ref chrIssued,true);
         if (dt.Rows.Count > 0)
         {
             DataRow dr = dt.Rows[0];
             if (dt.Columns.Count > 1)
             {
-                if (chrbkDetails == 'N')
+                if (chrIssued == 'N')
                 {
                     sb.Append(dr["Title"].ToString() + "~" + dr["Author"].ToString() + "~" + dr["Publisher"].ToString()
                         + "~" + dr["CallNo"].ToString() + "~" + dr["Category"].ToString() + "~" + dr["Type"].ToString());
@@ -193,17 +193,17 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                     AccNos += arrAccNos[i] + "|";
             }
         }
-        int intId = 0;
+        int intUserId = 0;
         if (HttpContext.Current.Session["UserId"] != null)
-            intId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
+            intUserId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
         string strret = "";
         if (IssueTo == "S")
         {
-            strret = objEmp.BookIssue(AccNos, Id, 0, char.Parse(category), _issueDate, _dueDate, intId, string.Empty);
+            strret = objEmp.BookIssue(AccNos, Id, 0, char.Parse(category), _issueDate, _dueDate, intUserId, string.Empty);
         }
         else
         {
-            strret = objEmp.BookIssue(AccNos, 0, Id, char.Parse(category), _issueDate, _dueDate, intId, string.Empty);
+            strret = objEmp.BookIssue(AccNos, 0, Id, char.Parse(category), _issueDate, _dueDate, intUserId, string.Empty);
         }
 
         StringBuilder str = new StringBuilder();
@@ -216,20 +216,20 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
     {
         StringBuilder strBuilder = new StringBuilder();
         objEmp = new CAPEmpDAL();
-        DataSet dsStudent = objEmp.GetStaffBookIssues(EmployeeCode);
-        if (dsStudent != null)
+        DataSet dsStaff = objEmp.GetStaffBookIssues(EmployeeCode);
+        if (dsStaff != null)
         {
-            if (dsStudent.Tables.Count > 0)
+            if (dsStaff.Tables.Count > 0)
             {
-                DataRow dr = dsStudent.Tables[0].Rows[0];
+                DataRow dr = dsStaff.Tables[0].Rows[0];
                 strBuilder.Append("<table><tr><td style='width:80%'><table width='95%' cellspacing='2' cellpadding='2' id='tblStaff'  class='innerTable'>");
                 strBuilder.Append("<tr align='left'><td align='right' style='width:20%'><b>Name :</b></td><td style='width:35%'>" + HttpUtility.HtmlEncode(dr["EmployeeName"].ToString()) + "</td>");
                 strBuilder.Append("<td align='right' style='width:20%'><b>Designation :</b></td><td style='width:25%'>" + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td></tr>");
                 strBuilder.Append("<tr align='left'><td align='right'><b>Department :</b></td><td>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td></tr>");
                 strBuilder.Append("<tr><td colspan='4'><input type='hidden' id='hdnId' value='" + dr["EmployeeId"].ToString() + "'/></td></tr>");
                 int intBooksLimit = int.Parse(dr["BooksLimit"].ToString());
-                int intStudent = dsStudent.Tables[1].Rows.Count;
-                if (intStudent < intBooksLimit)
+                int intBooksHeld = dsStaff.Tables[1].Rows.Count;
+                if (intBooksHeld < intBooksLimit)
                 {
                     strBuilder.Append("<tr><td colspan='2' align='right'><b>Issue.Date :</b></td>");
                     strBuilder.Append("<td><input type='text' id='txtDate'  style='width:75%' readonly='readonly' value='" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "'/><a href='javascript:void(0)' onclick=\"OnDatePickerClick('txtDate')\"><img name='popcal' align='absMiddle' src='../DateTime/calbtn.gif' width='20' height='20' border='0' alt='' id='IMG' /></a></td>");
@@ -262,16 +262,16 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
                         strBuilder.Append("<img src='../images/imgna.gif' height='100' width='100'/>");
                 }
                 strBuilder.Append("</td></tr></table>");
-                if (intStudent > 0)
+                if (intBooksHeld > 0)
                 {
                     strBuilder.Append("~<table  width='100%' id='tblIssues' cellspacing='0' cellpadding='2' border='0' " +
                 "class='popupTable'>");
                     strBuilder.Append("<tr><td colspan='4' align='left' style='color:blue'><b>List of books taken</b></td></tr>");
                     strBuilder.Append("<tr align='left' class='gvHeaderStyle'><td style='width:25%'>Acc No</td><td  style='width:45%'>Title</td>");
                     strBuilder.Append("<td style='width:15%'>Issue Date</td><td style='width:15%'>Due Date</td></tr>");
-                    for (int i = 0; i < intStudent; i++)
+                    for (int i = 0; i < intBooksHeld; i++)
                     {
-                        dr = dsStudent.Tables[1].Rows[i];
+                        dr = dsStaff.Tables[1].Rows[i];
                         strBuilder.Append("<tr align='left'><td>" + dr["AccNo"].ToString() + "</td><td>" + dr["Title"].ToString().Replace('~', '-') + "</td>");
                         strBuilder.Append("<td>" + dr["IssueDate"].ToString() + "</td><td>" + dr["DueDate"].ToString() + "</td></tr>");
                     }

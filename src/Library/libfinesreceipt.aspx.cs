@@ -77,7 +77,7 @@ public partial class Library_libfinesreceipt : System.Web.UI.Page
                         strBuilder.Append("<input type='text' value='" + dr["FineAmount"].ToString() + "' style='width:50px;text-align:right' onkeyup='onFineKeyUp(this)'/>");
                         strBuilder.Append("</td>");
                         strBuilder.Append("<td align='right' name='fine'>" + dr["FineAmount"].ToString() + "</td>");
-                        strBuilder.Append("<td style='display:none'><input type='hidden' value='" + gnObj.EncryptPhoto(sno.ToString() + "|" + dr["returnid"].ToString() + "|" + dr["FineAmount"].ToString()) + "'/></td>");
+                        strBuilder.Append("<td style='display:none'><input type='hidden' value='" + gnObj.EncryptHiddenValue(sno.ToString() + "|" + dr["returnid"].ToString() + "|" + dr["FineAmount"].ToString()) + "'/></td>");
                         strBuilder.Append("</tr>");
                         dTotFine += Convert.ToDouble(dr["FineAmount"]);
                         sno++;
@@ -121,7 +121,7 @@ public partial class Library_libfinesreceipt : System.Web.UI.Page
 
             for (int i = 0; i < arrhdnvalues.Length; i++)
             {
-                string data = gn.DecryptPhoto(arrhdnvalues[i]);
+                string data = gn.DecryptHiddenValue(arrhdnvalues[i]);
                 string[] strdata = data.Split('|');
                 if (strdata.Length > 2)
                 {

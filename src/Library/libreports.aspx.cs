@@ -698,11 +698,11 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
     {
         System.Text.StringBuilder html = new System.Text.StringBuilder();
         objEmp = new CAPEmpDAL();
-        DataTable dsFines = objEmp.GetLibraryFinesPaidReport(FromDate, ToDate,rollno,accno);
-        if (dsFines != null)
+        DataTable dtFines = objEmp.GetLibraryFinesPaidReport(FromDate, ToDate,rollno,accno);
+        if (dtFines != null)
         {
             int sno = 1;
-            DataView dv = dsFines.DefaultView;
+            DataView dv = dtFines.DefaultView;
             html.Append("<div style='background-color:White' id='tblReport'>");
             string reportTitle = "LIBRARY FINES REPORT ";
             if (FromDate != string.Empty)
@@ -730,7 +730,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     string dop = dr["dop"].ToString();
                     double subtotalFine = 0;
                     html.Append("<tr class='reportHeading2WithBackground'><td align='center' colspan='9' class='headcellBorder'>Date:&nbsp;" + dop + "</td></tr>");
-                    DataRow[] drRes = dsFines.Select("dop='" + dop + "'");
+                    DataRow[] drRes = dtFines.Select("dop='" + dop + "'");
                     foreach (DataRow dr1 in drRes)
                     {
                         html.Append("<tr >");
@@ -766,7 +766,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
             }
             else if (reporttype == 'U')
             {
-                DataTable distUinser = dv.ToTable(true, "insertedby", "employeename");
+                DataTable distUsers = dv.ToTable(true, "insertedby", "employeename");
                 html.Append("<table width='95%' cellspacing='0' cellpadding='2' class='reportTable'>");
                 html.Append("<tr class='reportHeading2WithBackground'>");
                 html.Append("<td>Sl.No</td>");
@@ -780,13 +780,13 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                 html.Append("<td align='center'>Return Date</td>");
                 html.Append("</tr>");
                 double totalFine = 0;
-                foreach (DataRow dr in distUinser.Rows)
+                foreach (DataRow dr in distUsers.Rows)
                 {
                     if (dr["insertedby"] != DBNull.Value)
                     {
                         double subtotalFine = 0;
                         html.Append("<tr class='reportHeading2WithBackground'><td align='left' colspan='9' class='headcellBorder'>User:&nbsp;" + HttpUtility.HtmlEncode(dr["employeename"].ToString()) + "</td></tr>");
-                        DataRow[] drRes = dsFines.Select("insertedby=" + dr["insertedby"].ToString(), "paiddate");
+                        DataRow[] drRes = dtFines.Select("insertedby=" + dr["insertedby"].ToString(), "paiddate");
                         foreach (DataRow dr1 in drRes)
                         {
                             html.Append("<tr >");
@@ -824,10 +824,10 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
             }
             else if (reporttype == 'S')
             {
-                if (dsFines.Rows.Count > 0)
+                if (dtFines.Rows.Count > 0)
                 {
-                    string name = dsFines.Rows[0]["studentname"].ToString() + "(" + dsFines.Rows[0]["CourseName"].ToString() + ", "
-                    + dsFines.Rows[0]["SemesterName"].ToString() + " " + dsFines.Rows[0]["Branch"].ToString() + ")";
+                    string name = dtFines.Rows[0]["studentname"].ToString() + "(" + dtFines.Rows[0]["CourseName"].ToString() + ", "
+                    + dtFines.Rows[0]["SemesterName"].ToString() + " " + dtFines.Rows[0]["Branch"].ToString() + ")";
                     DataTable dt = dv.ToTable(true, "accno", "dop", "issuedate", "returndate");
                     html.Append("<table width='60%' cellspacing='0' cellpadding='2' class='reportTable'>");
                     html.Append("<tr><td colspan='6' align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(name) + "</td></tr>");
@@ -844,7 +844,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     foreach (DataRow dr in dt.Rows)
                     {
                         double finepaid = 0;
-                        object obj = dsFines.Compute("sum(finepaid)", "accno='" + dr["accno"].ToString() + "' and dop='" + dr["dop"].ToString() + "'");
+                        object obj = dtFines.Compute("sum(finepaid)", "accno='" + dr["accno"].ToString() + "' and dop='" + dr["dop"].ToString() + "'");
                         if (obj != null && obj != DBNull.Value)
                         {
                             finepaid = Convert.ToDouble(obj);
@@ -870,12 +870,12 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
             }
             else if (reporttype == 'A')
             {
-                if (dsFines.Rows.Count > 0)
+                if (dtFines.Rows.Count > 0)
                 {
 
                     DataTable dt = dv.ToTable(true, "rollno", "studentname", "dop", "issuedate", "returndate");
                     html.Append("<table width='60%' cellspacing='0' cellpadding='2' class='reportTable'>");
-                    html.Append("<tr><td colspan='7' align='center' class='reportHeading2'>Acc.No:" + HttpUtility.HtmlEncode(dsFines.Rows[0]["accno"].ToString()) + "</td></tr>");
+                    html.Append("<tr><td colspan='7' align='center' class='reportHeading2'>Acc.No:" + HttpUtility.HtmlEncode(dtFines.Rows[0]["accno"].ToString()) + "</td></tr>");
                     html.Append("<tr class='reportHeading2WithBackground'>");
                     html.Append("<td>Sl.No</td>");
                     html.Append("<td align='left'>Roll.No</td>");
@@ -890,7 +890,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     foreach (DataRow dr in dt.Rows)
                     {
                         double finepaid = 0;
-                        object obj = dsFines.Compute("sum(finepaid)", "rollno='" + dr["rollno"].ToString() + "' and dop='" + dr["dop"].ToString() + "'");
+                        object obj = dtFines.Compute("sum(finepaid)", "rollno='" + dr["rollno"].ToString() + "' and dop='" + dr["dop"].ToString() + "'");
                         if (obj != null && obj != DBNull.Value)
                         {
                             finepaid = Convert.ToDouble(obj);
@@ -1202,16 +1202,16 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                 DataRow[] drSem = dtStudSems.Select("CourseId=" + dr["CourseId"].ToString());
                 bool found = false;
                 StringBuilder sb = new StringBuilder();
-                foreach (DataRow drTemp in drSem)
+                foreach (DataRow drSemester in drSem)
                 {
-                    string semname = drTemp["SemesterName"].ToString();
+                    string semname = drSemester["SemesterName"].ToString();
                     DataRow[] drBranches = dtStudBranches.Select("CourseId=" + dr["CourseId"].ToString());
                     DataRow[] drStuds = null;
                     if (drBranches.Length > 0)
                     {
                         foreach (DataRow drBranch in drBranches)
                         {
-                            drStuds = dtStuds.Select("BranchId=" + drBranch["BranchId"].ToString() + " And SemesterId=" + drTemp["SemesterId"].ToString());
+                            drStuds = dtStuds.Select("BranchId=" + drBranch["BranchId"].ToString() + " And SemesterId=" + drSemester["SemesterId"].ToString());
                             if (drStuds.Length > 0)
                             {
                                 found = true;
@@ -1232,7 +1232,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                     }
                     else
                     {
-                        drStuds = dtStuds.Select("SemesterId=" + drTemp["SemesterId"].ToString());
+                        drStuds = dtStuds.Select("SemesterId=" + drSemester["SemesterId"].ToString());
                         if (drStuds.Length > 0)
                         {
                             found = true;
@@ -1268,12 +1268,12 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
                 {
                     html.Append("<tr align='left'><td colspan='4' class='reportHeading2'>" + HttpUtility.HtmlEncode(dr["DepartmentName"].ToString().ToUpper()) + "</td></tr>");
                     html.Append("<tr class='reportHeading2'><td>Sl.No</td><td>Emp.Code</td><td>Emp.Name</td><td>Designation</td></tr>");
-                    foreach (DataRow drWork in drStaff)
+                    foreach (DataRow drEmp in drStaff)
                     {
                         html.Append("<tr class='reportData2' align='left'><td>" + sno + "</td>");
-                        html.Append("<td>" + HttpUtility.HtmlEncode(drWork["EmployeeCode"].ToString()) + "</td>");
-                        html.Append("<td>" + HttpUtility.HtmlEncode(drWork["EmployeeName"].ToString()) + "</td>");
-                        html.Append("<td>" + HttpUtility.HtmlEncode(drWork["Designation"].ToString()) + "</td>");
+                        html.Append("<td>" + HttpUtility.HtmlEncode(drEmp["EmployeeCode"].ToString()) + "</td>");
+                        html.Append("<td>" + HttpUtility.HtmlEncode(drEmp["EmployeeName"].ToString()) + "</td>");
+                        html.Append("<td>" + HttpUtility.HtmlEncode(drEmp["Designation"].ToString()) + "</td>");
                         html.Append("</tr>");
                         sno++;
                     }
@@ -1347,7 +1347,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
     {
         System.Text.StringBuilder html = new System.Text.StringBuilder();
         objEmp = new CAPEmpDAL();
-        DataTable dt = objEmp.ShowMissiongDepartmentAccNos('D',0);
+        DataTable dt = objEmp.ShowMissingDepartmentAccNos('D',0);
         if (dt != null && dt.Rows.Count > 0)
         {
             html.Append("<table cellpadding='2' cellspacing='0' style='background-color:White'>");

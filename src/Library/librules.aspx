@@ -99,7 +99,7 @@
  function _onEBShowClick() {
      var rollNo = $.trim($('#txtEBRollNo').val());
      if (rollNo == '') { alert('Enter the roll no'); return; }
-     Library_librules.ShoStudentDetails(rollNo, function (res) { $('#divExtra').html(res.error || res.value); });
+     Library_librules.ShowStudentDetails(rollNo, function (res) { $('#divExtra').html(res.error || res.value); });
  }
  function _onEBSaveClick() {
      var box = $('#txtNoOfBooks'), n = $.trim(box.val());

@@ -33,14 +33,14 @@ public partial class Library_librules : System.Web.UI.Page
             ddlCourse.DataSource = dtCourses;
             ddlCourse.DataBind();
 
-            dtCourses = objAdmin.GetDesignations(0);
-            DataRow drDesig = dtCourses.NewRow();
+            DataTable dtDesigs = objAdmin.GetDesignations(0);
+            DataRow drDesig = dtDesigs.NewRow();
             drDesig["DesignationID"] = 0;
             drDesig["Designation"] = "-Select-";
-            dtCourses.Rows.InsertAt(drDesig, 0);
+            dtDesigs.Rows.InsertAt(drDesig, 0);
             ddlDesig.DataTextField = "Designation";
             ddlDesig.DataValueField = "DesignationID";
-            ddlDesig.DataSource = dtCourses;
+            ddlDesig.DataSource = dtDesigs;
             ddlDesig.DataBind();
 
             HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
@@ -112,7 +112,7 @@ public partial class Library_librules : System.Web.UI.Page
                 sbTickets.Append("<td >Reference.Tickets</td>");
                 sbTickets.Append("<td ></td><td ></td>");
                 sbTickets.Append("</tr>");
-                Int32 rc = 2;
+                Int32 rowIndex = 2;
 
                 foreach (DataRow dr in drr)
                 {
@@ -134,7 +134,7 @@ public partial class Library_librules : System.Web.UI.Page
                     sbTickets.Append("<td>" + dr["RefTickets"].ToString() + "</td>");
                     if (AllowEdit)
                     {
-                        sbTickets.Append("<td><span class='spanLink' onclick='_onEditClick(" + rc + "," + dr["SerialNo"].ToString() + ")'>Edit</span></td>");
+                        sbTickets.Append("<td><span class='spanLink' onclick='_onEditClick(" + rowIndex + "," + dr["SerialNo"].ToString() + ")'>Edit</span></td>");
                     }
                     else
                     {
@@ -149,7 +149,7 @@ public partial class Library_librules : System.Web.UI.Page
                         sbTickets.Append("<td></td>");
                     }
                     sbTickets.Append("</tr>");
-                    rc++;
+                    rowIndex++;
                 }
                 sbTickets.Append("</table>");
             }
@@ -221,11 +221,11 @@ public partial class Library_librules : System.Web.UI.Page
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
         AllVals = AllVals.Substring(0, AllVals.Length - 1);
-        Int32[] charr;
+        Int32[] fineValues;
         string retVal;
-        charr = Array.ConvertAll(AllVals.Split(','), Convert.ToInt32);
+        fineValues = Array.ConvertAll(AllVals.Split(','), Convert.ToInt32);
         objEmp = new CAPEmpDAL();
-        retVal = objEmp.UpdateLibraryFines(charr[0], charr[1], charr[2], charr[3], charr[4], charr[5], charr[6], charr[11], charr[7], charr[8], charr[9], charr[10], charr[12], charr[13],excludesundays);
+        retVal = objEmp.UpdateLibraryFines(fineValues[0], fineValues[1], fineValues[2], fineValues[3], fineValues[4], fineValues[5], fineValues[6], fineValues[11], fineValues[7], fineValues[8], fineValues[9], fineValues[10], fineValues[12], fineValues[13],excludesundays);
 
         return retVal;
     }
@@ -242,7 +242,7 @@ public partial class Library_librules : System.Web.UI.Page
     }
 
     [AjaxMethod]
-    public string ShoStudentDetails(string rollNo)
+    public string ShowStudentDetails(string rollNo)
     {
         StringBuilder sb = new StringBuilder();
         objEmp = new CAPEmpDAL();

@@ -52,12 +52,12 @@ public partial class Library_listreport : System.Web.UI.Page
 
             if (spnType.InnerText == "P")
             {
-                int presYear = General.ConvertUTCTimeToIndianTime().Year - 4;
+                int batchYear = General.ConvertUTCTimeToIndianTime().Year - 4;
                 ddlBatch.Items.Add(new ListItem("-Select Batch-", "0"));
                 for (int i = 0; i < 10; i++)
                 {
-                    ddlBatch.Items.Add(presYear.ToString());
-                    presYear--;
+                    ddlBatch.Items.Add(batchYear.ToString());
+                    batchYear--;
                 }
 
                 objAdmin = new CAPAdminDAL();

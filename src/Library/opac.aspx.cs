@@ -160,19 +160,19 @@ public partial class Library_opac : System.Web.UI.Page
 
             StringBuilder sbAccNos = new StringBuilder();
             StringBuilder sbAccNosInCirculation = new StringBuilder();
-            StringBuilder sbRefAccNosInCirculation = new StringBuilder();
-            StringBuilder sbOthers = new StringBuilder();
+            StringBuilder sbAvailableAccNos = new StringBuilder();
+            StringBuilder sbReferenceAccNos = new StringBuilder();
             StringBuilder sbAccnosInDL = new StringBuilder();
             StringBuilder sbLostDamagedDetails = new StringBuilder();
             int SCSTCount = 0;
             foreach (DataRow dr in dtAccNos.Rows)
             {
                 string accessionNo = dr["AccNo"].ToString();
-                char srcType = Convert.ToChar(dr["bookstatus"]);
+                char bookStatus = Convert.ToChar(dr["bookstatus"]);
                 char bookType = Convert.ToChar(dr["booktype"]);
                 sbAccNos.Append(accessionNo + ", ");
                 if (bookType == 'S') SCSTCount++;
-                if (srcType == 'I' || srcType == 'D')
+                if (bookStatus == 'I' || bookStatus == 'D')
                 {
                     if (dr["IssueStatus"].ToString() == "Y")
                     {
@@ -188,27 +188,27 @@ public partial class Library_opac : System.Web.UI.Page
                         continue;
                     }
                 }
-                if (bookType != 'R' && (srcType == 'A' || srcType == 'I' || srcType == 'S' || srcType == 'P'))
+                if (bookType != 'R' && (bookStatus == 'A' || bookStatus == 'I' || bookStatus == 'S' || bookStatus == 'P'))
                 {
-                    sbRefAccNosInCirculation.Append(accessionNo + ", ");
+                    sbAvailableAccNos.Append(accessionNo + ", ");
                     continue;
                 }
                 if (bookType == 'R')
                 {
-                    sbOthers.Append(accessionNo + ", ");
+                    sbReferenceAccNos.Append(accessionNo + ", ");
                     continue;
                 }
-                if (srcType == 'B' || srcType == 'L' || srcType == 'W' || srcType == 'M' || srcType == 'X')
+                if (bookStatus == 'B' || bookStatus == 'L' || bookStatus == 'W' || bookStatus == 'M' || bookStatus == 'X')
                 {
-                    if (srcType == 'B') sbLostDamagedDetails.Append(accessionNo + "(Binding)");
-                    else if (srcType == 'L') sbLostDamagedDetails.Append(accessionNo + "(Lost)");
-                    else if (srcType == 'W') sbLostDamagedDetails.Append(accessionNo + "(Withdrawl)");
-                    else if (srcType == 'M') sbLostDamagedDetails.Append(accessionNo + "(Damaged)");
-                    else if (srcType == 'X') sbLostDamagedDetails.Append(accessionNo + "(Xerox)");
+                    if (bookStatus == 'B') sbLostDamagedDetails.Append(accessionNo + "(Binding)");
+                    else if (bookStatus == 'L') sbLostDamagedDetails.Append(accessionNo + "(Lost)");
+                    else if (bookStatus == 'W') sbLostDamagedDetails.Append(accessionNo + "(Withdrawl)");
+                    else if (bookStatus == 'M') sbLostDamagedDetails.Append(accessionNo + "(Damaged)");
+                    else if (bookStatus == 'X') sbLostDamagedDetails.Append(accessionNo + "(Xerox)");
                     sbLostDamagedDetails.Append(", ");
                     continue;
                 }
-                if (srcType == 'D')
+                if (bookStatus == 'D')
                 {
                     sbAccnosInDL.Append(accessionNo + ", ");
                 }
@@ -236,11 +236,11 @@ public partial class Library_opac : System.Web.UI.Page
 
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
             sb.Append("<td align='right'>Books Issued</td><td align='left'>" + sbAccNosInCirculation.ToString().Trim().TrimEnd(',') + "</td>");
-            sb.Append("<td align='right' valign='top'>Books Available</td><td align='left'>" + sbRefAccNosInCirculation.ToString().Trim().TrimEnd(',') + "</td>");
+            sb.Append("<td align='right' valign='top'>Books Available</td><td align='left'>" + sbAvailableAccNos.ToString().Trim().TrimEnd(',') + "</td>");
             sb.Append("</tr>");
 
             sb.Append("<tr class='reportHeading1' style='background-color:White'>");
-            sb.Append("<td align='right'>Reference Books</td><td align='left'><span style='color:red'>" + sbOthers.ToString().Trim().TrimEnd(',') + "</span></td>");
+            sb.Append("<td align='right'>Reference Books</td><td align='left'><span style='color:red'>" + sbReferenceAccNos.ToString().Trim().TrimEnd(',') + "</span></td>");
             sb.Append("<td align='right'>Other</td><td align='left'>" + sbLostDamagedDetails.ToString().Trim().TrimEnd(',') + "</td>");
             sb.Append("</tr>");
 
@@ -262,11 +262,11 @@ public partial class Library_opac : System.Web.UI.Page
     }
 
     [Ajax.AjaxMethod]
-    public string SearchJournal(string SearchBy, string SWord, string Coverage)
+    public string SearchJournal(string EntryType, string SWord, string Coverage)
     {
         StringBuilder sb = new StringBuilder();
         objEmp = new CAPEmpDAL();
-        DataTable dt = objEmp.OPACSearchForJournal(SearchBy, SWord, Convert.ToChar(Coverage));
+        DataTable dt = objEmp.OPACSearchForJournal(EntryType, SWord, Convert.ToChar(Coverage));
 
         if (dt != null)
         {

@@ -25,8 +25,8 @@ public partial class Library_projectdetails : System.Web.UI.Page
         for (int i = 0; i < 10; i++)
         {
             DateTime dt = General.ConvertUTCTimeToIndianTime();
-            string s = dt.AddYears(-i).Year.ToString();
-            ddlYear.Items.Add(new ListItem(s,s));
+            string year = dt.AddYears(-i).Year.ToString();
+            ddlYear.Items.Add(new ListItem(year,year));
         }
         HtmlGenericControl body = (HtmlGenericControl)Master.FindControl("MasterBody");
         body.Attributes.Add("onload", "getAllDetails()");
@@ -117,10 +117,10 @@ public partial class Library_projectdetails : System.Web.UI.Page
         DataTable dtl = new DataTable();
         string ret;
         dtl = empdal.GetProjectsList(slno);
-        string prgu = dtl.Rows[0]["ProjectGuide"].ToString();
-        string[] prguarr = prgu.Split('-');
+        string projectGuide = dtl.Rows[0]["ProjectGuide"].ToString();
+        string[] guideParts = projectGuide.Split('-');
         DataRow dr=dtl.Rows[0];
-        ret = dr["TeamSize"].ToString() + '*' + prguarr[1] + '*' + dr["StudentNames"].ToString() + '*';
+        ret = dr["TeamSize"].ToString() + '*' + guideParts[1] + '*' + dr["StudentNames"].ToString() + '*';
         ret = ret + dr["BranchName"].ToString()+'*'+dr["Year"].ToString()+'*'+dr["Title"].ToString()+'*'+dr["CourseId"].ToString()+'*'+dr["PlaceofProject"].ToString();
         return ret;
     }

@@ -39,8 +39,8 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
             sbData.Append("<td align='left' colspan='3'>BOOKS</td>");
             sbData.Append("</tr>");
             sbData.Append("<tr class='reportHeading2WithBackground'><td align='left' style='width:60%'>Type</td><td align='right' style='width:15%'>No.OfTitles</td><td align='right'>No.OfBooks</td></tr>");
-            int xtotal = 0;
-            int xntotal = 0;
+            int totalBooks = 0;
+            int totalTitles = 0;
             foreach (DataRow dr in dt1.Rows)
             {
                 sbData.Append("<tr>");
@@ -49,13 +49,13 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                 sbData.Append("<td align='right' class='cellBorder'>");
                 sbData.Append(dr["NoOfBooks"].ToString());
                 sbData.Append("</td>");
-                xtotal = xtotal + Convert.ToInt32(dr["NoOfBooks"]);
-                xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"]);
+                totalBooks = totalBooks + Convert.ToInt32(dr["NoOfBooks"]);
+                totalTitles = totalTitles + Convert.ToInt32(dr["NoOfTitles"]);
                 sbData.Append("</tr>");
             }
-            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + xntotal+"</td><td align='right'>" + xtotal + "</td></tr>");
-            xtotal = 0;
-            xntotal = 0;
+            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + totalTitles+"</td><td align='right'>" + totalBooks + "</td></tr>");
+            totalBooks = 0;
+            totalTitles = 0;
             sbData.Append("<tr><td colspan='3'>&nbsp;</td></tr>");
             sbData.Append("<tr><td colspan='3' class='reportHeading2WithBackground' align='left'>JOURNALS / MAGAZINES</td></tr>");
             sbData.Append("<tr class='reportHeading2WithBackground'><td align='left'>Type</td><td align='right'>No.Of.Titles</td><td align='right'>No.Of.Books</td></tr>");
@@ -65,15 +65,15 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                 sbData.Append("<td align='left' class='cellBorder'>" + dr["EntryType"].ToString() + "</td>");
                 sbData.Append("<td align='right' class='cellBorder'>" + dr["NoOfTitles"].ToString() + "</td>");
                 sbData.Append("<td align='right' align='right' class='cellBorder'>" + dr["NoOfBooks"].ToString() + "</td>");
-                xtotal = xtotal + Convert.ToInt32(dr["NoOfBooks"]);
-                xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"]);
+                totalBooks = totalBooks + Convert.ToInt32(dr["NoOfBooks"]);
+                totalTitles = totalTitles + Convert.ToInt32(dr["NoOfTitles"]);
                 sbData.Append("</tr>");
             }
-            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + xntotal + "</td><td align='right'>" + xtotal + "</td></tr>");
+            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + totalTitles + "</td><td align='right'>" + totalBooks + "</td></tr>");
             sbData.Append("</table>");
             sbData.Append("</td></tr>");
-            xtotal = 0;
-            xntotal = 0;
+            totalBooks = 0;
+            totalTitles = 0;
             DataTable dt3 = ds.Tables[2];
             sbData.Append("<tr><td align='center' valign='top'>");
             sbData.Append("<table style='width:80%' cellspacing='0' cellpadding='2'>");
@@ -82,8 +82,8 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
             sbData.Append("<td style='width:15%' align='right'>No.Of Titles</td><td align='right'>No.Of Volumes</td></tr>");
             foreach (DataRow dr in dt3.Rows)
             {
-                int xx = Convert.ToInt32(dr["NoOfBooks"]);
-                if (xx > 0)
+                int noOfBooks = Convert.ToInt32(dr["NoOfBooks"]);
+                if (noOfBooks > 0)
                 {
                     sbData.Append("<tr>");
                     sbData.Append("<td align='left' class='cellBorder'>" + dr["DepartmentName"].ToString() + "</td>");
@@ -91,19 +91,19 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
                     sbData.Append("<td align='right' class='cellBorder'>");
                     if (dr["departmentid"].ToString() != "0")
                     {
-                        sbData.Append(xx);
+                        sbData.Append(noOfBooks);
                     }
                     else
                     {
-                        sbData.Append("<span class='spanLink' onclick=\"showMissingDepartmentAccnos('D',0)\"><u>" + xx + "</u></span>");
+                        sbData.Append("<span class='spanLink' onclick=\"showMissingDepartmentAccnos('D',0)\"><u>" + noOfBooks + "</u></span>");
                     }
                     sbData.Append("</td>");
-                    xtotal = xtotal + xx;
-                    xntotal = xntotal + Convert.ToInt32(dr["NoOfTitles"].ToString());
+                    totalBooks = totalBooks + noOfBooks;
+                    totalTitles = totalTitles + Convert.ToInt32(dr["NoOfTitles"].ToString());
                     sbData.Append("</tr>");
                 }
             }
-            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + xntotal + "</td><td align='right'>" + xtotal + "</td></tr>");
+            sbData.Append("<tr class='reportHeading2WithBackground'><td align='right'>Total</td><td align='right'>" + totalTitles + "</td><td align='right'>" + totalBooks + "</td></tr>");
             sbData.Append("</table>");
             sbData.Append("</td></tr></table>");
             sbData.Append("</div>");
@@ -207,7 +207,7 @@ public partial class Library_rptlibgeneral : System.Web.UI.Page
     {
         StringBuilder sbData = new StringBuilder();                
         objEmp = new CAPEmpDAL();
-        DataTable dt = objEmp.ShowMissiongDepartmentAccNos(Char.Parse(missingtype), deptid);
+        DataTable dt = objEmp.ShowMissingDepartmentAccNos(Char.Parse(missingtype), deptid);
         if (dt != null)
         {
             if (dt.Rows.Count > 0)

@@ -60,25 +60,25 @@ public class Library_rptmasters : System.Web.UI.Page, System.Web.SessionState.IR
         }
         if (dt != null)
         {
-            string reporttype="";
+            string reportTitle="";
             if(reportFor=="A")
             {
-                reporttype="AUTHORS LIST";
+                reportTitle="AUTHORS LIST";
             }
             else if(reportFor=="P")
             {
-                reporttype="PUBLISHERS LIST";
+                reportTitle="PUBLISHERS LIST";
             }
             else if(reportFor=="S")
             {
-                reporttype="SUPPLIERS LIST";
+                reportTitle="SUPPLIERS LIST";
             }
             else if(reportFor=="T")
             {
-                reporttype="TITLES LIST";
+                reportTitle="TITLES LIST";
             }
             sb.Append("<div id='tblReport' style='background-color:White'>");
-            sb.Append(General.ReportHead(reporttype));
+            sb.Append(General.ReportHead(reportTitle));
             sb.Append("<table width='95%' cellspacing='0' cellpadding='2'>");
             sb.Append("<tr class='reportHeading2WithBackground'>");
             sb.Append("<td class='headcellBorder'>Sl.No</td>");

@@ -91,14 +91,14 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
         return strTable.ToString();
     }
     [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.ReadWrite)]
-    public string returnEmp(int intId, string AccNo,string issueDate,int issueId)
+    public string returnEmp(int intEmpId, string AccNo,string issueDate,int issueId)
     {
         empdal = new CAPEmpDAL();
         int intCurId = 0;
         if (HttpContext.Current.Session["UserId"] != null)
             intCurId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
 
-        string strRetn = empdal.BookReturn(intId, AccNo, 0, 0, General.DateConversion(issueDate),issueId, false, string.Empty, intCurId);
+        string strRetn = empdal.BookReturn(intEmpId, AccNo, 0, 0, General.DateConversion(issueDate),issueId, false, string.Empty, intCurId);
         return strRetn;
     }
 }

@@ -73,14 +73,14 @@ public partial class studentreturns : System.Web.UI.Page
                             row = dsStd.Tables[1].Rows[i];
 
 
-                            string[] strtitle;
-                            string strCategory;
-                            strCategory = row["Title"].ToString();
-                            strtitle = strCategory.Split('~');
+                            string[] arrTitle;
+                            string strTitle;
+                            strTitle = row["Title"].ToString();
+                            arrTitle = strTitle.Split('~');
 
                             strBuilder.Append("<tr align='left'><td style='display:none'>" + row["IssueId"].ToString() + "</td><td valign='top'><span class='spanLink' onclick='GetBookDetails(" +
                                 row["IssueId"].ToString() + ",this)' ><b>" + HttpUtility.HtmlEncode(row["AccNo"].ToString()) + "</b></span></td>");
-                            strBuilder.Append("<td valign='top'>" + HttpUtility.HtmlEncode((strtitle.Length > 1) ? strtitle[1] : "-") + "</td><td valign='top'>" + HttpUtility.HtmlEncode(strtitle[0]) + "</td><td valign='top'>" + HttpUtility.HtmlEncode(row["AuthorName"].ToString()) + "</td></tr>");
+                            strBuilder.Append("<td valign='top'>" + HttpUtility.HtmlEncode((arrTitle.Length > 1) ? arrTitle[1] : "-") + "</td><td valign='top'>" + HttpUtility.HtmlEncode(arrTitle[0]) + "</td><td valign='top'>" + HttpUtility.HtmlEncode(row["AuthorName"].ToString()) + "</td></tr>");
                         }
                         strBuilder.Append("</table>");
                     }

@@ -37,7 +37,7 @@ function _fillTitles() {
     });
 }
 function _fillSubscriptions() {
-    Library_subscription.FllSubscriptions($('#ddlListType').val(), function (res) { $('#divList').html(res.error || res.value); });
+    Library_subscription.FillSubscriptions($('#ddlListType').val(), function (res) { $('#divList').html(res.error || res.value); });
 }
 function _clearForm() {
     $('#hdnSerialNo').val('0'); $('#divTitles').html('');

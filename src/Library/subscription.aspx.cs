@@ -118,7 +118,7 @@ public partial class Library_subscription : System.Web.UI.Page
 
     //Method for showing journal subscriptions list
      [Ajax.AjaxMethod()]
-     public string FllSubscriptions(string subType)
+     public string FillSubscriptions(string subType)
      {
         StringBuilder sbData = new StringBuilder();
          objEmp = new CAPEmpDAL();

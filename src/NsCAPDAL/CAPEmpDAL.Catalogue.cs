@@ -77,14 +77,14 @@ namespace NsCAPDAL
         }
 
         // opac: journals by name; entryType 'JL'/'MG' ("" or other: all), coverage 'I'/'F' (other: all).
-        public DataTable OPACSearchForJournal(string searchBy, string searchWord, char coverage)
+        public DataTable OPACSearchForJournal(string entryType, string searchWord, char coverage)
         {
             try
             {
                 return Db.Table("select j.journal_id as JournalId, j.journal_name as JournalName from journals j " +
                     "where j.journal_name ilike '%' || @p0 || '%' and exists (select 1 from subscriptions s where s.journal_id = j.journal_id " +
                     "and (s.entry_code = @p1 or @p1 not in ('JL', 'MG')) and (s.ind_or_foreign = @p2 or @p2 not in ('I', 'F'))) order by j.journal_name",
-                    (searchWord ?? "").Trim(), searchBy ?? "", coverage.ToString());
+                    (searchWord ?? "").Trim(), entryType ?? "", coverage.ToString());
             }
             catch (Exception)
             {

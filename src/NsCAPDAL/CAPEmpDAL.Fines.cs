@@ -210,7 +210,7 @@ namespace NsCAPDAL
         }
 
         // accessionhistory ('A', 0, '-'): staffType 'T'/'N' or 'A' all, desigId 0 all, empType 'P'/'R' or '-' all.
-        public DataTable GetEmployeesListVELTEVIO(int deptId, char staffType, int desigId, char empType)
+        public DataTable GetEmployeesListByStatus(int deptId, char staffType, int desigId, char empType)
         {
             return Db.Table(
                 "select m.employee_id as EmployeeId, m.employee_name as EmployeeName, m.employee_code as EmployeeCode, m.emp_status as emptype " +

@@ -262,7 +262,7 @@ namespace NsCAPDAL
         }
 
         // libreports, rptlibgeneral: 'D' copies without a department; 'C' copies of a department (0 = none) without a course.
-        public DataTable ShowMissiongDepartmentAccNos(char missingType, int deptId)
+        public DataTable ShowMissingDepartmentAccNos(char missingType, int deptId)
         {
             try
             {
