@@ -88,7 +88,7 @@ public class  BookSearch : System.Web.UI.Page
         stb.Append("</div>");
         stb.Append(General.AppendUtilityButtons(true, ""));
         output[0] = stb.ToString();
-        output[1] = strResults[1].ToString();
+        output[1] = strResults[1];
         return output;
     }
 

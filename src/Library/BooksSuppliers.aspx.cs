@@ -24,8 +24,7 @@ public class BooksSuppliers : System.Web.UI.Page
     public string getBookSupplDtes(bool AllowEdit, bool AllowDelete, string SupplierFor)
     {
         StringBuilder sb = new StringBuilder();
-        DataTable dtSupplDtls = new DataTable();
-        dtSupplDtls = empDal.GetBooksSuppliersList(Convert.ToChar(SupplierFor));
+        DataTable dtSupplDtls = empDal.GetBooksSuppliersList(Convert.ToChar(SupplierFor));
 
         sb.Append("<table width='96%'' cellpadding='2' cellspacing='0'><tr align='left'><td><input type='button' id='btnNew' class='newbuttonStyle' value='New Supplier' onclick='OnNewClick(this)' /></td></tr></table>");
         if (dtSupplDtls.Rows.Count > 0)
@@ -78,8 +77,7 @@ public class BooksSuppliers : System.Web.UI.Page
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
         suppName = General.ToProperCase(suppName);
-        string recSaved = empDal.InsertUpdateBooksSupplier(suppId, suppName, address, Phone, emailId, contPer,Convert.ToChar(SupplierFor),Convert.ToChar(MagazineType));
-        return recSaved;
+        return empDal.InsertUpdateBooksSupplier(suppId, suppName, address, Phone, emailId, contPer,Convert.ToChar(SupplierFor),Convert.ToChar(MagazineType));
     }
 
 
@@ -88,7 +86,6 @@ public class BooksSuppliers : System.Web.UI.Page
     {
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
-        string suppDel = empDal.DeleteBooksSupplier(SupplId);
-        return suppDel;
+        return empDal.DeleteBooksSupplier(SupplId);
     }
 }

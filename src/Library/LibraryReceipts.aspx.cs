@@ -23,8 +23,7 @@ public partial class LibraryReceipts : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         StringBuilder sbDate = new StringBuilder();
-        DataTable dt = new DataTable();
-        dt = empdal.GetLibraryPOList();
+        DataTable dt = empdal.GetLibraryPOList();
         sb.Append("<select id='ddlPO' size='4' style='width:98%' onclick='OnPOClick(this)'>");        
         sbDate.Append("<select id='ddlPODates' style='display:none'>");
         foreach (DataRow dr in dt.Rows)
@@ -43,8 +42,7 @@ public partial class LibraryReceipts : System.Web.UI.Page
     public string getPODetails(int POId,bool AllowNew)
     {
         StringBuilder sb = new StringBuilder();
-        DataTable dt = new DataTable();
-        dt = empdal.GetLibraryPODetails(POId);
+        DataTable dt = empdal.GetLibraryPODetails(POId);
         if (dt.Rows.Count > 0)
         {
             sb.Append("<table cellpadding='2' id='tblPODets' width='100%' cellspacing='0' class='popupTable'><tr class='gvHeaderStyle'><td style='width:4%'><input type='checkbox' /></td><td style='width:20%'>Title</td><td style='width:15%'>AuthorName</td>");

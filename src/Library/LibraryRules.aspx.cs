@@ -86,7 +86,6 @@ public partial class LibraryRules : System.Web.UI.Page
 
         objEmp = new CAPEmpDAL();
         DataRow kept = objEmp.GetLibraryRules().Tables[1].Rows[0];
-        string result = objEmp.UpdateLibraryFines(nVals[0],nVals[1],nVals[2],nVals[3],nVals[4],nVals[5],nVals[6], nVals[9], nVals[7], nVals[8], Convert.ToInt32(kept["WelfareLendingPeriod"]), Convert.ToInt32(kept["WelfareFine"]), Convert.ToInt32(kept["TSLendingPeriod"]), Convert.ToInt32(kept["NTSLendingPeriod"]), Convert.ToBoolean(kept["excludesundays"]));
-        return result;
+        return objEmp.UpdateLibraryFines(nVals[0],nVals[1],nVals[2],nVals[3],nVals[4],nVals[5],nVals[6], nVals[9], nVals[7], nVals[8], Convert.ToInt32(kept["WelfareLendingPeriod"]), Convert.ToInt32(kept["WelfareFine"]), Convert.ToInt32(kept["TSLendingPeriod"]), Convert.ToInt32(kept["NTSLendingPeriod"]), Convert.ToBoolean(kept["excludesundays"]));
     }
 }

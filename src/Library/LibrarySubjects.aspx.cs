@@ -27,8 +27,7 @@ public partial class LibrarySubjects : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
 
-        DataTable dt = new DataTable();
-        dt = empDal.GetLibrarySubjects();
+        DataTable dt = empDal.GetLibrarySubjects();
         if (allownew)
         {
             sb.Append("<table width='80%' cellpadding='2' cellspacing='0'>");
@@ -63,8 +62,7 @@ public partial class LibrarySubjects : System.Web.UI.Page
             return "Your session has expired; sign in again";
 
         subjectName = General.ToProperCase(subjectName);
-        string str = empDal.InsertUpdateLibrarySubjects(SubjId, subjectName, callNo);
-        return str;
+        return empDal.InsertUpdateLibrarySubjects(SubjId, subjectName, callNo);
 
     }
 
@@ -73,8 +71,7 @@ public partial class LibrarySubjects : System.Web.UI.Page
     {
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
-        string str = empDal.DeleteLibrarySubject(subjID);
-        return str;
+        return empDal.DeleteLibrarySubject(subjID);
     }
 
 

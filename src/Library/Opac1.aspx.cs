@@ -62,7 +62,7 @@ public partial class Library_Opac1 : System.Web.UI.Page
         sb.Append("</div>");
         sb.Append(General.AppendUtilityButtons(true, ""));
         arr[0] = sb.ToString();
-        arr[1] = rows[1].ToString();
+        arr[1] = rows[1];
 
         return arr;
     }

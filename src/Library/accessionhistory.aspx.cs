@@ -84,7 +84,7 @@ public class Library_accessionhistory : System.Web.UI.Page
                     builder.Append("</tr>");
                     count++;
                 }
-                double pagecount = Math.Ceiling((double)(totalNumberOfRecords/rowsperPage));
+                double pagecount = Math.Ceiling(totalNumberOfRecords/rowsperPage);
                 if(pagecount>1)
                 {
                     builder.Append("<tr class='gvHeaderStyle'>");
@@ -116,7 +116,7 @@ public class Library_accessionhistory : System.Web.UI.Page
     {
         StringBuilder builder = new StringBuilder();
         objEmp = new NsCAPDAL.CAPEmpDAL();
-        DataTable staffListDt = objEmp.GetEmployeesListByStatus(deptId, 'A', 0, Convert.ToChar("-"));
+        DataTable staffListDt = objEmp.GetEmployeesListByStatus(deptId, 'A', 0, '-');
         builder.Append("<select id='ddlStaff'><option value='0'>-Select-</option>");
         if (staffListDt != null)
         {

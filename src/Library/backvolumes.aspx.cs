@@ -99,8 +99,7 @@ public partial class Library_backvolumes : System.Web.UI.Page
             periodTo = General.DateConversion(periodTo);
 
         objEmp = new CAPEmpDAL();
-        string result = objEmp.SaveBackVolume(action, serialNo, volNo, titleId, subjectId, accNo, periodFrom, periodTo, fromIssue, toIssue, char.Parse(coverage), char.Parse(volumeType));
-        return result;
+        return objEmp.SaveBackVolume(action, serialNo, volNo, titleId, subjectId, accNo, periodFrom, periodTo, fromIssue, toIssue, char.Parse(coverage), char.Parse(volumeType));
     }
 
     [AjaxMethod]

@@ -24,9 +24,8 @@ public partial class EmployeeBookLost : System.Web.UI.Page
     {
 
         empdal = new CAPEmpDAL();
-        DataSet dset = new DataSet();        
         StringBuilder stb=new StringBuilder();
-        dset = empdal.GetStaffBookIssues(EmpCode);
+        DataSet dset = empdal.GetStaffBookIssues(EmpCode);
         if (dset.Tables.Count > 0)
         {
             DataRow dr = dset.Tables[0].Rows[0];
@@ -80,8 +79,8 @@ public partial class EmployeeBookLost : System.Web.UI.Page
         stb.Append("<tr align='left'><td><b>Publisher</b></td><td ><b>:</b></td><td>" + dr["Publisher"].ToString() + "</td></tr>");
         stb.Append("<tr align='left'><td><b>Issue Date</b></td><td ><b>:</b></td><td>" + dr["IssueDate"].ToString() + "</td></tr>");
         stb.Append("<tr align='left'><td><b>Due Date</b></td><td ><b>:</b></td><td>" + dr["DueDate"].ToString() + "</td></tr>");
-        stb.Append("<tr align='left'><td><b>Cost</b></td><td><b>:</td><td><span id='spnCost'>" + String.Format("{0:d}",dr["Cost"].ToString()) + "</span></td></tr>");        
-        stb.Append("<tr><td><b>Being Paid</b></td><td ><b>:</b></td><td><input id='txtReplaceFine' style='width:18%;text-align:right' value='" + String.Format("{0:d}", dr["ReplacementCharges"].ToString()) + "'/>");
+        stb.Append("<tr align='left'><td><b>Cost</b></td><td><b>:</td><td><span id='spnCost'>" + dr["Cost"].ToString() + "</span></td></tr>");        
+        stb.Append("<tr><td><b>Being Paid</b></td><td ><b>:</b></td><td><input id='txtReplaceFine' style='width:18%;text-align:right' value='" + dr["ReplacementCharges"].ToString() + "'/>");
         stb.Append("<span id='spnRepCost' style='display:none'>" + dr["ReplacementCharges"].ToString() + "</span></td></tr>");
         stb.Append("<tr><td><b>Replacement</b></td><td style='width:2%'><b>:</b></td><td><input type='radio' name='replacement' id='rad1' checked='true' onclick='OnRadioClick(1)' />Yes &nbsp;&nbsp;<input type='radio' name='replacement' id='rad2' onclick='OnRadioClick(0)' />No </td></tr>");
         stb.Append("<tr><td colspan='4'><input type='button' class='buttonStyle' value='Replace' onclick='OnReplaceClick()' />&nbsp;<input type='button' class='buttonStyle' value='Cancel' onclick='OnCancel2Click()'/></td></tr>");
@@ -94,8 +93,6 @@ public partial class EmployeeBookLost : System.Web.UI.Page
     public string bookReplace(int empId,int issueId,string AccNo,bool replaceStat,int replacementCharges,int AmtBeingPaid)
     {
         empdal = new CAPEmpDAL();
-        string ret="";
-        ret = empdal.InsertLostBook(empId, issueId, AccNo, replaceStat, 0,replacementCharges,AmtBeingPaid, true);
-        return ret; 
+        return empdal.InsertLostBook(empId, issueId, AccNo, replaceStat, 0,replacementCharges,AmtBeingPaid, true);
     }
 }

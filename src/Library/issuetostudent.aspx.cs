@@ -29,9 +29,8 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
         StringBuilder strBuilder = new StringBuilder();
         objEmp = new CAPEmpDAL();
         //convert roll no to proper form
-        string strRollNo = RollNo;
         string[] arrRollNo;
-        arrRollNo = strRollNo.Split('-');
+        arrRollNo = RollNo.Split('-');
         if (arrRollNo.Length > 1)
         {
             string strColCode = General.CollegeCode;
@@ -172,12 +171,9 @@ public partial class issuetostudent : System.Web.UI.Page, IRequiresSessionState
         if (_dueDate != "")
             _dueDate = General.DateConversion(_dueDate);
         objEmp = new CAPEmpDAL();
-        string strAccnos = AccNos;
-        string[] arrAccNos = strAccnos.Split('|');
-        string strtitles = strTitles;
-        string[] arrTitles = strtitles.Split('|');
-        string strauthors = strAuthors;
-        string[] arrauthors = strauthors.Split('|');
+        string[] arrAccNos = AccNos.Split('|');
+        string[] arrTitles = strTitles.Split('|');
+        string[] arrauthors = strAuthors.Split('|');
         AccNos = "";
         for (int i = 0; i < arrAccNos.Length; i++)
         {

@@ -103,8 +103,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
     [AjaxMethod]
     public string ShowIssuedBooks(bool considerDueDate, string reportfor)
     {
-        System.Text.StringBuilder html = new System.Text.StringBuilder();       
-        html = IssuesReport(string.Empty, string.Empty, "PR", considerDueDate,false,char.Parse(reportfor));
+        System.Text.StringBuilder html = IssuesReport(string.Empty, string.Empty, "PR", considerDueDate,false,char.Parse(reportfor));
 
         return html.ToString();
     }
@@ -453,7 +452,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
             if (dtPur != null)
             {
                 html.Append("<div style='background-color:White;width:1000px;overflow-x:scroll' id='tblReport'>");
-                string reportTitle = "" + (deptId > 0 ? HttpUtility.HtmlEncode(deptName) : "") + " PURCHASES REPORT FOR DATE RANGE " + HttpUtility.HtmlEncode(FromDate) + " - " + HttpUtility.HtmlEncode(ToDate);
+                string reportTitle = (deptId > 0 ? HttpUtility.HtmlEncode(deptName) : "") + " PURCHASES REPORT FOR DATE RANGE " + HttpUtility.HtmlEncode(FromDate) + " - " + HttpUtility.HtmlEncode(ToDate);
                 html.Append(General.ReportHead(reportTitle));
                 html.Append("<table width='100%' cellspacing='0' cellpadding='2'>");
                 html.Append("<tr class='reportHeading2WithBackground'><td class='cellBorder'>Sl.No</td><td align='left' class='cellBorder'>Title</td>");
@@ -639,8 +638,7 @@ public partial class Library_libreports :  System.Web.UI.Page,IRequiresSessionSt
     public static string ShowMissingAccNosByYearwise(string years)
     {
         System.Text.StringBuilder html = new System.Text.StringBuilder();
-        string yearFromTo = years;
-        string[] yearFromTo1 = yearFromTo.Split('-');
+        string[] yearFromTo1 = years.Split('-');
         string fromDate = "01-Apr-" + yearFromTo1[0];
         string toDate = "31-mar-" + yearFromTo1[1];
         CAPEmpDAL objEmp = new CAPEmpDAL();

@@ -57,11 +57,7 @@ public partial class Library_librules : System.Web.UI.Page
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
-        string retVal;
-
-        retVal = objEmp.UpdateLibraryRules(SerialNo, IssueBooks, RefBooks, BookbankBooks, CourseId, DesigId, SWTickets);
-
-        return retVal;
+        return objEmp.UpdateLibraryRules(SerialNo, IssueBooks, RefBooks, BookbankBooks, CourseId, DesigId, SWTickets);
     }
 
     [AjaxMethod]
@@ -222,12 +218,9 @@ public partial class Library_librules : System.Web.UI.Page
             return "Your session has expired; sign in again";
         AllVals = AllVals.Substring(0, AllVals.Length - 1);
         Int32[] fineValues;
-        string retVal;
         fineValues = Array.ConvertAll(AllVals.Split(','), Convert.ToInt32);
         objEmp = new CAPEmpDAL();
-        retVal = objEmp.UpdateLibraryFines(fineValues[0], fineValues[1], fineValues[2], fineValues[3], fineValues[4], fineValues[5], fineValues[6], fineValues[11], fineValues[7], fineValues[8], fineValues[9], fineValues[10], fineValues[12], fineValues[13],excludesundays);
-
-        return retVal;
+        return objEmp.UpdateLibraryFines(fineValues[0], fineValues[1], fineValues[2], fineValues[3], fineValues[4], fineValues[5], fineValues[6], fineValues[11], fineValues[7], fineValues[8], fineValues[9], fineValues[10], fineValues[12], fineValues[13],excludesundays);
     }
 
     [AjaxMethod]
@@ -236,9 +229,7 @@ public partial class Library_librules : System.Web.UI.Page
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
         objEmp = new CAPEmpDAL();
-        string retVal = objEmp.DeleteLibraryRule(SerialNo);
-
-        return retVal;
+        return objEmp.DeleteLibraryRule(SerialNo);
     }
 
     [AjaxMethod]

@@ -140,8 +140,7 @@ public partial class Library_listreport : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         CAPEmpDAL objEmployee = new CAPEmpDAL();
-        DataTable dt = new DataTable();
-        dt = objEmployee.GetEmployeesList(DeptId, DesigId, Convert.ToChar(staffType));
+        DataTable dt = objEmployee.GetEmployeesList(DeptId, DesigId, Convert.ToChar(staffType));
 
         if (dt != null)
         {
@@ -317,8 +316,7 @@ public partial class Library_listreport : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         CAPEmpDAL objEmployee = new CAPEmpDAL();
-        DataTable dt = new DataTable();
-        dt = objEmployee.GetEmployeesList(deptid, DesigId, Convert.ToChar(staffType));
+        DataTable dt = objEmployee.GetEmployeesList(deptid, DesigId, Convert.ToChar(staffType));
 
         if (dt != null)
         {
@@ -419,8 +417,7 @@ public partial class Library_listreport : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         CAPEmpDAL objEmployee = new CAPEmpDAL();
-        DataTable dt = new DataTable();
-        dt = objEmployee.GetEmployeesList(deptid, DesigId, Convert.ToChar(staffType));
+        DataTable dt = objEmployee.GetEmployeesList(deptid, DesigId, Convert.ToChar(staffType));
 
         if (dt != null)
         {

@@ -42,8 +42,7 @@ public partial class Library_projectdetails : System.Web.UI.Page
     public string getProjDetails(bool AllowEdit, bool AllowDelete)
     {
         StringBuilder strbuild = new StringBuilder();
-        DataTable details = new DataTable();
-        details = empdal.GetProjectsList();        
+        DataTable details = empdal.GetProjectsList();        
         if (details.Rows.Count > 0)
         {
             strbuild.Append("<table width='80%' id='tblProjDets' cellpadding='1' cellspacing='1'><tr align='left' class='gvHeaderStyle'>");
@@ -70,8 +69,7 @@ public partial class Library_projectdetails : System.Web.UI.Page
     public string getBranches(int crseId)
     {
         StringBuilder sb = new StringBuilder();
-        DataSet ds = new DataSet();
-        ds = admDal.GetBranches(crseId);
+        DataSet ds = admDal.GetBranches(crseId);
         if (ds != null)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -97,9 +95,7 @@ public partial class Library_projectdetails : System.Web.UI.Page
     {
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
-        string retmsg;
-        retmsg = empdal.InsertUpdateProject(SNO,TeamSize, CourseId, BrId, year, Title, projGuide, StdNames, Place);
-        return retmsg;
+        return empdal.InsertUpdateProject(SNO,TeamSize, CourseId, BrId, year, Title, projGuide, StdNames, Place);
     } 
     
     [Ajax.AjaxMethod()]
@@ -107,16 +103,13 @@ public partial class Library_projectdetails : System.Web.UI.Page
     {
         if (HttpContext.Current.Session["UserId"] == null)
             return "Your session has expired; sign in again";
-        string retmsg;
-        retmsg = empdal.DeleteProject(SlNo);
-        return retmsg;
+        return empdal.DeleteProject(SlNo);
     }
     [Ajax.AjaxMethod()]
     public string getProjDetBySNO(int slno)
     {
-        DataTable dtl = new DataTable();
         string ret;
-        dtl = empdal.GetProjectsList(slno);
+        DataTable dtl = empdal.GetProjectsList(slno);
         string projectGuide = dtl.Rows[0]["ProjectGuide"].ToString();
         string[] guideParts = projectGuide.Split('-');
         DataRow dr=dtl.Rows[0];
@@ -128,8 +121,7 @@ public partial class Library_projectdetails : System.Web.UI.Page
     public string getGuides(int BranchId)
     {
         StringBuilder sb = new StringBuilder();
-        DataTable dt = new DataTable();
-        dt= empdal.GetEmployeesByBranch(BranchId);
+        DataTable dt = empdal.GetEmployeesByBranch(BranchId);
         sb.Append("<select id='ddlGuide' style='width:98%' size='4' onclick='enableSave(this.value)'>");
         foreach (DataRow dr in dt.Rows)
         {

@@ -24,9 +24,8 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
     public string FillStaff(string  EmpCode)
     {
         empdal = new CAPEmpDAL();
-        DataSet dsStaff = new DataSet();
         StringBuilder strStaff = new StringBuilder();
-        dsStaff = empdal.GetStaffBookIssues(EmpCode);
+        DataSet dsStaff = empdal.GetStaffBookIssues(EmpCode);
         if (dsStaff.Tables.Count > 0)
         {            
             DataRow drStaff = dsStaff.Tables[0].Rows[0];
@@ -98,7 +97,6 @@ public partial class staffreturns : System.Web.UI.Page,IRequiresSessionState
         if (HttpContext.Current.Session["UserId"] != null)
             intCurId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
 
-        string strRetn = empdal.BookReturn(intEmpId, AccNo, 0, 0, General.DateConversion(issueDate),issueId, false, string.Empty, intCurId);
-        return strRetn;
+        return empdal.BookReturn(intEmpId, AccNo, 0, 0, General.DateConversion(issueDate),issueId, false, string.Empty, intCurId);
     }
 }

@@ -32,8 +32,7 @@ public partial class studentreturns : System.Web.UI.Page
         objEmp = new CAPEmpDAL();
 
         //converting
-        string x = RollNo;
-        string[] arr = x.Split('-');
+        string[] arr = RollNo.Split('-');
         if (arr.Length > 1)
         {
             if (arr[1].Length == 3)
@@ -126,8 +125,8 @@ public partial class studentreturns : System.Web.UI.Page
         strBuilder.Append("<tr align='left'><td><b>Due Date</b><td style='width:2%'><b>:</b></td><td>" + row["DueDate"].ToString() + "</td></tr>");
         if (int.Parse(row["FineAmount"].ToString()) > 0)
         {
-            strBuilder.Append("<tr><td><b>Fine</b><td style='width:2%'><b>:</b></td><td>" + string.Format("{0:d}", row["FineAmount"].ToString()) + "</td></tr>");
-            strBuilder.Append("<tr><td><b>Being Paid</b><td style='width:2%'><b>:</b></td><td><input id='txtFine' style='text-align:right' value='" + string.Format("{0:d}", row["FineAmount"].ToString()) + "'/></td></tr>");
+            strBuilder.Append("<tr><td><b>Fine</b><td style='width:2%'><b>:</b></td><td>" + row["FineAmount"].ToString() + "</td></tr>");
+            strBuilder.Append("<tr><td><b>Being Paid</b><td style='width:2%'><b>:</b></td><td><input id='txtFine' style='text-align:right' value='" + row["FineAmount"].ToString() + "'/></td></tr>");
         }
         strBuilder.Append("<tr align='left'><td><b>Return Date</b></td><td><b>:</b></td><td>" + General.ConvertUTCTimeToIndianTime().ToString("dd/MM/yyyy") + "</td></tr>");
         strBuilder.Append("<tr><td colspan='3'><input type='button' class='buttonStyle' value='Return' onclick='OnReturnClick()' />&nbsp;<input type='button' class='buttonStyle' value='Cancel' onclick='OnCancel2Click()'/></td></tr>");
@@ -149,7 +148,6 @@ public partial class studentreturns : System.Web.UI.Page
             iLibUserId = Convert.ToInt16(HttpContext.Current.Session["UserId"]);
         }
 
-        string strScript = objEmp.BookReturn(stdId, Accno, fineAmt, paidAmt, General.DateConversion(issueDate), issueId, true, string.Empty, iLibUserId);
-        return strScript;
+        return objEmp.BookReturn(stdId, Accno, fineAmt, paidAmt, General.DateConversion(issueDate), issueId, true, string.Empty, iLibUserId);
     }
 }
