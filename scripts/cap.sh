@@ -118,7 +118,7 @@ start)
             "insert into users (user_id, user_name, password, level_id, department_id) values (1, 'librarian', crypt('$password', gen_salt('bf')), 2, 1)"
         echo "First user: librarian / password: $password"
     else
-        # Passwords are kept as bcrypt hashes; a database made before that keeps them in plain text until this start.
+        # Passwords are kept as bcrypt hashes; any still in plain text are hashed here.
         PGPASSWORD=cap psql -q -h 127.0.0.1 -U cap -d "$CAP_DB" -v ON_ERROR_STOP=1 -c "create extension if not exists pgcrypto; \
             update users set password = crypt(password, gen_salt('bf')) where password not like '\$2_\$%'"
         PGPASSWORD=cap psql -qtA -h 127.0.0.1 -U cap -d "$CAP_DB" -c \

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace CAP.Tests
 {
-    // Rows seeded here use roll nos / employee codes / acc nos starting with 81 (port 8101).
+    // Rows seeded here use roll nos / employee codes / acc nos starting with 81.
     public class CirculationTests
     {
         // A B.Tech student (3 tickets), an Assistant Professor (4 tickets), copies of Communication Systems (621.382 HAY).

@@ -1,4 +1,4 @@
-// Shared Ajax methods, registered by libreports and libfinesreceipt; none is called yet.
+// Shared Ajax class, registered by libreports and libfinesreceipt; it has no methods.
 public class AjaxGeneral
 {
 }

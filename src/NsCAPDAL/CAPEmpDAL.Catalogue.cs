@@ -15,7 +15,7 @@ namespace NsCAPDAL
             switch (searchBy)
             {
                 case 'N': cond = "exists (select 1 from books b join book_editions e on e.edition_id = b.edition_id where e.title_id = t.title_id and b.acc_no = @p0)"; break;
-                case 'A': cond = "exists (select 1 from title_authors ta join authors a on a.author_id = ta.author_id where ta.title_id = t.title_id and a.author_name ilike '%' || @p0 || '%')"; break;
+                case 'A': cond = "exists (select 1" + TitleAuthorRows + " and a.author_name ilike '%' || @p0 || '%')"; break;
                 case 'P': cond = "exists (select 1 from book_editions e join publishers p on p.publisher_id = e.publisher_id where e.title_id = t.title_id and p.publisher_name ilike '%' || @p0 || '%')"; break;
                 case 'S': cond = "exists (select 1 from subjects s where s.subject_id = t.subject_id and s.subject_name ilike '%' || @p0 || '%')"; break;
                 case 'C': cond = "t.call_no ilike @p0 || '%'"; break;

@@ -1,6 +1,6 @@
 // Shared client functions that the pages' server output calls.
 
-// The pages once ran inside an iframe of the ERP; resize it to the content when there is one.
+// Resizes the ERP's iframe holding the page to the content; does nothing outside a frame.
 function ResizeIFrame() {
     if (window.frameElement) {
         window.frameElement.style.height = document.body.scrollHeight + 'px';

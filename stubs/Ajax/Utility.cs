@@ -22,7 +22,7 @@ namespace Ajax
             {
                 return;
             }
-            Register(page, "Ajax.NET:common", AjaxTypes.CommonUrl());
+            Register(page, "Ajax.NET:" + AjaxTypes.CommonName, AjaxTypes.CommonUrl());
             Register(page, "Ajax.NET:" + type.AssemblyQualifiedName, AjaxTypes.ClassUrl(type));
         }
 
